@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class FallenBishop : EnemyObject
+{
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+}

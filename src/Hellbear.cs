@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Hellbear : EnemyObject
+{
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Imp : EnemyObject
+{
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LivingScythe : EnemyObject
+{
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LivingSpear : EnemyObject
+{
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+}
