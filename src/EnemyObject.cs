@@ -1029,7 +1029,7 @@ public class EnemyObject : MonoBehaviour {
         // 9.
         int currentStageForDifficulty = (GameInformationStorage.GetSharedInstance().GetCurrentStageForDifficulty(currentDifficulty) % 9 == 0) ? 9 : (GameInformationStorage.GetSharedInstance().GetCurrentStageForDifficulty(currentDifficulty) % 9);
         
-        if(GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.NORMALDUNGEON) {
+        if(GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.STAGEGAME) {
             // Turns the dungeon and stage into one stage number. The second dungeon (index 1) and
             // stage 3 give 1 × 9 + 3 = 12.
             dungeonLevel = (int)GameInformationStorage.GetSharedInstance().GetStageLevel((currentDungeonForDifficulty - 1) * 9 + currentStageForDifficulty);

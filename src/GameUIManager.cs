@@ -389,7 +389,7 @@ public class GameUIManager : MonoBehaviour
 		// Fills the title per game type. Dungeon shows a script label offset by the selected stage
 		// and the floor as a 1-based number, so dungeon index 0 reads "1 F". Time attack and wave
 		// hide the subtitle and its background.
-		if(GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.DUNGEON)
+		if(GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.STAGEGAME)
 		{
 			_panelTitle.transform.FindChild("TitleObject/Label (Main_Title)").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(127 + GameInformationStorage.GetSharedInstance().GetSelectedDungeonStage());
 			_panelTitle.transform.FindChild("TitleObject/Label (Sub_Title)").GetComponent<UILabel>().text = (GameInformationStorage.GetSharedInstance().GetSelectedDungeonIndex()+1).ToString() + " F";
@@ -613,7 +613,7 @@ public class GameUIManager : MonoBehaviour
 		_panelTitle.SetActive(false);
 		_monsterCountLabel.gameObject.SetActive(true);
 		
-		if (GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.DUNGEON)
+		if (GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.STAGEGAME)
 		{
 			// In dungeons the total is the number of entries in the stage's
 			// dictionaryMonsterObjects, so 25 monsters gives "0 / 25".
@@ -950,7 +950,7 @@ public class GameUIManager : MonoBehaviour
 	{
         if (true == isActive)
         {
-			if(GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.DUNGEON)
+			if(GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.STAGEGAME)
 			{
                 AudioManager.GetSharedInstance().PlaySoundWithName("GO_Effect");
 				this._navigatorSlider.gameObject.SetActive(true);
@@ -2063,7 +2063,7 @@ public class GameUIManager : MonoBehaviour
 	{
 		int liveMonsterCounter = GameStageManager.GetSharedInstance().GetGameStageDataObject().dictionaryMonsterObjects.Count - CharacterManager.GetSharedInstance().GetLiveMonsterCounter() +1 ;
 		
-		if (GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.DUNGEON)
+		if (GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.STAGEGAME)
 		{
 			_monsterCountLabel.text = liveMonsterCounter.ToString() + "/" + GameStageManager.GetSharedInstance().GetGameStageDataObject().dictionaryMonsterObjects.Count.ToString();
 		}

@@ -960,7 +960,7 @@ public class MenuSceneManager : MonoBehaviour
 			
 			// Chooses the stage view from the game type stored in GameInformationStorage. Any
 			// other type leaves only the dungeon anchor shown, with no panel opened.
-			if(GameInformationStorage.GetSharedInstance ().GetGameType () == Constants.GAME_TYPE.DUNGEON)
+			if(GameInformationStorage.GetSharedInstance ().GetGameType () == Constants.GAME_TYPE.STAGEGAME)
 			{
 				OpenMenu(MenuType.Dungeon_Type);
 			}

@@ -223,9 +223,9 @@ public class PlayerObject : MonoBehaviour
 	/// </summary>
 	public void InitSkillCoolTime(int skill1, int skill2, int skill3)
 	{
-		fSkillCoolTimeCounterMax[0]	= _characterType == CharacterType.CHARACTER_AM ? Constants.amosCoolTime[0] - Constants.amosIncreaseCoolTime[0] * skill1 : Constants.andraCoolTime[0] - Constants.andraIncreaseCoolTime[0] * skill1;
-		fSkillCoolTimeCounterMax[1]	= _characterType == CharacterType.CHARACTER_AM ? Constants.amosCoolTime[1] - Constants.amosIncreaseCoolTime[1] * skill2 : Constants.andraCoolTime[1] - Constants.andraIncreaseCoolTime[1] * skill2;
-		fSkillCoolTimeCounterMax[2]	= _characterType == CharacterType.CHARACTER_AM ? Constants.amosCoolTime[2] - Constants.amosIncreaseCoolTime[2] * skill3 : Constants.andraCoolTime[2] - Constants.andraIncreaseCoolTime[2] * skill3;
+		fSkillCoolTimeCounterMax[0]	= _characterType == CharacterType.AMOS ? Constants.amosCoolTime[0] - Constants.amosIncreaseCoolTime[0] * skill1 : Constants.andraCoolTime[0] - Constants.andraIncreaseCoolTime[0] * skill1;
+		fSkillCoolTimeCounterMax[1]	= _characterType == CharacterType.AMOS ? Constants.amosCoolTime[1] - Constants.amosIncreaseCoolTime[1] * skill2 : Constants.andraCoolTime[1] - Constants.andraIncreaseCoolTime[1] * skill2;
+		fSkillCoolTimeCounterMax[2]	= _characterType == CharacterType.AMOS ? Constants.amosCoolTime[2] - Constants.amosIncreaseCoolTime[2] * skill3 : Constants.andraCoolTime[2] - Constants.andraIncreaseCoolTime[2] * skill3;
 	}
 	
 	private void InitAttackObjects()
@@ -317,7 +317,7 @@ public class PlayerObject : MonoBehaviour
 	public void InitCharacter(CharacterType type)
 	{
 		_characterType = type;
-		nCharacterType	= (_characterType == CharacterType.CHARACTER_AM ? 1 : 1);
+		nCharacterType	= (_characterType == CharacterType.AMOS ? 1 : 1);
 		
 		InitAttackObjects();
 		InitSkillObjects();

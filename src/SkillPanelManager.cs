@@ -116,7 +116,7 @@ public class SkillPanelManager : MonoBehaviour
 		int amosSkillLevel = 0;
 		// Despite its name, amosSkillLevel holds the level of the selected skill for whichever
 		// character is current, and the later branches key off it.
-		if( GIS.GetCurrentCharacterType() == CHARACTER_TYPE.CHARACTER_TYPE_AMOS)
+		if( GIS.GetCurrentCharacterType() == CharacterType.AMOS)
 		{
 			amosSkillLevel = GIS.GetAmosSkillList()[_currentIndex];
 			// Sprite and label IDs are built from the index: Amos at index 1 uses sprite
@@ -194,7 +194,7 @@ public class SkillPanelManager : MonoBehaviour
 		// The level is read again rather than taken from the drawn page; at level 10 or above
 		// neither branch runs, so no popup opens.
 		int amosSkillLevel = 0;
-		if( GIS.GetCurrentCharacterType() == CHARACTER_TYPE.CHARACTER_TYPE_AMOS)
+		if( GIS.GetCurrentCharacterType() == CharacterType.AMOS)
 		{
 			amosSkillLevel = GIS.GetAmosSkillList()[_currentIndex];
 		}
@@ -205,7 +205,7 @@ public class SkillPanelManager : MonoBehaviour
 
 		// Name label for the popup is 52 plus the index for Amos and 55 plus the index for Andra,
 		// matching the IDs SetSkillInformation uses.
-		int skillNameIndex = (GIS.GetCurrentCharacterType() == CHARACTER_TYPE.CHARACTER_TYPE_AMOS) ? 52 : 55;
+		int skillNameIndex = (GIS.GetCurrentCharacterType() == CharacterType.AMOS) ? 52 : 55;
 		skillNameIndex += _currentIndex;
 		
 		if (amosSkillLevel == 0)
@@ -293,7 +293,7 @@ public class SkillPanelManager : MonoBehaviour
 		GIS.UseBlackSoul(GetPriceSkill(_currentIndex));
 		
 		string data = string.Empty;
-		if( GIS.GetCurrentCharacterType() == CHARACTER_TYPE.CHARACTER_TYPE_AMOS)
+		if( GIS.GetCurrentCharacterType() == CharacterType.AMOS)
 		{
 			// Rebuilds the whole list as a comma-separated string with only the current skill
 			// raised by one; for example, levels 1, 0, 4 with index 2 give "1, 0, 5". The i < 2
@@ -441,7 +441,7 @@ public class SkillPanelManager : MonoBehaviour
 	/// </summary>
 	int GetPriceSkill(int index)
 	{
-		if (GIS.GetCurrentCharacterType() == CHARACTER_TYPE.CHARACTER_TYPE_AMOS)
+		if (GIS.GetCurrentCharacterType() == CharacterType.AMOS)
 		{
 			if (index == 0)
 			{

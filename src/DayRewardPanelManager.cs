@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DayRewardPanelManager : MonoBehaviour
+{
+	public void Open(bool isGuest)
+	{
+	}
+}

@@ -1,0 +1,47 @@
+/*
+ * Keys of the saved settings kept by DefineManager; each is stored under its own name.
+ * Dungeon_Easy, Dungeon_Normal and Dungeon_Hard stay consecutive (ResultPanelManager adds 1).
+ */
+public enum DefineType
+{
+	AlreadyRegisterUserData,
+	Angel,
+	BGM,
+	CashWarrior,
+	ContinualPlay,
+	DailyReward,
+	DailyRewardDate,
+	DungeonOpen,
+	Dungeon_Easy,
+	Dungeon_Normal,
+	Dungeon_Hard,
+	EncryptBlacksoul,
+	EncryptGold,
+	EncryptRedsoul,
+	EventDungeon,
+	FirstPlay,
+	FirstUnityAd,
+	GuestMode,
+	IsDailyReward,
+	Language,
+	MissionData,
+	MissionDay,
+	PlayTutorial,
+	Potion,
+	Prologue,
+	SkillAmos,
+	SkillAndra,
+	SkinAmos,
+	SkinAndra,
+	SkinsAmosCharacter,
+	SkinsAndraCharacter,
+	SoundEffect,
+	SpecialPack,
+	StarterPack,
+	UpgradePack,
+	UserBlackSoul,
+	UserGold,
+	UserRedSoul,
+	WeaponAmos,
+	WeaponAndra
+}

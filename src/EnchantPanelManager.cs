@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class EnchantPanelManager : MonoBehaviour
+{
+	public bool IsActive()
+	{
+		return false;
+	}
+
+	public void Close()
+	{
+	}
+}

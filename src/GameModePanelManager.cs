@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GameModePanelManager : MonoBehaviour
+{
+	public void Open()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TopPanelManager : MonoBehaviour
+{
+	public void RefreshGoodsLabel()
+	{
+	}
+}

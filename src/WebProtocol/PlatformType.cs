@@ -1,0 +1,8 @@
+namespace WebProtocol
+{
+	public enum PlatformType
+	{
+		GuestPlay,
+		GooglePlus,
+	}
+}

@@ -1,0 +1,9 @@
+namespace WebProtocol
+{
+	// Base of every packet: requests derive from it too, as WebServerManagerInstance.RequstDelegate returns it.
+	public class Response
+	{
+		public int code;
+		public string message;
+	}
+}

@@ -1,0 +1,7 @@
+public class WebServerManager
+{
+	public enum ERROR_CODE
+	{
+		OK = 0,
+	}
+}

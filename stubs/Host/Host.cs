@@ -1,0 +1,154 @@
+// Stand-in for the Unity player and its scenes: the scene table (each scene's root objects and scripts;
+// the rest comes from the blank scene) and the text commands that drive the game (wait, click, press,
+// release, drag, key, show, quit).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Host
+{
+	public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
+	{
+		["Logo"] = () =>
+		{
+			Transform anchor = GameObject.Find("UI Root/Camera/Anchor").transform;
+			anchor.Find("Panel (backbutton)").gameObject.SetActive(false);
+			anchor.gameObject.AddComponent<LogoSceneManager>();
+		},
+		["Title"] = () => GameObject.Find("UI Root/Camera/Anchor").AddComponent<TitleSceneManager>(),
+	};
+
+	public static void Start()
+	{
+		Application.SceneBuilder = name =>
+		{
+			Console.Out.WriteLine("scene: " + name);
+			Action build;
+			if (Scenes.TryGetValue(name, out build)) build();
+		};
+		Application.LoadLevel("Logo");
+		Engine.Step();
+	}
+
+	public static bool Execute(string line, TextWriter output)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return true;
+		string arg = words.Length > 1 ? words[1].Trim() : "";
+		string message = null;
+		switch (words[0])
+		{
+			case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+			case "click": message = Click(arg); break;
+			case "press": message = Press(arg); break;
+			case "release": message = Release(arg); break;
+			case "drag":
+				string[] d = arg.Split(' ');
+				message = d.Length < 3 ? "unknown command" : Drag(string.Join(" ", d, 0, d.Length - 2),
+					float.Parse(d[d.Length - 2], CultureInfo.InvariantCulture), float.Parse(d[d.Length - 1], CultureInfo.InvariantCulture));
+				break;
+			case "key": message = Key(arg); break;
+			case "show": Show(output); break;
+			case "quit": return false;
+			default: message = "unknown command"; break;
+		}
+		if (message != null) output.WriteLine(message);
+		return !Application.isQuitting;
+	}
+
+	public static void Wait(float seconds) { Engine.RunSeconds(seconds); }
+
+	public static string Key(string name)
+	{
+		KeyCode key;
+		if (!Enum.TryParse(name, out key)) return "unknown key: " + name;
+		Input.PressKey(key);
+		Engine.Step();
+		return null;
+	}
+
+	public static string Click(string path)
+	{
+		return Touch(path, "OnClick", null, l => l.onClick?.Invoke(l.gameObject));
+	}
+	public static string Press(string path)
+	{
+		return Touch(path, "OnPress", true, l => l.onPress?.Invoke(l.gameObject, true));
+	}
+	public static string Release(string path)
+	{
+		return Touch(path, "OnPress", false, l => l.onPress?.Invoke(l.gameObject, false));
+	}
+	public static string Drag(string path, float dx, float dy)
+	{
+		return Touch(path, "OnDrag", new Vector2(dx, dy), l => l.onDrag?.Invoke(l.gameObject, new Vector2(dx, dy)));
+	}
+
+	static string Touch(string path, string message, object arg, Action<UIEventListener> fire)
+	{
+		List<GameObject> found = Locate(path);
+		if (found.Count == 0) return "not found: " + path;
+		if (found.Count > 1) return "ambiguous: " + path;
+		GameObject go = found[0];
+		if (!go.activeInHierarchy) return "inactive: " + path;
+		if (IsDisabled(go)) return "disabled: " + path;
+		try
+		{
+			UIEventListener listener = go.Peek(typeof(UIEventListener)) as UIEventListener;
+			if (listener != null) fire(listener);
+			go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+		}
+		catch (Exception e) { Engine.Report(e); }
+		Engine.Step();
+		return null;
+	}
+
+	// A button (UIButton, UIImageButton) whose isEnabled is false takes no touch.
+	static bool IsDisabled(GameObject go)
+	{
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			PropertyInfo p = c.GetType().GetProperty("isEnabled", BindingFlags.Instance | BindingFlags.Public);
+			FieldInfo f = c.GetType().GetField("isEnabled", BindingFlags.Instance | BindingFlags.Public);
+			object v = p != null ? p.GetValue(c) : f?.GetValue(c);
+			if (v is bool b && !b) return true;
+		}
+		return false;
+	}
+
+	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+	// The object at a scene path from a root, else the objects whose path ends with it (active ones first).
+	static List<GameObject> Locate(string path)
+	{
+		var exact = Engine.objects.Where(g => PathOf(g.transform) == path).ToList();
+		if (exact.Count > 0) return new List<GameObject> { exact.FirstOrDefault(g => g.activeInHierarchy) ?? exact[0] };
+		var found = Engine.objects.Where(g => PathOf(g.transform).EndsWith("/" + path)).ToList();
+		var active = found.Where(g => g.activeInHierarchy).ToList();
+		return found.Count > 1 && active.Count > 0 ? active : found;
+	}
+
+	public static void Show(TextWriter output)
+	{
+		output.WriteLine("scene: " + Application.loadedLevelName);
+		foreach (GameObject root in Engine.objects.Where(g => g.transform.parent == null).ToArray()) Show(root.transform, output);
+	}
+
+	static void Show(Transform t, TextWriter output)
+	{
+		if (!t.gameObject.activeInHierarchy) return;
+		string path = PathOf(t);
+		foreach (Component c in t.gameObject.GetComponents<Component>())
+		{
+			if (c is Behaviour b && !b.enabled) continue;
+			if (c is UILabel label) output.WriteLine("label " + path + ": " + (label.text ?? "").Replace("\n", "\\n"));
+			if (c is UISprite sprite) output.WriteLine("sprite " + path + ": " + sprite.spriteName);
+		}
+		if (IsDisabled(t.gameObject)) output.WriteLine("disabled " + path);
+		foreach (Transform child in t) Show(child, output);
+	}
+}
