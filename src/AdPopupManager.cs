@@ -83,15 +83,16 @@ public class AdPopupManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unlike the cancel button, this leaves _isBackbutton and the time scale untouched and asks
-    /// CharacterManager to continue the game.
+    /// Unlike the cancel button, this leaves _isBackbutton and the time scale untouched and, during
+    /// play, asks CharacterManager to continue the game.
     /// </summary>
     public void Close()
     {
         AdManager.GetSharedInstance().CloseAd(AdManager.AdType.Banner);
         _isActive = false;
         gameObject.SetActive(false);
-        CharacterManager.GetSharedInstance().ContinueGame();
+        if (_type == ADPopupType.Play)
+            CharacterManager.GetSharedInstance().ContinueGame();
     }
 
     public bool IsActive()

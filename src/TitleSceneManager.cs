@@ -121,9 +121,9 @@ public class TitleSceneManager : MonoBehaviour
 			data.blackSoul = GameInformationStorage.GetSharedInstance().GetBlackSoul() ^ Constants.davinci;
 			data.redSoul = GameInformationStorage.GetSharedInstance().GetRedSoul() ^ Constants.davinci;
 
-			data.easyClear = Mathf.Min( 45, int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Easy ).ToString() ) == 0 ? 1 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Easy ).ToString() ) + 1 );
-			data.normalClear = Mathf.Min( 45, int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() ) + 1 );
-			data.hardClear = Mathf.Min( 45, int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() ) + 1 );
+			data.easyClear = Mathf.Min( 45, int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Easy ).ToString() ) == 0 ? 1 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Easy ).ToString() ) );
+			data.normalClear = Mathf.Min( 45, int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() ) );
+			data.hardClear = Mathf.Min( 45, int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() ) );
 
 			string[] leveData = DefineManager.Instance().GetDefine( DefineType.WeaponAmos ).ToString().Split( new char[1] { ',' } );
 			for ( int i = 0; i < 10; ++i )
@@ -161,16 +161,16 @@ public class TitleSceneManager : MonoBehaviour
 			{
 				if ( int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAmosCharacter ).ToString() ) == 0 )
 				{
-					data.characters[0].skin.Add( 0, 0 );
+					data.characters[0].skin.Add( 1, 0 );
 				}
 				else
 				{
-					data.characters[0].skin.Add( 0, int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAmosCharacter ).ToString() ) == 2000 ? 1000 : int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAmosCharacter ).ToString() ) );
+					data.characters[0].skin.Add( 1, int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAmosCharacter ).ToString() ) == 2000 ? 1000 : int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAmosCharacter ).ToString() ) );
 				}
 			}
 			else
 			{
-				data.characters[0].skin.Add( 0, 1000 );
+				data.characters[0].skin.Add( 1, 1000 );
 				DefineManager.Instance().SetDefine( DefineType.SkinAmos, 0 );
 			}
 
@@ -178,16 +178,16 @@ public class TitleSceneManager : MonoBehaviour
 			{
 				if ( int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAndraCharacter ).ToString() ) == 0 )
 				{
-					data.characters[1].skin.Add( 0, 0 );
+					data.characters[1].skin.Add( 1, 0 );
 				}
 				else
 				{
-					data.characters[1].skin.Add( 0, int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAndraCharacter ).ToString() ) == 2000 ? 1000 : int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAndraCharacter ).ToString() ) );
+					data.characters[1].skin.Add( 1, int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAndraCharacter ).ToString() ) == 2000 ? 1000 : int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAndraCharacter ).ToString() ) );
 				}
 			}
 			else
 			{
-				data.characters[1].skin.Add( 0, 1000 );
+				data.characters[1].skin.Add( 1, 1000 );
 				DefineManager.Instance().SetDefine( DefineType.SkinAndra, 0 );
 			}
 
@@ -651,9 +651,9 @@ public class TitleSceneManager : MonoBehaviour
 				data.redSoul = GameInformationStorage.GetSharedInstance().GetRedSoul() ^ Constants.davinci;
 			}
 
-			data.easyClear = int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Easy ).ToString() ) == 0 ? 1 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Easy ).ToString() ) + 1;
-			data.normalClear = int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() ) + 1;
-			data.hardClear = int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() ) + 1;
+			data.easyClear = int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Easy ).ToString() ) == 0 ? 1 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Easy ).ToString() );
+			data.normalClear = int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() );
+			data.hardClear = int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() );
 
 			string[] leveData = DefineManager.Instance().GetDefine( DefineType.WeaponAmos ).ToString().Split(new char[1]{','});
 			for (int i=0; i<10; ++i)
@@ -693,16 +693,16 @@ public class TitleSceneManager : MonoBehaviour
 			{
 				if ( int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAmosCharacter ).ToString() ) == 0 )
 				{
-					data.characters[0].skin.Add( 0, 0 );
+					data.characters[0].skin.Add( 1, 0 );
 				}
 				else
 				{
-					data.characters[0].skin.Add( 0, int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAmosCharacter ).ToString() ) == 2000 ? 1000 : int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAmosCharacter ).ToString() ) );
+					data.characters[0].skin.Add( 1, int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAmosCharacter ).ToString() ) == 2000 ? 1000 : int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAmosCharacter ).ToString() ) );
 				}
 			}
 			else
 			{
-				data.characters[0].skin.Add( 0, 1000 );
+				data.characters[0].skin.Add( 1, 1000 );
 				DefineManager.Instance().SetDefine( DefineType.SkinAmos, 0 );
 			}
 
@@ -710,16 +710,16 @@ public class TitleSceneManager : MonoBehaviour
 			{
 				if ( int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAndraCharacter ).ToString() ) == 0 )
 				{
-					data.characters[1].skin.Add( 0, 0 );
+					data.characters[1].skin.Add( 1, 0 );
 				}
 				else
 				{
-					data.characters[1].skin.Add( 0, int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAndraCharacter ).ToString() ) == 2000 ? 1000 : int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAndraCharacter ).ToString() ) );
+					data.characters[1].skin.Add( 1, int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAndraCharacter ).ToString() ) == 2000 ? 1000 : int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinsAndraCharacter ).ToString() ) );
 				}
 			}
 			else
 			{
-				data.characters[1].skin.Add( 0, 1000 );
+				data.characters[1].skin.Add( 1, 1000 );
 				DefineManager.Instance().SetDefine( DefineType.SkinAndra, 0 );
 			}
 

@@ -1,7 +1,10 @@
 // Stand-in for the game's server: answers WebServerManagerInstance's requests in-process. It keeps
-// the one user's record (progress and account) for the program's run, counts attendance days, picks
-// the day's missions, applies the shop requests to the record and refuses every purchase receipt.
+// the one user's record (progress, attendance, the day's missions) in a file beside GAME_DATA
+// ("<GAME_DATA>.server"), so it lasts between runs; it takes the progress each start uploads, applies
+// the shop requests to the record and refuses every purchase receipt.
 using System;
+using System.IO;
+using System.Text.Json;
 using WebProtocol;
 
 namespace GameServer
@@ -10,85 +13,76 @@ namespace GameServer
 	{
 		// Test-only: when not 0, every request is answered with this code and nothing is applied.
 		public static int ForceErrorCode;
+		// Test-only: this many GetUserInfo requests fail before one succeeds.
+		public static int FailGetUserInfo;
 
 		const int CodeAlreadyRegistered = 10;
+		const int CodeFailed = 20;
 		const int CodeReceiptRefused = 30;
 
-		static bool registered;
-		static AllData data;
-		static string nickname;
-		static string externID;
-		static PlatformType platform;
-		static DateTime lastAttendDay;
-		static int dailyCount;
-		static DateTime missionDay;
-		static int easyMission, normalMission, hardMission;
-
-		static GameServerStandIn()
+		class Record
 		{
-			Reset();
+			public bool registered;
+			public AllData data = new AllData { lastAngel = 1 };
+			public DateTime lastAttendDay, missionDay;
+			public int dailyCount, easyMission, normalMission, hardMission;
 		}
+
+		static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
+
+		static string FilePath { get { return (Environment.GetEnvironmentVariable("GAME_DATA") ?? "PlayerPrefs.txt") + ".server"; } }
 
 		public static void Reset()
 		{
 			ForceErrorCode = 0;
-			registered = false;
-			data = new AllData();
-			data.lastAngel = 1;
-			nickname = externID = null;
-			platform = PlatformType.GuestPlay;
-			lastAttendDay = missionDay = DateTime.MinValue;
-			dailyCount = 0;
+			FailGetUserInfo = 0;
 		}
-
-		public static string Nickname { get { return nickname; } }
-		public static string ExternID { get { return externID; } }
-		public static PlatformType Platform { get { return platform; } }
-		public static AllData Data { get { return data; } }
 
 		public static Response Handle(Response request)
 		{
 			Response reply = (Response)Activator.CreateInstance(typeof(ToClient).GetNestedType(request.GetType().Name));
-			if (ForceErrorCode != 0)
+			if (ForceErrorCode != 0 || (request is ToServer.GetUserInfo && FailGetUserInfo-- > 0))
 			{
-				reply.code = ForceErrorCode;
+				reply.code = ForceErrorCode != 0 ? ForceErrorCode : CodeFailed;
 				reply.message = "error forced by a test";
 				return reply;
 			}
 
+			Record rec = File.Exists(FilePath) ? JsonSerializer.Deserialize<Record>(File.ReadAllText(FilePath), json) : new Record();
+			AllData data = rec.data;
 			switch (request)
 			{
 			case ToServer.RegistOldUser r:
-				if (registered)
+				if (rec.registered)
 				{
+					// The record follows each start's upload: no request carries the shop's weapon and angel levels.
+					Store(rec, r._data);
 					reply.code = CodeAlreadyRegistered;
 					reply.message = "user already registered";
 					break;
 				}
-				registered = true;
-				Store(r._data);
-				nickname = r._nickname;
-				externID = r._externID;
-				platform = r._platformType;
-				RollMissions();
+				rec.registered = true;
+				rec.lastAttendDay = DateTime.Today;
+				Store(rec, r._data);
+				RollMissions(rec);
 				ToClient.RegistOldUser regist = (ToClient.RegistOldUser)reply;
-				regist.easy_mission = easyMission;
-				regist.normal_mission = normalMission;
-				regist.hard_mission = hardMission;
+				regist.easy_mission = rec.easyMission;
+				regist.normal_mission = rec.normalMission;
+				regist.hard_mission = rec.hardMission;
 				break;
 			case ToServer.Authorized:
 				ToClient.Authorized auth = (ToClient.Authorized)reply;
-				auth.isNewAttend = lastAttendDay != DateTime.Today;
+				auth.isNewAttend = rec.lastAttendDay != DateTime.Today;
 				if (auth.isNewAttend)
 				{
-					lastAttendDay = DateTime.Today;
-					dailyCount = dailyCount % 10 + 1;
+					rec.lastAttendDay = DateTime.Today;
+					rec.dailyCount = rec.dailyCount % 10 + 1;
 				}
-				auth.dailyCount = dailyCount;
-				RollMissions();
-				auth.easy_mission = easyMission;
-				auth.normal_mission = normalMission;
-				auth.hard_mission = hardMission;
+				auth.dailyCount = rec.dailyCount;
+				RollMissions(rec);
+				auth.easy_mission = rec.easyMission;
+				auth.normal_mission = rec.normalMission;
+				auth.hard_mission = rec.hardMission;
 				break;
 			case ToServer.GetUserInfo:
 				ToClient.GetUserInfo info = (ToClient.GetUserInfo)reply;
@@ -96,10 +90,8 @@ namespace GameServer
 				info._characters = data.characters;
 				break;
 			case ToServer.UpdateGuestData u:
-				registered = true;
-				Store(u._data);
-				nickname = u._nickname;
-				platform = u._platformType;
+				rec.registered = true;
+				Store(rec, u._data);
 				break;
 			case ToServer.PurchaseAndroid:
 			case ToServer.PurchaseIOS:
@@ -125,27 +117,28 @@ namespace GameServer
 				data.characters[1].skin[k.andra_index] = k.andra_progress;
 				break;
 			}
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(rec, json));
 			return reply;
 		}
 
-		// The client never sends lastAngel (the equipped angel, 1-based): the record keeps its own, the first angel for a new user.
-		static void Store(AllData upload)
+		// lastAngel is the equipped angel, 1-based: RegistOldUser sends the equipped angel (0-based) as angel 11; else the record keeps its own.
+		static void Store(Record rec, AllData upload)
 		{
-			upload.lastAngel = data.lastAngel;
-			data = upload;
+			upload.lastAngel = upload.angel.ContainsKey(11) ? upload.angel[11] + 1 : rec.data.lastAngel;
+			rec.data = upload;
 		}
 
 		// The day's missions: one of the mission table's easy (1000-1041), normal (2000-2029) and hard (3000) rows.
-		static void RollMissions()
+		static void RollMissions(Record rec)
 		{
-			if (missionDay == DateTime.Today)
+			if (rec.missionDay == DateTime.Today)
 			{
 				return;
 			}
-			missionDay = DateTime.Today;
-			easyMission = UnityEngine.Random.Range(1000, 1042);
-			normalMission = UnityEngine.Random.Range(2000, 2030);
-			hardMission = 3000;
+			rec.missionDay = DateTime.Today;
+			rec.easyMission = UnityEngine.Random.Range(1000, 1042);
+			rec.normalMission = UnityEngine.Random.Range(2000, 2030);
+			rec.hardMission = 3000;
 		}
 	}
 }

@@ -20,6 +20,9 @@ public static class Host
 			anchor.gameObject.AddComponent<LogoSceneManager>();
 		},
 		["Title"] = () => GameObject.Find("UI Root/Camera/Anchor").AddComponent<TitleSceneManager>(),
+		["Loading"] = () => GameObject.Find("UI Root/Camera/Anchor").AddComponent<LoadingSceneManager>(),
+		["Prologue"] = () => GameObject.Find("UI Root/Camera/Anchor").AddComponent<PrologueSceneManager>(),
+		["Menu"] = () => GameObject.Find("UI Root/Camera/Anchor").AddComponent<MenuSceneManager>(),
 	};
 
 	public static void Start()

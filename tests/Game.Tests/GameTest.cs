@@ -28,6 +28,7 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		Social.Active = null;
 		Android.AndroidActivity.Paid = false;
+		GameServer.GameServerStandIn.Reset();
 	}
 
 	protected string Run(params string[] commands)
@@ -46,5 +47,6 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		File.Delete(DataFile);
+		File.Delete(DataFile + ".server");
 	}
 }
