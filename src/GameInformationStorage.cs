@@ -478,15 +478,15 @@ public class GameInformationStorage : MonoBehaviour {
     }
 
     public bool IsHaveGold(int price) {
-        return true; 
+        return (_gold ^ Constants.davinci) >= price;
     }
 
     public bool IsHaveBlackSoul(int price) {
-        return true; 
+        return (_blackSoul ^ Constants.davinci) >= price;
     }
 
     public bool IsHaveRedSoul(int price) {
-        return true; 
+        return (_redSoul ^ Constants.davinci) >= price;
     }
 
     public void UseGold(int price) {
@@ -1694,6 +1694,14 @@ public class GameInformationStorage : MonoBehaviour {
         return dictionaryAndraEvolveWeaponInformation[weaponType];
     }
 
+    public ItemInformation GetWeaponInformation(int id) {
+        return dictionaryWeaponInformation[id];
+    }
+
+    public ItemInformation GetPotionInformation(int id) {
+        return dictionaryPotionInformation[id];
+    }
+
     public void SetAmosEvolveWeaponProgress(int weaponType, int progress) {
         if (dictionaryAmosEvolveWeaponInformation[weaponType].nMissionGoal >= progress) {
             dictionaryAmosEvolveWeaponInformation[weaponType].nMissionProgress = progress;
@@ -1903,17 +1911,16 @@ public class GameInformationStorage : MonoBehaviour {
         return _characterDictionary[characterType]._currentWeapon;
     }
 
-    // 테스트용
     public int GetGold() {
-        return 88888888;
+        return _gold;
     }
 
     public int GetBlackSoul() {
-        return 88888888;
+        return _blackSoul;
     }
 
     public int GetRedSoul() {
-        return 88888888;
+        return _redSoul;
     }
 
     public void AddMissedGoods(int missedGold, int missedBlackSoul, int missedRedSoul) {

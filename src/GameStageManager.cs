@@ -1,8 +1,13 @@
 /*
  * Runs one battle stage: stage data, x limits, pause state, play time and the souls gained in it.
  * One per battle scene; GetSharedInstance returns the one stored in Awake, or makes one.
+ * Groups come in from CharacterManager's unvisible list (taken off it as they come): group 0 at the
+ * start, a group with a CharacterEventPosition when the hero reaches it, another when the group
+ * before it is wiped out. CharacterManager.MonsterIsDead takes the monster off its lists, then calls
+ * CheckSectorEvent(group); the stage is cleared when no monster is left in either list.
  */
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class GameStageManager : MonoBehaviour {
@@ -21,21 +26,137 @@ public class GameStageManager : MonoBehaviour {
 		return sharedInstance;
 	}
 
+	private GameStageDataObject	gameStageDataObject;
 	private bool	bPause = false;
 	private float	fLastTimeScale = 1.0f;
+	private float	fPositionLimitMin;
+	private float	fPositionLimitMax;
+	private float	fPositionLimitCurrentMin;
+	private int		nAddingBlackSoulInGame;
+	private DateTime	dateGameStart;
+	private double	dPlayingTime;
+	private bool	bStageStarted;
+	private bool	bStageCleared;
+	private bool	bBossScenePlayed;
 
 	void Awake()
 	{
 		sharedInstance = this;
+		gameStageDataObject = new GameStageDataObject();
+		gameStageDataObject.Init();
+		gameStageDataObject.LoadStageInformation(GameInformationStorage.GetSharedInstance().GetSelectedDungeonStage() + 1, GameInformationStorage.GetSharedInstance().GetSelectedDungeonIndex() + 1);
+	}
+
+	void Start()
+	{
+		dateGameStart = DateTime.Now;
+		GameInformationStorage.GetSharedInstance().SetDamagedCnt(true);
+		GameInformationStorage.GetSharedInstance().SetBestComboCnt(0, true);
+		GameInformationStorage.GetSharedInstance().SetBestDamage(0, true);
+	}
+
+	void Update()
+	{
+		if(false == bStageStarted)
+		{
+			bStageStarted = true;
+			BringInMonsterGroup(0);
+		}
+
+		if(false == bStageCleared)
+		{
+			dPlayingTime += Time.deltaTime;
+		}
 	}
 
 	public GameStageDataObject GetGameStageDataObject()
 	{
-		return null;
+		return gameStageDataObject;
 	}
 
 	public void StageDataLoadingCompleted()
 	{
+		SetPositionLimits();
+		fPositionLimitCurrentMin = fPositionLimitMin;
+	}
+
+	// The limits are those of the first sector not yet cleared.
+	private void SetPositionLimits()
+	{
+		for(int i = 0; i < gameStageDataObject.dictionaryStageSectorEvents.Count; i++)
+		{
+			StageSectorEvent stageSectorEvent = gameStageDataObject.IsStageSectorEventCleared(i);
+			if(null != stageSectorEvent)
+			{
+				fPositionLimitMin = stageSectorEvent.positionBegin;
+				fPositionLimitMax = stageSectorEvent.positionEnd;
+				return;
+			}
+		}
+	}
+
+	// Returns false while the group waits: not in the stage, already in, or its boss entry playing.
+	private bool BringInMonsterGroup(int groupNumber)
+	{
+		if(false == gameStageDataObject.dictionaryMonsterGroupObjects.ContainsKey(groupNumber))
+			return false;
+
+		MonsterGroupObject monsterGroup = gameStageDataObject.IsMonsterGroupObjectUsed(groupNumber);
+		if(null == monsterGroup)
+			return false;
+
+		foreach(int key in monsterGroup.listMonsters)
+		{
+			MonsterObject monsterObject = gameStageDataObject.dictionaryMonsterObjects[key];
+			if(1 == monsterObject.nBoss && false == bBossScenePlayed)
+			{
+				bBossScenePlayed = true;
+				RunBossScene(monsterObject);
+				return false;
+			}
+		}
+
+		monsterGroup.bAlreadyUsed = true;
+
+		List<GameObject> listUnvisible = CharacterManager.GetSharedInstance().GetUnvisibleMonsterList();
+		foreach(GameObject monster in listUnvisible.ToArray())
+		{
+			if(groupNumber == monster.GetComponent<EnemyObject>().GetGroupNumber())
+			{
+				listUnvisible.Remove(monster);
+				monster.GetComponent<EnemyObject>().ActivateMonster();
+			}
+		}
+
+		return true;
+	}
+
+	// The heroes leave the screen while a stand-in of the boss takes the boss camera; GameUIManager's
+	// SkipBossScene brings them back and runs the checks again, which then let the group in.
+	private void RunBossScene(MonsterObject monsterObject)
+	{
+		GameObject boss = new GameObject(monsterObject.stringName);
+		boss.transform.position = monsterObject.position;
+
+		CharacterManager.GetSharedInstance().GetPlayerGameObject().SetActive(false);
+		CharacterManager.GetSharedInstance().GetAngelFirstGameObject().SetActive(false);
+		CharacterManager.GetSharedInstance().GetAngelSecondGameObject().SetActive(false);
+
+		GameUIManager.GetSharedInstance().RunBossCamera(boss, monsterObject.stringName, monsterObject.stringName, monsterObject.nType);
+	}
+
+	private bool IsMonsterLeft(int groupNumber)
+	{
+		List<GameObject> listMonsters = new List<GameObject>(CharacterManager.GetSharedInstance().GetListOfMonsters());
+		listMonsters.AddRange(CharacterManager.GetSharedInstance().GetUnvisibleMonsterList());
+
+		foreach(GameObject monster in listMonsters)
+		{
+			if(groupNumber < 0 || groupNumber == monster.GetComponent<EnemyObject>().GetGroupNumber())
+				return true;
+		}
+
+		return false;
 	}
 
 	public bool GetPauseState()
@@ -60,65 +181,104 @@ public class GameStageManager : MonoBehaviour {
 
 	public void PauseGame(bool pause)
 	{
+		Time.timeScale = pause ? 0.0f : fLastTimeScale;
 	}
 
 	public void ContinueGame()
 	{
+		GameUIManager.GetSharedInstance().PlayerResurrection();
+		CharacterManager.GetSharedInstance().ContinueGame();
 	}
 
 	public float GetPositionLimitMax()
 	{
-		return 0;
+		return fPositionLimitMax;
 	}
 
 	public float GetPositionLimitMin()
 	{
-		return 0;
+		return fPositionLimitMin;
 	}
 
 	public float GetPositionLimitCurrentMin()
 	{
-		return 0;
+		return fPositionLimitCurrentMin;
 	}
 
 	public void UpdateMinimumPosition()
 	{
+		fPositionLimitCurrentMin = fPositionLimitMin;
 	}
 
 	public void CheckCharacterPositionEvent()
 	{
+		float x = CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position.x;
+
+		foreach(int groupNumber in new List<int>(gameStageDataObject.dictionaryCharacterEventPositions.Keys))
+		{
+			CharacterEventPosition characterEventPosition = gameStageDataObject.IsCharacterEventPositionUsed(groupNumber);
+			if(null != characterEventPosition && characterEventPosition.position.x <= x && BringInMonsterGroup(groupNumber))
+			{
+				characterEventPosition.bAlreadyUsed = true;
+			}
+		}
 	}
 
 	public void CheckSectorEvent(int groupNumber)
 	{
+		if(bStageCleared || IsMonsterLeft(groupNumber))
+			return;
+
+		for(int i = 0; i < gameStageDataObject.dictionaryStageSectorEvents.Count; i++)
+		{
+			StageSectorEvent stageSectorEvent = gameStageDataObject.IsStageSectorEventCleared(i);
+			if(null != stageSectorEvent && groupNumber == stageSectorEvent.nClearGroup)
+			{
+				stageSectorEvent.bCleared = true;
+			}
+		}
+		SetPositionLimits();
+
+		if(false == gameStageDataObject.dictionaryCharacterEventPositions.ContainsKey(groupNumber + 1))
+		{
+			BringInMonsterGroup(groupNumber + 1);
+		}
+
+		if(false == IsMonsterLeft(-1))
+		{
+			bStageCleared = true;
+			GameUIManager.GetSharedInstance().ProcessStageClear();
+		}
 	}
 
 	public int GetAddingBlackSoulInGame()
 	{
-		return 0;
+		return nAddingBlackSoulInGame;
 	}
 
 	public void SetAddingBlackSoulInGame(int count)
 	{
+		nAddingBlackSoulInGame = 0 == count ? 0 : nAddingBlackSoulInGame + count;
 	}
 
 	public DateTime GetGameStartTime()
 	{
-		return DateTime.MinValue;
+		return dateGameStart;
 	}
 
 	public string GetRemainGameTimeStr()
 	{
-		return string.Empty;
+		int remain = Math.Max(0, (int)(Constants.TIME_LIMIT_MODE_TIME_ATTACK - dPlayingTime));
+		return (remain / 60) + ":" + (remain % 60).ToString("00");
 	}
 
 	public int GetIntegerPlayingTime()
 	{
-		return 0;
+		return (int)dPlayingTime;
 	}
 
 	public double GetDoublePlayingTime()
 	{
-		return 0;
+		return dPlayingTime;
 	}
 }

@@ -499,6 +499,7 @@ public class GameUIManager : MonoBehaviour
 		UIEventListener.Get(_skillTwoButton.gameObject).onClick += ProcessSkillTwoButton;
 		UIEventListener.Get(_skillThreeButton.gameObject).onClick += ProcessSkillThreeButton;
 		UIEventListener.Get(_potionButton.gameObject).onClick += ProcessPotionButton;
+		UIEventListener.Get(_bossTweenObject.transform.FindChild("ButtonSkip").gameObject).onPress += ButtonSkipPressed;
 		#endregion
 		
 		// The difficulty enum is stored as its int value.

@@ -154,7 +154,7 @@ public class Kerberos : EnemyObject
 			if ((int)(monsterInformation.listAttacks.Count) == nNumberOfShootingOnlyTypeAttack)
 				fMaxAttackRange = rangeAttackFireball.max;
 			else
-				fMaxAttackRange = rangeAttackMelee.max;
+				fMaxAttackRange = rangeFindTarget.max;
 
 			Vector3 distanceFromPlayer = playerObject.gameObject.transform.position - gameObject.transform.position;
 			if (distanceFromPlayer.magnitude < fMaxAttackRange)

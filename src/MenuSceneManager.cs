@@ -1131,15 +1131,16 @@ public class MenuSceneManager : MonoBehaviour
 						}
 						
 					}
-					// The index range sets the currency: 0–22 gives gold, 23–48 gives black soul,
-					// and 49 or above gives red soul. In every case the amount is adReward at the
-					// same index. For example, if the first entry at or above the roll sits at
-					// index 30, the player receives adReward[30] black souls.
-					if(presentIndex < 23)   // 골드
+					// The index range sets the currency, following adReward's three runs: 0–21
+					// gives gold, 22–47 gives black soul, and 48 or above gives red soul. In every
+					// case the amount is adReward at the same index. For example, if the first entry
+					// at or above the roll sits at index 30, the player receives adReward[30] black
+					// souls.
+					if(presentIndex < 22)   // 골드
 					{
 						popupType = PopupManager.PopupType.PresentGold;
 						GameInformationStorage.GetSharedInstance().AddGold(Constants.adReward[presentIndex]);
-					}else if(presentIndex < 49)   //블랙블러드
+					}else if(presentIndex < 48)   //블랙블러드
 					{
 						popupType = PopupManager.PopupType.PresentBlackSoul;
 						GameInformationStorage.GetSharedInstance().AddBlackSoul(Constants.adReward[presentIndex]);

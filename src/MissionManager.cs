@@ -120,22 +120,21 @@ public class MissionManager : MonoBehaviour
 			{
 				this.currentMission.EasyProgress += enchantCount;
 				
-				// Serialises the three tiers in the layout InitMissionData reads. The reward field
-				// of every tier is written as 0 here and is not taken from the AlreadyReward
-				// flags.
+				// Serialises the three tiers in the layout InitMissionData reads, keeping each
+				// tier's reward flag.
 				tempString.Remove(0, tempString.Length);
 				tempString.Append(this.currentMission.EasyIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.EasyProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.EasyAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.NormalIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.NormalProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.NormalAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.HardIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.HardProgress.ToString());
-				tempString.Append(",0");
+				tempString.Append(this.currentMission.HardAlreadyReward ? ",1" : ",0");
 				
 				// Persists the new string so the next InitMissionData sees this progress.
 				DefineManager.Instance().SetDefine(DefineType.MissionData, tempString.ToString());
@@ -159,15 +158,15 @@ public class MissionManager : MonoBehaviour
 				tempString.Append(this.currentMission.EasyIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.EasyProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.EasyAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.NormalIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.NormalProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.NormalAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.HardIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.HardProgress.ToString());
-				tempString.Append(",0");
+				tempString.Append(this.currentMission.HardAlreadyReward ? ",1" : ",0");
 				
 				DefineManager.Instance().SetDefine(DefineType.MissionData, tempString.ToString());
 			}
@@ -190,15 +189,15 @@ public class MissionManager : MonoBehaviour
 				tempString.Append(this.currentMission.EasyIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.EasyProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.EasyAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.NormalIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.NormalProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.NormalAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.HardIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.HardProgress.ToString());
-				tempString.Append(",0");
+				tempString.Append(this.currentMission.HardAlreadyReward ? ",1" : ",0");
 				
 				DefineManager.Instance().SetDefine(DefineType.MissionData, tempString.ToString());
 			}
@@ -221,15 +220,15 @@ public class MissionManager : MonoBehaviour
 				tempString.Append(this.currentMission.EasyIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.EasyProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.EasyAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.NormalIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.NormalProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.NormalAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.HardIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.HardProgress.ToString());
-				tempString.Append(",0");
+				tempString.Append(this.currentMission.HardAlreadyReward ? ",1" : ",0");
 				
 				DefineManager.Instance().SetDefine(DefineType.MissionData, tempString.ToString());
 			}
@@ -252,15 +251,15 @@ public class MissionManager : MonoBehaviour
 				tempString.Append(this.currentMission.EasyIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.EasyProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.EasyAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.NormalIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.NormalProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.NormalAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.HardIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.HardProgress.ToString());
-				tempString.Append(",0");
+				tempString.Append(this.currentMission.HardAlreadyReward ? ",1" : ",0");
 				
 				DefineManager.Instance().SetDefine(DefineType.MissionData, tempString.ToString());
 			}
@@ -283,15 +282,15 @@ public class MissionManager : MonoBehaviour
 				tempString.Append(this.currentMission.EasyIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.EasyProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.EasyAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.NormalIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.NormalProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.NormalAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.HardIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.HardProgress.ToString());
-				tempString.Append(",0");
+				tempString.Append(this.currentMission.HardAlreadyReward ? ",1" : ",0");
 				
 				DefineManager.Instance().SetDefine(DefineType.MissionData, tempString.ToString());
 			}
@@ -319,15 +318,15 @@ public class MissionManager : MonoBehaviour
 				tempString.Append(this.currentMission.EasyIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.EasyProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.EasyAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.NormalIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.NormalProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.NormalAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.HardIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.HardProgress.ToString());
-				tempString.Append(",0");
+				tempString.Append(this.currentMission.HardAlreadyReward ? ",1" : ",0");
 				
 				DefineManager.Instance().SetDefine(DefineType.MissionData, tempString.ToString());	
 			}
@@ -342,15 +341,15 @@ public class MissionManager : MonoBehaviour
 				tempString.Append(this.currentMission.EasyIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.EasyProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.EasyAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.NormalIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.NormalProgress.ToString());
-				tempString.Append(",0,");
+				tempString.Append(this.currentMission.NormalAlreadyReward ? ",1," : ",0,");
 				tempString.Append(this.currentMission.HardIndex.ToString());
 				tempString.Append(",");
 				tempString.Append(this.currentMission.HardProgress.ToString());
-				tempString.Append(",0");
+				tempString.Append(this.currentMission.HardAlreadyReward ? ",1" : ",0");
 				
 				DefineManager.Instance().SetDefine(DefineType.MissionData, tempString.ToString());	
 			}			
@@ -448,15 +447,15 @@ public class MissionManager : MonoBehaviour
 			tempString.Append(this.currentMission.EasyIndex.ToString());
 			tempString.Append(",");
 			tempString.Append(this.currentMission.EasyProgress.ToString());
-			tempString.Append(",0,");
+			tempString.Append(this.currentMission.EasyAlreadyReward ? ",1," : ",0,");
 			tempString.Append(this.currentMission.NormalIndex.ToString());
 			tempString.Append(",");
 			tempString.Append(this.currentMission.NormalProgress.ToString());
-			tempString.Append(",0,");
+			tempString.Append(this.currentMission.NormalAlreadyReward ? ",1," : ",0,");
 			tempString.Append(this.currentMission.HardIndex.ToString());
 			tempString.Append(",");
 			tempString.Append(this.currentMission.HardProgress.ToString());
-			tempString.Append(",0");
+			tempString.Append(this.currentMission.HardAlreadyReward ? ",1" : ",0");
 			
 			DefineManager.Instance().SetDefine(DefineType.MissionData, tempString.ToString());
 		}

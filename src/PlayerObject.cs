@@ -1374,7 +1374,7 @@ public class PlayerObject : MonoBehaviour
 							fSlidingAttackDistanceAlreadyMovedX	+= moveX;
 						}
 						
-						if (fSlidingAttackDistanceZ != fSlidingAttackDistanceAlreadyMovedZ)
+						if (Mathf.Abs(fSlidingAttackDistanceZ) > Mathf.Abs(fSlidingAttackDistanceAlreadyMovedZ))
 						{
 							moveZ	= (fSlidingAttackDistanceZ * currentRatio - fSlidingAttackDistanceAlreadyMovedZ);
 							

@@ -1,5 +1,9 @@
 using UnityEngine;
 
+/// <summary>
+/// Today's three missions (0 easy, 1 normal, 2 hard) as the game sees them: the record kept by
+/// MissionManager, checked against the "complete" target of the mission table.
+/// </summary>
 public class TodayMissionManager : MonoBehaviour
 {
 	private static TodayMissionManager sharedInstance = null;
@@ -19,19 +23,25 @@ public class TodayMissionManager : MonoBehaviour
 
 	public bool GetIsClearTodayMission(int index)
 	{
-		return false;
+		MissionData mission = MissionManager.Instance().GetMissionData();
+		int[] missionIndex = { mission.EasyIndex, mission.NormalIndex, mission.HardIndex };
+		int[] progress = { mission.EasyProgress, mission.NormalProgress, mission.HardProgress };
+		return progress[index] >= int.Parse(ScriptManager.Instance.GetMissionDictionary(missionIndex[index])["complete"]);
 	}
 
 	public bool GetIsRewardTodayMission(int index)
 	{
-		return false;
+		MissionData mission = MissionManager.Instance().GetMissionData();
+		return new bool[] { mission.EasyAlreadyReward, mission.NormalAlreadyReward, mission.HardAlreadyReward }[index];
 	}
 
 	public void SetStageClearMissionInfo()
 	{
+		MissionManager.Instance().ClearStage();
 	}
 
 	public void SetGettingBlackSoulMissionInfo(int blackSoul)
 	{
+		MissionManager.Instance().GetBlackSoul(blackSoul);
 	}
 }

@@ -113,6 +113,11 @@ public class UIEffect : MonoBehaviour
     private GameInformationStorage _gis;
     private CharacterInformation _characterInfo;
 
+    private void Awake()
+    {
+        _sharedInstance = this;
+    }
+
     private void Start()
     {
         // Runs on every start, so the isFirstUser value read in SetEffectStageTab is the one

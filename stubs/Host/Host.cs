@@ -22,7 +22,33 @@ public static class Host
 		["Title"] = () => GameObject.Find("UI Root/Camera/Anchor").AddComponent<TitleSceneManager>(),
 		["Loading"] = () => GameObject.Find("UI Root/Camera/Anchor").AddComponent<LoadingSceneManager>(),
 		["Prologue"] = () => GameObject.Find("UI Root/Camera/Anchor").AddComponent<PrologueSceneManager>(),
-		["Menu"] = () => GameObject.Find("UI Root/Camera/Anchor").AddComponent<MenuSceneManager>(),
+		["Menu"] = () =>
+		{
+			Transform anchor = GameObject.Find("UI Root/Camera/Anchor").transform;
+			anchor.Find("Progress").gameObject.SetActive(false);
+			anchor.Find("PanelMain/CenterAnchor/GameModeSelect").gameObject.SetActive(false);
+			anchor.Find("UIEffect").gameObject.AddComponent<UIEffect>();
+			anchor.gameObject.AddComponent<MenuSceneManager>();
+			// The scene leaves empty the panel fields that Start fills: drop the blanks made for them.
+			foreach (Transform t in anchor.Cast<Transform>().Where(t => t.name.StartsWith("_") && t.name != "_effectCamera" && t.name != "_googleAnalytics").ToArray())
+			{
+				t.gameObject.SetActive(false);
+				UnityEngine.Object.Destroy(t.gameObject);
+			}
+		},
+		["Game"] = () =>
+		{
+			GameObject managers = GameObject.Find("Managers");
+			foreach (Type t in new[] { typeof(GameStageManager), typeof(CharacterManager), typeof(EffectManager), typeof(FireballManager), typeof(CameraManager) })
+				managers.AddComponent(t);
+			GameObject.Find("BossCamera").AddComponent<BossSceneAnimSoundAdder>();
+			GameObject uiRoot = GameObject.Find("UI Root");
+			foreach (string bar in new[] { "MonsterHP", "MonsterHPMidBoss", "MonsterHPBoss" })
+				uiRoot.transform.Find("Camera/Anchor/PanelMain/CenterAnchor/" + bar).gameObject.SetActive(false);
+			uiRoot.AddComponent<GameUIManager>();
+			uiRoot.AddComponent<DamageLabelManager>();
+		},
+		["ClearBonus"] = () => GameObject.Find("UI Root/Camera/Anchor").AddComponent<ClearBonusSceneManager>(),
 	};
 
 	public static void Start()

@@ -1,0 +1,161 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GameStageTests : GameTest
+{
+	static GameInformationStorage GIS { get { return GameInformationStorage.GetSharedInstance(); } }
+
+	// Starts the program past the prologue and tutorial, then picks a dungeon and loads the Game scene
+	// through Loading, as the menu's start button does.
+	void EnterDungeon(int stage, int index)
+	{
+		DefineManager.Instance().SetDefine(DefineType.Prologue, "clear");
+		DefineManager.Instance().SetDefine(DefineType.PlayTutorial, 3);
+		Host.Start();
+		Host.Wait(8);
+		GIS.SetGameType(Constants.GAME_TYPE.STAGEGAME);
+		GIS.SetSelectedDungeonType(DungeonType.Easy);
+		GIS.SetSelectedDungeonStage(stage);
+		GIS.SetSelectedDungeonIndex(index);
+		GIS.ReloadData();
+		SceneManager.Instance._nextScene = SceneManager.SceneType.SCENE_GAME;
+		SceneManager.Instance.LoadScene(SceneManager.SceneType.SCENE_LOAD);
+		Host.Wait(4);
+		Assert.Equal("Game", Application.loadedLevelName);
+	}
+
+	static List<EnemyObject> Monsters(bool active)
+	{
+		return CharacterManager.GetSharedInstance().GetListOfMonsters().Select(m => m.GetComponent<EnemyObject>())
+			.Where(e => e.gameObject.activeSelf == active && !e.IsDead()).ToList();
+	}
+
+	// Every monster on the field dies through the game's own death path (souls, counter, group checks).
+	static void KillShownMonsters(float wait = 5)
+	{
+		foreach (EnemyObject enemy in Monsters(true)) enemy.Suicide();
+		Host.Wait(wait);
+	}
+
+	[Fact]
+	public void EnteringADungeonShowsTitleHeroesMonstersAndCounters()
+	{
+		EnterDungeon(0, 0);
+		Host.Wait(1);
+		Assert.Contains("label UI Root/Camera/Anchor/PanelStageTitle(Clone)/TitleObject/Label (Sub_Title): 1 F", Show());
+		Assert.True(CharacterManager.GetSharedInstance().GetPlayerGameObject().activeInHierarchy);
+		Assert.Equal(new[] { "Imp", "Imp" }, Monsters(true).Select(e => e.GetCharacterName()));
+		Assert.Equal(2, Monsters(false).Count);
+		Host.Wait(3);
+		string screen = Show();
+		Assert.Contains("MonsterCount_Label: 0 / 4", screen);
+		Assert.Contains("SpriteHP1", screen);
+		Assert.DoesNotContain("PanelStageTitle", screen);
+		Monsters(true)[0].Suicide();
+		Host.Wait(3);
+		int firstKill = GameStageManager.GetSharedInstance().GetAddingBlackSoulInGame();
+		Assert.True(firstKill > 0);
+		KillShownMonsters(3);
+		Assert.Equal(2 * firstKill, GameStageManager.GetSharedInstance().GetAddingBlackSoulInGame());
+		screen = Show();
+		Assert.Contains("LabelSoul: " + ((GIS.GetBlackSoul() ^ Constants.davinci) + 2 * firstKill).ToString("n0"), screen);
+		Assert.Contains("MonsterCount_Label: 2/4", screen);
+		Assert.DoesNotContain("Exception", Errors.ToString());
+	}
+
+	[Fact]
+	public void BossEntryPlaysTheBossCameraAndCanBeSkipped()
+	{
+		EnterDungeon(0, 8);
+		KillShownMonsters();
+		KillShownMonsters();
+		GameObject bossCamera = GameUIManager.GetSharedInstance().GetBossCameraObject();
+		Assert.True(bossCamera.activeSelf);
+		Assert.Equal("Kerberos", bossCamera.transform.parent.name);
+		Assert.False(CharacterManager.GetSharedInstance().GetPlayerGameObject().activeSelf);
+		Assert.Contains("Label (Boss_Title): Kerberos", Show());
+		Assert.Empty(Monsters(true));
+
+		Assert.Null(Host.Press("ButtonSkip"));
+		Assert.False(bossCamera.activeSelf);
+		Assert.True(CharacterManager.GetSharedInstance().GetPlayerGameObject().activeSelf);
+		Assert.Equal("Kerberos", Monsters(true).Single().GetCharacterName());
+		Assert.DoesNotContain("Boss_Title", Show());
+		Assert.DoesNotContain("Exception", Errors.ToString());
+	}
+
+	[Fact]
+	public void ClearingTheStageShowsResultsBanksSoulsAndOpensTheNextDungeon()
+	{
+		EnterDungeon(0, 0);
+		int souls = GIS.GetBlackSoul() ^ Constants.davinci;
+		KillShownMonsters();
+		KillShownMonsters();
+		int gained = GameStageManager.GetSharedInstance().GetAddingBlackSoulInGame();
+		Assert.True(gained > 0);
+		Host.Wait(20);
+		string screen = Show();
+		Assert.Contains("Label (GetBlackSoulCount): [f0ebdc]" + gained, screen);
+		Assert.Contains("Label (DamagedCount): [eb3213]0", screen);
+		Assert.Contains("Sprite (Ui_Grade): Ui_GradeSSS", screen);
+
+		Assert.Null(Host.Click("PanelStageResult(Clone)/ButtonNext"));
+		Assert.Equal(souls + gained, GIS.GetBlackSoul() ^ Constants.davinci);
+		Assert.Equal("2", DefineManager.Instance().GetDefine(DefineType.Dungeon_Easy));
+		Assert.Equal("ClearBonus", Application.loadedLevelName);
+		Host.Wait(1);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Host.Wait(4);
+		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Equal("", Run("click PanelMain/RightAnchor/Button (next)", "click Button (Easy)"));
+		Assert.Null(Host.Click("PanelDungeonSelect(Clone)/Button (Floor1)"));
+		Assert.Equal("disabled: PanelDungeonSelect(Clone)/Button (Floor2)", Host.Click("PanelDungeonSelect(Clone)/Button (Floor2)"));
+		Assert.DoesNotContain("Exception", Errors.ToString());
+	}
+
+	[Fact]
+	public void SectorsHoldTheHeroUntilClearedAndAPositionEventBringsTheNextGroup()
+	{
+		EnterDungeon(0, 1);
+		Transform hero = CharacterManager.GetSharedInstance().GetPlayerGameObject().transform;
+		Run("press Button Move", "drag Button Move 40 0", "wait 8", "release Button Move");
+		Assert.Equal(24f, hero.position.x, 2);
+
+		KillShownMonsters();
+		Assert.Empty(Monsters(true));
+		Assert.Equal(2, Monsters(false).Count);
+		Assert.Equal(24f, GameStageManager.GetSharedInstance().GetPositionLimitMin());
+		Assert.Equal(66f, GameStageManager.GetSharedInstance().GetPositionLimitMax());
+
+		Run("press Button Move", "drag Button Move 40 0", "wait 3", "release Button Move");
+		Assert.True(hero.position.x >= 30f);
+		Assert.Equal(2, Monsters(true).Count);
+		Assert.DoesNotContain("Exception", Errors.ToString());
+	}
+
+	[Fact]
+	public void PauseStopsTheClockAndLeavingThePausedGameRestoresTime()
+	{
+		EnterDungeon(0, 0);
+		GameStageManager stage = GameStageManager.GetSharedInstance();
+		Run("key Escape");
+		Assert.True(stage.GetPauseState());
+		Assert.Equal(0f, Time.timeScale);
+		double playing = stage.GetDoublePlayingTime();
+		Host.Wait(2);
+		Assert.Equal(playing, stage.GetDoublePlayingTime());
+
+		Run("key Escape", "wait 1");
+		Assert.False(stage.GetPauseState());
+		Assert.True(stage.GetDoublePlayingTime() > playing);
+
+		Run("key Escape");
+		Assert.Null(Host.Click("PanelAddPopup/Button (quit)"));
+		Assert.Equal(1f, Time.timeScale);
+		Host.Wait(5);
+		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.DoesNotContain("Exception", Errors.ToString());
+	}
+}
