@@ -3,7 +3,8 @@
  * movement and the monster count. One per battle scene, stored in Awake (null until then).
  * Start makes both heroes from GameInformationStorage ("Player1" is the chosen character, "Player2"
  * the other, hidden until a swap) and every monster of the stage data, hidden in the unvisible list
- * until GameStageManager activates its group. Live monsters stay in the monster list until they die.
+ * until GameStageManager activates its group. Live monsters stay in the monster list until they die;
+ * each death is counted by grade, and in time attack the field is filled up again.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -68,25 +69,31 @@ public class CharacterManager : MonoBehaviour {
 
 		foreach(KeyValuePair<int, MonsterObject> pair in stageData.dictionaryMonsterObjects)
 		{
-			MonsterObject monsterObject = pair.Value;
-			GameObject go = Instantiate(Resources.Load("Prefebs/4_Monster/" + monsterObject.stringName), monsterObject.position, Quaternion.identity) as GameObject;
-			go.AddComponent<AnimSoundEventListener>();
-			EnemyObject enemy = go.GetComponent<EnemyObject>();
-			enemy.InitCharacterWithID(pair.Key);
-			enemy.SetCharacterName(monsterObject.stringName);
-			enemy.SetInfoAndLevel(GIS.GetMonsterInformationWithName(monsterObject.stringName), monsterObject.fLevel, monsterObject.nType, monsterObject.bCaptureMonster);
-			enemy.SetGroupNumber(monsterObject.nGroupNumber);
-			enemy.SetSpawnPosition(monsterObject.position);
-			enemy.SetSpawnTime(monsterObject.fTime);
-			enemy.nSpawnEffect = monsterObject.nSpawnEffect;
-			enemy.fSpawnEffectTime = monsterObject.fSpawnEffectTime;
-			enemy.nDeathEffect = monsterObject.nDeathEffect;
-			enemy.fDeathEffectTime = monsterObject.fDeathEffectTime;
-			go.SetActive(false);
-
-			listMonsters.Add(go);
-			listUnvisibleMonsters.Add(go);
+			MakeMonster(pair.Key, pair.Value, pair.Value.position);
 		}
+	}
+
+	// A hidden monster of the stage data, in both lists until its group comes in.
+	private EnemyObject MakeMonster(int key, MonsterObject monsterObject, Vector3 position)
+	{
+		GameObject go = Instantiate(Resources.Load("Prefebs/4_Monster/" + monsterObject.stringName), position, Quaternion.identity) as GameObject;
+		go.AddComponent<AnimSoundEventListener>();
+		EnemyObject enemy = go.GetComponent<EnemyObject>();
+		enemy.InitCharacterWithID(key);
+		enemy.SetCharacterName(monsterObject.stringName);
+		enemy.SetInfoAndLevel(GameInformationStorage.GetSharedInstance().GetMonsterInformationWithName(monsterObject.stringName), monsterObject.fLevel, monsterObject.nType, monsterObject.bCaptureMonster);
+		enemy.SetGroupNumber(monsterObject.nGroupNumber);
+		enemy.SetSpawnPosition(position);
+		enemy.SetSpawnTime(monsterObject.fTime);
+		enemy.nSpawnEffect = monsterObject.nSpawnEffect;
+		enemy.fSpawnEffectTime = monsterObject.fSpawnEffectTime;
+		enemy.nDeathEffect = monsterObject.nDeathEffect;
+		enemy.fDeathEffectTime = monsterObject.fDeathEffectTime;
+		go.SetActive(false);
+
+		listMonsters.Add(go);
+		listUnvisibleMonsters.Add(go);
+		return enemy;
 	}
 
 	void Update()
@@ -137,12 +144,9 @@ public class CharacterManager : MonoBehaviour {
 		angels[nCurrentPlayer].SetActive(true);
 	}
 
-	// Ends a pause (the pause popup's play) and revives a dead hero (continue).
+	// Ends a pause (the pause popup's play).
 	public void ContinueGame()
 	{
-		if(GetPlayerObject().IsDead())
-			GetPlayerObject().ReviveCharacter();
-
 		GameStageManager.GetSharedInstance().SetPauseState(false);
 		GameStageManager.GetSharedInstance().PauseGame(false);
 	}
@@ -246,8 +250,28 @@ public class CharacterManager : MonoBehaviour {
 		listMonsters.Remove(enemy.gameObject);
 		listUnvisibleMonsters.Remove(enemy.gameObject);
 		nLastKilledMonsterGroup = groupNumber;
+		GameInformationStorage.GetSharedInstance().IncreaseNumberOfMonstersKilled(enemy.GetMonsterType());
+
+		if(Constants.GAME_TYPE.TIMEATTACK == GameInformationStorage.GetSharedInstance().GetGameType())
+			RegenMonsters(enemy.GetCharacterID());
 
 		GameStageManager.GetSharedInstance().CheckSectorEvent(groupNumber);
+	}
+
+	// Time attack: the fallen kind comes back at the time-attack positions until the field is full again.
+	// Each comes in as a new entry of the stage data, so entries less live monsters count the kills.
+	private void RegenMonsters(int key)
+	{
+		GameStageDataObject stageData = GameStageManager.GetSharedInstance().GetGameStageDataObject();
+		List<CharacterRegenPositionAtTimeAttack> positions = new List<CharacterRegenPositionAtTimeAttack>(stageData.GetTimeAttackMonsterPositionDictionary().Values);
+		while(listMonsters.Count < Constants.MAX_NUM_OF_MONSTERS_TIME_ATTACK)
+		{
+			int newKey = stageData.dictionaryMonsterObjects.Count;
+			stageData.dictionaryMonsterObjects.Add(newKey, stageData.dictionaryMonsterObjects[key]);
+			EnemyObject enemy = MakeMonster(newKey, stageData.dictionaryMonsterObjects[key], positions[Random.Range(0, positions.Count)].position);
+			listUnvisibleMonsters.Remove(enemy.gameObject);
+			enemy.ActivateMonster();
+		}
 	}
 
 	public int GetLastKilledMonsterBeforeBossScene()

@@ -1013,6 +1013,10 @@ public class EnemyObject : MonoBehaviour {
                 EffectManager.GetSharedInstance().CreateBlackSoul(this.gameObject.transform.position);
                 CharacterManager.GetSharedInstance().MonsterIsDead( this, nGroupNumber  );
                 MissionManager.Instance().KillMonster(this.name);
+                GameInformationStorage GIS = GameInformationStorage.GetSharedInstance();
+                EvolveWeaponInformation evolve = GIS.GetCurrentCharacterType() == CharacterType.AMOS ? GIS.GetAmosEvolveWeaponInfo(GIS.GetCurrentCharacterEquipmenetWeapon()) : GIS.GetAndraEvolveWeaponInfo(GIS.GetCurrentCharacterEquipmenetWeapon());
+                if (evolve.targetMonster == stringName && (evolve.missionType == Constants.MISSION_TYPE.COMMON_STAGE_MONSTER_KILL || evolve.missionType - Constants.MISSION_TYPE.EASY_STAGE_MONSTER_KILL == (int)GIS.GetStageDifficulty()))
+                    GIS.SetEvolveMonsterKillAtOneStage((int)GIS.GetCurrentCharacterType());
             }
         }
     }

@@ -40,6 +40,7 @@ public class GameModeResultManager : MonoBehaviour
 	
 	public void Open(bool isDead)
 	{
+		GameInformationStorage.GetSharedInstance().SetGameTime(GameStageManager.GetSharedInstance().GetIntegerPlayingTime());
 		this.gameObject.SetActive(true);
 		
 		this.SetLanguage();

@@ -4,7 +4,8 @@
  * Groups come in from CharacterManager's unvisible list (taken off it as they come): group 0 at the
  * start, a group with a CharacterEventPosition when the hero reaches it, another when the group
  * before it is wiped out. CharacterManager.MonsterIsDead takes the monster off its lists, then calls
- * CheckSectorEvent(group); the stage is cleared when no monster is left in either list.
+ * CheckSectorEvent(group); the stage is cleared when no monster is left in either list. In wave mode
+ * each group that comes in may start the wave banner; time attack ends at its time limit.
  */
 using System;
 using System.Collections.Generic;
@@ -44,7 +45,20 @@ public class GameStageManager : MonoBehaviour {
 		sharedInstance = this;
 		gameStageDataObject = new GameStageDataObject();
 		gameStageDataObject.Init();
-		gameStageDataObject.LoadStageInformation(GameInformationStorage.GetSharedInstance().GetSelectedDungeonStage() + 1, GameInformationStorage.GetSharedInstance().GetSelectedDungeonIndex() + 1);
+		// Wave mode and time attack play the arena stage 0 (sub-stage 1 and 2); the event dungeon is
+		// stage -2, whose file GameStageDataObject picks.
+		int stage = GameInformationStorage.GetSharedInstance().GetSelectedDungeonStage() + 1;
+		int subStage = GameInformationStorage.GetSharedInstance().GetSelectedDungeonIndex() + 1;
+		if(DefineManager.Instance().GetDefine(DefineType.EventDungeon).ToString() == "true")
+		{
+			stage = subStage = -2;
+		}
+		else if(Constants.GAME_TYPE.STAGEGAME != GameInformationStorage.GetSharedInstance().GetGameType())
+		{
+			stage = 0;
+			subStage = Constants.GAME_TYPE.WAVEGAME == GameInformationStorage.GetSharedInstance().GetGameType() ? 1 : 2;
+		}
+		gameStageDataObject.LoadStageInformation(stage, subStage);
 	}
 
 	void Start()
@@ -53,6 +67,7 @@ public class GameStageManager : MonoBehaviour {
 		GameInformationStorage.GetSharedInstance().SetDamagedCnt(true);
 		GameInformationStorage.GetSharedInstance().SetBestComboCnt(0, true);
 		GameInformationStorage.GetSharedInstance().SetBestDamage(0, true);
+		GameInformationStorage.GetSharedInstance().ResetNumberOfMonstersKilled();
 	}
 
 	void Update()
@@ -66,7 +81,22 @@ public class GameStageManager : MonoBehaviour {
 		if(false == bStageCleared)
 		{
 			dPlayingTime += Time.deltaTime;
+			if(Constants.GAME_TYPE.TIMEATTACK == GameInformationStorage.GetSharedInstance().GetGameType() && Constants.TIME_LIMIT_MODE_TIME_ATTACK <= dPlayingTime)
+				EndTimeAttack();
 		}
+	}
+
+	// At the time limit the monsters freeze where they are and the score shows.
+	private void EndTimeAttack()
+	{
+		bStageCleared = true;
+		GameUIManager.GetSharedInstance().SetIsGameOver(true);
+		foreach(GameObject monster in CharacterManager.GetSharedInstance().GetListOfMonsters())
+		{
+			if(false == monster.GetComponent<EnemyObject>().IsDead())
+				monster.GetComponent<EnemyObject>().SetCharacterStateToDie();
+		}
+		GameUIManager.GetSharedInstance().ProcessStageClear();
 	}
 
 	public GameStageDataObject GetGameStageDataObject()
@@ -117,6 +147,9 @@ public class GameStageManager : MonoBehaviour {
 		}
 
 		monsterGroup.bAlreadyUsed = true;
+		GameInformationStorage.GetSharedInstance().SetLastMonsterGroup(groupNumber);
+		if(Constants.GAME_TYPE.WAVEGAME == GameInformationStorage.GetSharedInstance().GetGameType())
+			GameUIManager.GetSharedInstance().RunWaveInfoAction();
 
 		List<GameObject> listUnvisible = CharacterManager.GetSharedInstance().GetUnvisibleMonsterList();
 		foreach(GameObject monster in listUnvisible.ToArray())
@@ -187,6 +220,7 @@ public class GameStageManager : MonoBehaviour {
 	public void ContinueGame()
 	{
 		GameUIManager.GetSharedInstance().PlayerResurrection();
+		CharacterManager.GetSharedInstance().GetPlayerObject().ReviveCharacter();
 		CharacterManager.GetSharedInstance().ContinueGame();
 	}
 

@@ -500,6 +500,7 @@ public class GameUIManager : MonoBehaviour
 		UIEventListener.Get(_skillThreeButton.gameObject).onClick += ProcessSkillThreeButton;
 		UIEventListener.Get(_potionButton.gameObject).onClick += ProcessPotionButton;
 		UIEventListener.Get(_bossTweenObject.transform.FindChild("ButtonSkip").gameObject).onPress += ButtonSkipPressed;
+		UIEventListener.Get(_tutorialObject).onClick += ProcessTutorialPanel;
 		#endregion
 		
 		// The difficulty enum is stored as its int value.
@@ -529,6 +530,7 @@ public class GameUIManager : MonoBehaviour
 	{
 		Debug.Log("GameUIManager Start");
 		InitSkill();
+		GameInformationStorage.GetSharedInstance().InitEvolveMonsterKillAtOneStage();
 
 		// The face shown is Ui_Character01 for AMOS and Ui_Character02 for any other character
 		// type.
@@ -592,6 +594,21 @@ public class GameUIManager : MonoBehaviour
         StartCoroutine("EndTitleTween");
         
     }
+
+	/// <summary>
+	/// A touch on the tutorial closes it, counts it as seen for the learned skills and starts the title.
+	/// </summary>
+	void ProcessTutorialPanel(GameObject go)
+	{
+		_tutorialObject.SetActive(false);
+		DefineManager.Instance().SetDefine(DefineType.PlayTutorial, (int)DefineManager.Instance().GetDefine(DefineType.PlayTutorial) + 1);
+		for(int i=0; i<3; i++)
+		{
+			if (GameInformationStorage.GetSharedInstance().GetAmosSkillList()[i] > 0) PlayerPrefs.SetString("tutorialSkill_" + (i + 3), "seen");
+			if (GameInformationStorage.GetSharedInstance().GetAndraSkillList()[i] > 0) PlayerPrefs.SetString("tutorialSkill_" + i, "seen");
+		}
+		EndTutorial();
+	}
 
 	/// <summary>
 	/// Timeline: show the panel, wait 0.5 s, slide the title to the centre over 0.5 s, hold, slide
@@ -1737,6 +1754,8 @@ public class GameUIManager : MonoBehaviour
 		}
 		else
 		{
+			PostEvolveMonsterKillMissionProgressToServer();
+			GameInformationStorage.GetSharedInstance().InitEvolveMonsterKillAtOneStage();
 			StartCoroutine("StartClearCoroutine");
 		}
     }
@@ -1857,8 +1876,10 @@ public class GameUIManager : MonoBehaviour
 							}
 						});
 				} else {
-					DefineManager.Instance ().SetDefine (DefineType.SkinsAmosCharacter, Mathf.Min (1000, amosSkinProgress));
-					DefineManager.Instance ().SetDefine (DefineType.SkinsAndraCharacter, Mathf.Min (1000, andraSkinProgress));
+					if (int.Parse (DefineManager.Instance ().GetDefine (DefineType.SkinsAmosCharacter).ToString ()) < 1000)
+						DefineManager.Instance ().SetDefine (DefineType.SkinsAmosCharacter, Mathf.Min (1000, amosSkinProgress));
+					if (int.Parse (DefineManager.Instance ().GetDefine (DefineType.SkinsAndraCharacter).ToString ()) < 1000)
+						DefineManager.Instance ().SetDefine (DefineType.SkinsAndraCharacter, Mathf.Min (1000, andraSkinProgress));
 					this._eventModeResultManager.Open(this.bIsDead, amosSkinProgress, andraSkinProgress);
 				}
 			}
@@ -2363,8 +2384,23 @@ public class GameUIManager : MonoBehaviour
         damagedEffect.SetActive(true);
     }
 
+    /// <summary>
+    /// Hands the stage's kills of each hero's evolve target, or a clear of its target stage, on to
+    /// the evolve progress of that hero's equipped weapon.
+    /// </summary>
     private void PostEvolveMonsterKillMissionProgressToServer()
     {
+		GameInformationStorage GIS = GameInformationStorage.GetSharedInstance();
+		int stage = GIS.GetSelectedDungeonStage() * 9 + GIS.GetSelectedDungeonIndex() + 1;
+		for (int type = 0; type < 2; type++)
+		{
+			EvolveWeaponInformation info = type == 0 ? GIS.GetAmosEvolveWeaponInfo(GIS.GetEuipmenetWeapon(CharacterType.AMOS)) : GIS.GetAndraEvolveWeaponInfo(GIS.GetEuipmenetWeapon(CharacterType.ANDRA));
+			int count = GIS.GetEvolveMonsterKillAtOneStage(type);
+			if (info.nTargetStage == stage && (info.missionType == Constants.MISSION_TYPE.COMMON_STAGE_NUM_CLEAR || info.missionType - Constants.MISSION_TYPE.EASY_STAGE_NUM_CLEAR == (int)GIS.GetStageDifficulty()))
+				count = 1;
+			if (type == 0) GIS.SetAmosEvolveWeaponProgress(info.nWeaponType, info.nMissionProgress + count);
+			else GIS.SetAndraEvolveWeaponProgress(info.nWeaponType, info.nMissionProgress + count);
+		}
     }
 
     /// <summary>

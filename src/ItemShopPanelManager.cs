@@ -119,9 +119,16 @@ public class ItemShopPanelManager : MonoBehaviour
 		_nextButton.gameObject.SetActive(_currentIndex < 9);
 
 		SetEffect();
+		if (_shopType == ItemShopType.Weapon)
+			UIEffect.GetSharedInstance().CheckUserConfirmEquipEffect(_currentIndex, _currentIndex);
+		else
+			UIEffect.GetSharedInstance().CheckUserConfirmAngelEffect(_currentIndex);
 	}
 
-	void SetEffect()
+	/// <summary>
+	/// Hands the owned items, levels and prices to UIEffect and lights the markers of what the balances can buy.
+	/// </summary>
+	public void SetEffect()
 	{
 		Dictionary<int, int> amosWeapons = new Dictionary<int, int>(), andraWeapons = new Dictionary<int, int>(), angels = new Dictionary<int, int>();
 		Dictionary<int, int> skills = new Dictionary<int, int>(), potions = new Dictionary<int, int>();
@@ -147,10 +154,6 @@ public class ItemShopPanelManager : MonoBehaviour
 		}
 		UIEffect.GetSharedInstance().PushDataToUIEffect(GIS.GetCharacterInformation(GIS.GetCurrentCharacterType()), GIS, amosWeapons, andraWeapons, angels, skills, potions, weaponPrices, angelPrices, potionPrices);
 		UIEffect.GetSharedInstance().SetEffectSettingBtn(skillPrices);
-		if (_shopType == ItemShopType.Weapon)
-			UIEffect.GetSharedInstance().CheckUserConfirmEquipEffect(_currentIndex, _currentIndex);
-		else
-			UIEffect.GetSharedInstance().CheckUserConfirmAngelEffect(_currentIndex);
 	}
 
 	public List<int> GetItemList()

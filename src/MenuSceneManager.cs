@@ -436,6 +436,7 @@ public class MenuSceneManager : MonoBehaviour
 		// Must run after every right-anchored panel exists, because ButtonLightOff closes the
 		// skill, shop and skin panels and calls InitCharacter.
 		OpenMenu(MenuType.ItemShop);
+		UIEffect.GetSharedInstance().SetEffectStageTab();
 
 		// Shows exactly one Amos weapon, using the same rule as InitCharacter. When the skin
 		// define equals 2000 the skin object at index 20 is shown. Otherwise the equipped index i
@@ -621,6 +622,7 @@ public class MenuSceneManager : MonoBehaviour
 				
 				_dungeonSeletPanelManager.Close();
 				_dungeonTypePanelManager.Open();
+				UIEffect.GetSharedInstance().SetEffectDungeon();
 				
 				_currentDungeonType = MenuType.Dungeon_Type;
 
@@ -1353,11 +1355,14 @@ public class MenuSceneManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Redraws the currency counters in the top panel. Callers use it after any reward or purchase.
+	/// Redraws the currency counters in the top panel and the markers of what they can buy. Callers
+	/// use it after any reward or purchase.
 	/// </summary>
 	public void RefreshLabel()
 	{
 		_topPanelManager.RefreshGoodsLabel();
+		UIEffect.GetSharedInstance().ResetUIEffect();
+		_itemShopPanelManager.SetEffect();
 	}
 
 	/// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player and its scenes: the scene table (each scene's root objects and scripts;
 // the rest comes from the blank scene) and the text commands that drive the game (wait, click, press,
-// release, drag, key, show, quit).
+// release, drag, key, focus on|off, show, quit).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -27,7 +27,8 @@ public static class Host
 			Transform anchor = GameObject.Find("UI Root/Camera/Anchor").transform;
 			anchor.Find("Progress").gameObject.SetActive(false);
 			anchor.Find("PanelMain/CenterAnchor/GameModeSelect").gameObject.SetActive(false);
-			anchor.Find("UIEffect").gameObject.AddComponent<UIEffect>();
+			// The markers start off; UIEffect lights them.
+			foreach (Transform t in anchor.Find("UIEffect").gameObject.AddComponent<UIEffect>().transform) t.gameObject.SetActive(false);
 			anchor.gameObject.AddComponent<MenuSceneManager>();
 			// The scene leaves empty the panel fields that Start fills: drop the blanks made for them.
 			foreach (Transform t in anchor.Cast<Transform>().Where(t => t.name.StartsWith("_") && t.name != "_effectCamera" && t.name != "_googleAnalytics").ToArray())
@@ -45,7 +46,13 @@ public static class Host
 			GameObject uiRoot = GameObject.Find("UI Root");
 			foreach (string bar in new[] { "MonsterHP", "MonsterHPMidBoss", "MonsterHPBoss" })
 				uiRoot.transform.Find("Camera/Anchor/PanelMain/CenterAnchor/" + bar).gameObject.SetActive(false);
-			uiRoot.AddComponent<GameUIManager>();
+			foreach (string panel in new[] { "PanelTutorial", "PanelModeResult", "PanelEventResult", "PanelModeResult/ButtonModeNext" })
+				uiRoot.transform.Find("Camera/Anchor/" + panel).gameObject.SetActive(false);
+			GameUIManager gui = uiRoot.AddComponent<GameUIManager>();
+			// Inspector links: the tutorial panel is the scene's PanelTutorial; the purchase confirmation starts hidden.
+			UnityEngine.Object.Destroy(gui.panelTutorial.gameObject);
+			gui.panelTutorial = uiRoot.transform.Find("Camera/Anchor/PanelTutorial").GetComponent<UIPanel>();
+			gui.panelInAppConfirm.gameObject.SetActive(false);
 			uiRoot.AddComponent<DamageLabelManager>();
 		},
 		["ClearBonus"] = () => GameObject.Find("UI Root/Camera/Anchor").AddComponent<ClearBonusSceneManager>(),
@@ -81,6 +88,7 @@ public static class Host
 					float.Parse(d[d.Length - 2], CultureInfo.InvariantCulture), float.Parse(d[d.Length - 1], CultureInfo.InvariantCulture));
 				break;
 			case "key": message = Key(arg); break;
+			case "focus": Engine.Focus(arg == "on"); break;
 			case "show": Show(output); break;
 			case "quit": return false;
 			default: message = "unknown command"; break;

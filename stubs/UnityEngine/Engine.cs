@@ -121,6 +121,17 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
+		// The program losing (false) or regaining (true) focus: OnApplicationFocus and OnApplicationPause to the live components.
+		public static void Focus(bool focus)
+		{
+			foreach (Component c in components.Where(Live).ToArray())
+				foreach (string name in new[] { "OnApplicationFocus", "OnApplicationPause" })
+				{
+					MethodInfo m = FindMethod(c.GetType(), name);
+					if (m != null && m.GetParameters().Length == 1) Invoke(c, m, name == "OnApplicationFocus" ? focus : !focus);
+				}
+		}
+
 		public static void RunSeconds(float s)
 		{
 			int n = (int)Math.Round(s * 60);

@@ -158,7 +158,7 @@ public class GameFightTests : GameTest
 	public void MonstersChaseAndHitTheHero()
 	{
 		EnterDungeon();
-		EnemyObject imp = Monster("Imp");
+		EnemyObject imp = Monster("ImpA");
 		float x = imp.GetSpawnPosition().x;
 		Host.Wait(8);
 		Assert.True(imp.transform.position.x < x - 4);
@@ -171,7 +171,7 @@ public class GameFightTests : GameTest
 	public void AFireballFliesToTheHeroAndHurts()
 	{
 		EnterDungeon();
-		EnemyObject nivas = BringIn("Nivas", 8);
+		EnemyObject nivas = BringIn("NivasA", 8);
 		int hp = Hero.GetHP();
 		FireballManager.GetSharedInstance().ShootFireball(0, nivas.transform, Hero.transform.position, 3, 0.5f, 0.15f);
 		Fireball ball = (Fireball)Object.FindObjectOfType(typeof(Fireball));
@@ -208,7 +208,8 @@ public class GameFightTests : GameTest
 	{
 		EnterDungeon(0, 8);
 		int mission = Enumerable.Range(1000, 100).First(i => ScriptManager.Instance.GetMissionDictionary(i).ContainsKey("name") && ScriptManager.Instance.GetMissionDictionary(i)["name"] == "Kerberos");
-		DefineManager.Instance().SetDefine(DefineType.MissionData, mission + ",0,0," + mission + ",0,0," + mission + ",0,0");
+		int impMission = Enumerable.Range(1000, 100).First(i => ScriptManager.Instance.GetMissionDictionary(i).ContainsKey("name") && ScriptManager.Instance.GetMissionDictionary(i)["name"] == "ImpA");
+		DefineManager.Instance().SetDefine(DefineType.MissionData, mission + ",0,0," + impMission + ",0,0," + mission + ",0,0");
 		MissionManager.Instance().InitMissionData();
 		EnemyObject kerberos = BringIn("Kerberos", 3.5f);
 		Hero.SetCharacterStats(100000, Hero.GetHPMax(), 100, 0, 150, 0, 0, 0, 0);
@@ -225,6 +226,10 @@ public class GameFightTests : GameTest
 		Assert.True(soul != null);
 		Run("wait 1");
 		Assert.True(soul == null);
+		Assert.Equal(0, MissionManager.Instance().GetMissionData().NormalProgress);
+		Monster("ImpA").Suicide();
+		Run("wait 3");
+		Assert.Equal(1, MissionManager.Instance().GetMissionData().NormalProgress);
 		AssertNoException();
 	}
 }

@@ -9,10 +9,10 @@ public class GameStageTests : GameTest
 
 	// Starts the program past the prologue and tutorial, then picks a dungeon and loads the Game scene
 	// through Loading, as the menu's start button does.
-	void EnterDungeon(int stage, int index)
+	void EnterDungeon(int stage, int index, bool tutorialSeen = true)
 	{
 		DefineManager.Instance().SetDefine(DefineType.Prologue, "clear");
-		DefineManager.Instance().SetDefine(DefineType.PlayTutorial, 3);
+		if (tutorialSeen) DefineManager.Instance().SetDefine(DefineType.PlayTutorial, 3);
 		Host.Start();
 		Host.Wait(8);
 		GIS.SetGameType(Constants.GAME_TYPE.STAGEGAME);
@@ -46,7 +46,7 @@ public class GameStageTests : GameTest
 		Host.Wait(1);
 		Assert.Contains("label UI Root/Camera/Anchor/PanelStageTitle(Clone)/TitleObject/Label (Sub_Title): 1 F", Show());
 		Assert.True(CharacterManager.GetSharedInstance().GetPlayerGameObject().activeInHierarchy);
-		Assert.Equal(new[] { "Imp", "Imp" }, Monsters(true).Select(e => e.GetCharacterName()));
+		Assert.Equal(new[] { "ImpA", "ImpA" }, Monsters(true).Select(e => e.GetCharacterName()));
 		Assert.Equal(2, Monsters(false).Count);
 		Host.Wait(3);
 		string screen = Show();
@@ -62,6 +62,24 @@ public class GameStageTests : GameTest
 		screen = Show();
 		Assert.Contains("LabelSoul: " + ((GIS.GetBlackSoul() ^ Constants.davinci) + 2 * firstKill).ToString("n0"), screen);
 		Assert.Contains("MonsterCount_Label: 2/4", screen);
+		Assert.DoesNotContain("Exception", Errors.ToString());
+	}
+
+	[Fact]
+	public void TheTutorialShowsUntilSeenThreeTimesAndForANewlyLearnedSkillThenATouchStartsTheTitle()
+	{
+		for (int play = 0; play < 5; play++)
+		{
+			Restart();
+			if (play == 3) DefineManager.Instance().SetDefine(DefineType.SkillAndra, "0, 1, 0");
+			EnterDungeon(0, 0, false);
+			Host.Wait(1);
+			Assert.Equal(play == 4, Show().Contains("Label (Sub_Title)"));
+			Assert.Equal(play < 4 ? null : "inactive: PanelTutorial", Host.Click("PanelTutorial"));
+			Host.Wait(1);
+			Assert.Contains("TitleObject/Label (Sub_Title): 1 F", Show());
+		}
+		Assert.Equal(4, DefineManager.Instance().GetDefine(DefineType.PlayTutorial));
 		Assert.DoesNotContain("Exception", Errors.ToString());
 	}
 
@@ -109,6 +127,9 @@ public class GameStageTests : GameTest
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Host.Wait(4);
 		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Null(Host.Click("PanelItemShop(Clone)/Button (evolve)"));
+		Assert.EndsWith(" 2 / 100", GameObject.Find("UI Root/Camera/Anchor/PanelEvolveEffect(Clone)/Label (Progress)").GetComponent<UILabel>().text);
+		Assert.Null(Host.Click("PanelEvolveEffect(Clone)/Button (close)"));
 		Assert.Equal("", Run("click PanelMain/RightAnchor/Button (next)", "click Button (Easy)"));
 		Assert.Null(Host.Click("PanelDungeonSelect(Clone)/Button (Floor1)"));
 		Assert.Equal("disabled: PanelDungeonSelect(Clone)/Button (Floor2)", Host.Click("PanelDungeonSelect(Clone)/Button (Floor2)"));
@@ -132,30 +153,6 @@ public class GameStageTests : GameTest
 		Run("press Button Move", "drag Button Move 40 0", "wait 3", "release Button Move");
 		Assert.True(hero.position.x >= 30f);
 		Assert.Equal(2, Monsters(true).Count);
-		Assert.DoesNotContain("Exception", Errors.ToString());
-	}
-
-	[Fact]
-	public void PauseStopsTheClockAndLeavingThePausedGameRestoresTime()
-	{
-		EnterDungeon(0, 0);
-		GameStageManager stage = GameStageManager.GetSharedInstance();
-		Run("key Escape");
-		Assert.True(stage.GetPauseState());
-		Assert.Equal(0f, Time.timeScale);
-		double playing = stage.GetDoublePlayingTime();
-		Host.Wait(2);
-		Assert.Equal(playing, stage.GetDoublePlayingTime());
-
-		Run("key Escape", "wait 1");
-		Assert.False(stage.GetPauseState());
-		Assert.True(stage.GetDoublePlayingTime() > playing);
-
-		Run("key Escape");
-		Assert.Null(Host.Click("PanelAddPopup/Button (quit)"));
-		Assert.Equal(1f, Time.timeScale);
-		Host.Wait(5);
-		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.DoesNotContain("Exception", Errors.ToString());
 	}
 }

@@ -265,12 +265,20 @@ public class ShopTests : GameTest
 	[Fact]
 	public void MarkersFollowTheBalanceAsItemsAreViewed()
 	{
-		StartMenu(0, 6000, 0);
+		StartMenu(0, 0, 40);
 		UIEffect effect = UIEffect.GetSharedInstance();
+		Assert.False(effect.eff_EquipTab.activeSelf);
+		Assert.True(effect.eff_StageTab.activeSelf);
+		Click(Anchor + "PanelMain/RightAnchor/PanelTop/Button (Gold)", Goods + "Button_Top/Button (BlackSoul)", Goods + "Item_1", Popup + "ButtonOk");
+		Assert.Equal(15960, BlackSoul);
+		Assert.True(effect.eff_EquipTab.activeSelf);
+		Assert.True(effect.eff_Setting.activeSelf);
 		Click(Shop + "ButtonNextItem");
 		Assert.True(effect.eff_NextItem.activeSelf);
-		Click(Shop + "ButtonNextItem");
+		Click(Shop + "ButtonNextItem", Shop + "ButtonNextItem");
 		Assert.False(effect.eff_NextItem.activeSelf);
 		Assert.False(effect.eff_EquipTab.activeSelf);
+		Click(Anchor + "PanelMain/RightAnchor/Button (next)");
+		Assert.False(effect.eff_StageTab.activeSelf);
 	}
 }
