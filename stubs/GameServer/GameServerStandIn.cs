@@ -17,6 +17,7 @@ namespace GameServer
 		public static int FailGetUserInfo;
 
 		const int CodeAlreadyRegistered = 10;
+		const int CodeNoPotion = 15;
 		const int CodeFailed = 20;
 		const int CodeReceiptRefused = 30;
 
@@ -107,6 +108,11 @@ namespace GameServer
 				if (data.sundries.ContainsKey(2) && data.sundries[2] > 0)
 				{
 					data.sundries[2]--;
+				}
+				else
+				{
+					reply.code = CodeNoPotion;
+					reply.message = "no potion";
 				}
 				break;
 			case ToServer.BuySundries b:

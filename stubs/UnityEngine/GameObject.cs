@@ -104,7 +104,7 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
-				if (f.IsNotSerialized || f.IsInitOnly || f.GetValue(c) != null) continue;
+				if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.GetValue(c) != null) continue;
 				Type t = f.FieldType;
 				object v = null;
 				if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
