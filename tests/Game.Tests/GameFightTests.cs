@@ -2,30 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class GameFightTests : GameTest
+public class GameFightTests : BattleTest
 {
-	static GameInformationStorage GIS { get { return GameInformationStorage.GetSharedInstance(); } }
-	static CharacterManager CM { get { return CharacterManager.GetSharedInstance(); } }
-	static PlayerObject Hero { get { return CM.GetPlayerObject(); } }
-
-	// Past the prologue and tutorial, picks a dungeon and loads the Game scene through Loading, as the menu does.
-	void EnterDungeon(int stage = 0, int index = 0)
-	{
-		DefineManager.Instance().SetDefine(DefineType.Prologue, "clear");
-		DefineManager.Instance().SetDefine(DefineType.PlayTutorial, 3);
-		Host.Start();
-		Host.Wait(8);
-		GIS.SetGameType(Constants.GAME_TYPE.STAGEGAME);
-		GIS.SetSelectedDungeonType(DungeonType.Easy);
-		GIS.SetSelectedDungeonStage(stage);
-		GIS.SetSelectedDungeonIndex(index);
-		GIS.ReloadData();
-		SceneManager.Instance._nextScene = SceneManager.SceneType.SCENE_GAME;
-		SceneManager.Instance.LoadScene(SceneManager.SceneType.SCENE_LOAD);
-		Host.Wait(4);
-		Assert.Equal("Game", Application.loadedLevelName);
-	}
-
 	EnemyObject Monster(string name)
 	{
 		return CM.GetListOfMonsters().Concat(CM.GetUnvisibleMonsterList()).Select(m => m.GetComponent<EnemyObject>()).First(e => e.GetCharacterName() == name);
@@ -40,11 +18,6 @@ public class GameFightTests : GameTest
 		enemy.ActivateMonster();
 		Host.Wait(0.1f);
 		return enemy;
-	}
-
-	void AssertNoException()
-	{
-		Assert.DoesNotContain("Exception", Errors.ToString());
 	}
 
 	[Fact]
@@ -105,7 +78,7 @@ public class GameFightTests : GameTest
 	[Fact]
 	public void SkillsRunAndCoolDownOnTheirButtons()
 	{
-		DefineManager.Instance().SetDefine(DefineType.SkillAmos, "1, 1, 1");
+		SetDefine(DefineType.SkillAmos, "1, 1, 1");
 		EnterDungeon();
 		Assert.Null(Host.Click("skill2"));
 		Assert.Equal("skill_02_1", Hero.GetCurrentPlayerAnimationName());
@@ -143,14 +116,14 @@ public class GameFightTests : GameTest
 	[Fact]
 	public void APotionRefillsHpAndTheCountIsSaved()
 	{
-		DefineManager.Instance().SetDefine(DefineType.Potion, "2, 0, 0, 0, 0, 0, 0, 0, 0, 0");
+		SetDefine(DefineType.Potion, "2, 0, 0, 0, 0, 0, 0, 0, 0, 0");
 		EnterDungeon();
 		Host.Wait(8);
 		Assert.True(Hero.GetHP() < Hero.GetHPMax());
 		Assert.Null(Host.Click("item"));
 		Assert.Equal(Hero.GetHPMax(), Hero.GetHP());
 		Assert.Contains("RightAnchor/item/Label: 1", Show());
-		Assert.StartsWith("1, 0", DefineManager.Instance().GetDefine(DefineType.Potion).ToString());
+		Assert.StartsWith("1, 0", Define(DefineType.Potion).ToString());
 		AssertNoException();
 	}
 
@@ -209,7 +182,7 @@ public class GameFightTests : GameTest
 		EnterDungeon(0, 8);
 		int mission = Enumerable.Range(1000, 100).First(i => ScriptManager.Instance.GetMissionDictionary(i).ContainsKey("name") && ScriptManager.Instance.GetMissionDictionary(i)["name"] == "Kerberos");
 		int impMission = Enumerable.Range(1000, 100).First(i => ScriptManager.Instance.GetMissionDictionary(i).ContainsKey("name") && ScriptManager.Instance.GetMissionDictionary(i)["name"] == "ImpA");
-		DefineManager.Instance().SetDefine(DefineType.MissionData, mission + ",0,0," + impMission + ",0,0," + mission + ",0,0");
+		SetDefine(DefineType.MissionData, mission + ",0,0," + impMission + ",0,0," + mission + ",0,0");
 		MissionManager.Instance().InitMissionData();
 		EnemyObject kerberos = BringIn("Kerberos", 3.5f);
 		Hero.SetCharacterStats(100000, Hero.GetHPMax(), 100, 0, 150, 0, 0, 0, 0);

@@ -3,42 +3,17 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class GameModeTests : GameTest
+public class GameModeTests : BattleTest
 {
-	static GameInformationStorage GIS { get { return GameInformationStorage.GetSharedInstance(); } }
-
 	// Opens the menu past the prologue and tutorial (as a guest), then sets the mode as the menu's mode panel does
 	// (MenuTests.ModeChoiceStartsTimeAttack covers those clicks) and loads the Game scene through Loading.
 	void EnterMode(Constants.GAME_TYPE type, bool eventDungeon = false)
 	{
-		DefineManager.Instance().SetDefine(DefineType.Prologue, "clear");
-		DefineManager.Instance().SetDefine(DefineType.PlayTutorial, 3);
-		DefineManager.Instance().SetDefine(DefineType.MissionDay, System.DateTime.Today.ToString());
-		DefineManager.Instance().SetDefine(DefineType.FirstPlay, 1);
-		Host.Start();
-		Application.LoadLevel("Menu");
-		Host.Wait(0.5f);
-		Assert.Equal("Menu", Application.loadedLevelName);
-		DefineManager.Instance().SetDefine(DefineType.EventDungeon, eventDungeon ? "true" : "false");
-		GIS.SetGameType(type);
-		GIS.SetSelectedDungeonType(DungeonType.Easy);
-		GIS.ReloadData();
-		SceneManager.Instance._nextScene = SceneManager.SceneType.SCENE_GAME;
-		SceneManager.Instance.LoadScene(SceneManager.SceneType.SCENE_LOAD);
-		Host.Wait(4);
-		Assert.Equal("Game", Application.loadedLevelName);
-	}
-
-	static List<EnemyObject> Monsters(bool active)
-	{
-		return CharacterManager.GetSharedInstance().GetListOfMonsters().Select(m => m.GetComponent<EnemyObject>())
-			.Where(e => e.gameObject.activeSelf == active && !e.IsDead()).ToList();
-	}
-
-	static void KillShownMonsters(float wait = 5)
-	{
-		foreach (EnemyObject enemy in Monsters(true)) enemy.Suicide();
-		Host.Wait(wait);
+		SetDefine(DefineType.PlayTutorial, 3);
+		StartMenu();
+		Host.Wait(0.4f);
+		SetDefine(DefineType.EventDungeon, eventDungeon ? "true" : "false");
+		LoadGame(type);
 	}
 
 	static bool Active(string path)
@@ -48,7 +23,7 @@ public class GameModeTests : GameTest
 
 	static void KillHero()
 	{
-		PlayerObject hero = CharacterManager.GetSharedInstance().GetPlayerObject();
+		PlayerObject hero = CM.GetPlayerObject();
 		while (!hero.IsDead()) hero.SetAttackDamage(1000000, hero.transform.position, 0);
 	}
 
@@ -72,7 +47,7 @@ public class GameModeTests : GameTest
 		Assert.Equal("2 Wave", GameUIManager.GetSharedInstance().transform.Find("Camera/Anchor/PanelStageTitle(Clone)/TitleObject/Label (Main_Title)").GetComponent<UILabel>().text);
 		Assert.Contains("WaveObject/Label: 2 / 3", Show());
 
-		int souls = GIS.GetBlackSoul() ^ Constants.davinci;
+		int souls = BlackSoul;
 		int gained = GameStageManager.GetSharedInstance().GetAddingBlackSoulInGame();
 		KillHero();
 		Host.Wait(3);
@@ -92,11 +67,11 @@ public class GameModeTests : GameTest
 		Assert.Equal(final, PlayerPrefs.GetInt("WaveScore"));
 
 		Assert.Null(Host.Click("PanelModeResult/ButtonModeNext"));
-		Assert.Equal(souls + gained, GIS.GetBlackSoul() ^ Constants.davinci);
+		Assert.Equal(souls + gained, BlackSoul);
 		Assert.Equal("ClearBonus", Application.loadedLevelName);
 		Host.Wait(6);
 		Assert.Equal("Menu", Application.loadedLevelName);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -125,13 +100,13 @@ public class GameModeTests : GameTest
 		Assert.Contains("Label (MonsterScore): 45,270", screen);
 		Assert.Contains("Label (Score): " + final.ToString("n0"), screen);
 		Assert.Equal(final, PlayerPrefs.GetInt("TimeAttackScore"));
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
 	public void EventDungeonShowsTheKillsAndSavesTheCostumeProgress()
 	{
-		DefineManager.Instance().SetDefine(DefineType.SkinsAmosCharacter, 990);
+		SetDefine(DefineType.SkinsAmosCharacter, 990);
 		EnterMode(Constants.GAME_TYPE.TIMEATTACK, true);
 		GameStageDataObject stageData = GameStageManager.GetSharedInstance().GetGameStageDataObject();
 		Assert.Equal(4, stageData.dictionaryMonsterObjects.Count);
@@ -143,33 +118,33 @@ public class GameModeTests : GameTest
 		string screen = Show();
 		Assert.Contains("Label (CurrentCount): 4", screen);
 		Assert.Contains("Label (AccrueCount): 994", screen);
-		Assert.Equal(994, DefineManager.Instance().GetDefine(DefineType.SkinsAmosCharacter));
-		Assert.Equal(4, DefineManager.Instance().GetDefine(DefineType.SkinsAndraCharacter));
+		Assert.Equal(994, Define(DefineType.SkinsAmosCharacter));
+		Assert.Equal(4, Define(DefineType.SkinsAndraCharacter));
 		Assert.False(PlayerPrefs.HasKey("TimeAttackScore"));
 
 		Assert.Null(Host.Click("PanelEventResult/ButtonNext"));
 		Assert.Equal("ClearBonus", Application.loadedLevelName);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
 	public void EventProgressKeepsACompletedCostumeAndGoesToTheServerWhenSignedIn()
 	{
-		DefineManager.Instance().SetDefine(DefineType.SkinsAmosCharacter, 1000);
-		DefineManager.Instance().SetDefine(DefineType.SkinsAndraCharacter, 998);
+		SetDefine(DefineType.SkinsAmosCharacter, 1000);
+		SetDefine(DefineType.SkinsAndraCharacter, 998);
 		EnterMode(Constants.GAME_TYPE.TIMEATTACK, true);
 		Host.Wait(130);
-		Assert.Equal(1000, DefineManager.Instance().GetDefine(DefineType.SkinsAmosCharacter));
-		Assert.Equal(999, DefineManager.Instance().GetDefine(DefineType.SkinsAndraCharacter));
+		Assert.Equal(1000, Define(DefineType.SkinsAmosCharacter));
+		Assert.Equal(999, Define(DefineType.SkinsAndraCharacter));
 
 		Restart();
-		DefineManager.Instance().SetDefine(DefineType.GuestMode, "false");
+		SetDefine(DefineType.GuestMode, "false");
 		EnterMode(Constants.GAME_TYPE.TIMEATTACK, true);
 		Host.Wait(130);
-		Assert.Equal(1000, DefineManager.Instance().GetDefine(DefineType.SkinsAndraCharacter));
+		Assert.Equal(1000, Define(DefineType.SkinsAndraCharacter));
 		System.Text.Json.JsonElement andra = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(DataFile + ".server")).RootElement.GetProperty("data").GetProperty("characters")[1];
 		Assert.Equal(1000, andra.GetProperty("skin").GetProperty("1").GetInt32());
 		Assert.Contains("Label (AccrueCount): 1,000", Show());
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 }

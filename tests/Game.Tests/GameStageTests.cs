@@ -1,51 +1,16 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class GameStageTests : GameTest
+public class GameStageTests : BattleTest
 {
-	static GameInformationStorage GIS { get { return GameInformationStorage.GetSharedInstance(); } }
-
-	// Starts the program past the prologue and tutorial, then picks a dungeon and loads the Game scene
-	// through Loading, as the menu's start button does.
-	void EnterDungeon(int stage, int index, bool tutorialSeen = true)
-	{
-		DefineManager.Instance().SetDefine(DefineType.Prologue, "clear");
-		if (tutorialSeen) DefineManager.Instance().SetDefine(DefineType.PlayTutorial, 3);
-		Host.Start();
-		Host.Wait(8);
-		GIS.SetGameType(Constants.GAME_TYPE.STAGEGAME);
-		GIS.SetSelectedDungeonType(DungeonType.Easy);
-		GIS.SetSelectedDungeonStage(stage);
-		GIS.SetSelectedDungeonIndex(index);
-		GIS.ReloadData();
-		SceneManager.Instance._nextScene = SceneManager.SceneType.SCENE_GAME;
-		SceneManager.Instance.LoadScene(SceneManager.SceneType.SCENE_LOAD);
-		Host.Wait(4);
-		Assert.Equal("Game", Application.loadedLevelName);
-	}
-
-	static List<EnemyObject> Monsters(bool active)
-	{
-		return CharacterManager.GetSharedInstance().GetListOfMonsters().Select(m => m.GetComponent<EnemyObject>())
-			.Where(e => e.gameObject.activeSelf == active && !e.IsDead()).ToList();
-	}
-
-	// Every monster on the field dies through the game's own death path (souls, counter, group checks).
-	static void KillShownMonsters(float wait = 5)
-	{
-		foreach (EnemyObject enemy in Monsters(true)) enemy.Suicide();
-		Host.Wait(wait);
-	}
-
 	[Fact]
 	public void EnteringADungeonShowsTitleHeroesMonstersAndCounters()
 	{
-		EnterDungeon(0, 0);
+		EnterDungeon();
 		Host.Wait(1);
 		Assert.Contains("label UI Root/Camera/Anchor/PanelStageTitle(Clone)/TitleObject/Label (Sub_Title): 1 F", Show());
-		Assert.True(CharacterManager.GetSharedInstance().GetPlayerGameObject().activeInHierarchy);
+		Assert.True(CM.GetPlayerGameObject().activeInHierarchy);
 		Assert.Equal(new[] { "ImpA", "ImpA" }, Monsters(true).Select(e => e.GetCharacterName()));
 		Assert.Equal(2, Monsters(false).Count);
 		Host.Wait(3);
@@ -60,9 +25,9 @@ public class GameStageTests : GameTest
 		KillShownMonsters(3);
 		Assert.Equal(2 * firstKill, GameStageManager.GetSharedInstance().GetAddingBlackSoulInGame());
 		screen = Show();
-		Assert.Contains("LabelSoul: " + ((GIS.GetBlackSoul() ^ Constants.davinci) + 2 * firstKill).ToString("n0"), screen);
+		Assert.Contains("LabelSoul: " + (BlackSoul + 2 * firstKill).ToString("n0"), screen);
 		Assert.Contains("MonsterCount_Label: 2/4", screen);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -71,16 +36,16 @@ public class GameStageTests : GameTest
 		for (int play = 0; play < 5; play++)
 		{
 			Restart();
-			if (play == 3) DefineManager.Instance().SetDefine(DefineType.SkillAndra, "0, 1, 0");
-			EnterDungeon(0, 0, false);
+			if (play == 3) SetDefine(DefineType.SkillAndra, "0, 1, 0");
+			EnterDungeon(tutorialSeen: false);
 			Host.Wait(1);
 			Assert.Equal(play == 4, Show().Contains("Label (Sub_Title)"));
 			Assert.Equal(play < 4 ? null : "inactive: PanelTutorial", Host.Click("PanelTutorial"));
 			Host.Wait(1);
 			Assert.Contains("TitleObject/Label (Sub_Title): 1 F", Show());
 		}
-		Assert.Equal(4, DefineManager.Instance().GetDefine(DefineType.PlayTutorial));
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		Assert.Equal(4, Define(DefineType.PlayTutorial));
+		AssertNoException();
 	}
 
 	[Fact]
@@ -92,23 +57,23 @@ public class GameStageTests : GameTest
 		GameObject bossCamera = GameUIManager.GetSharedInstance().GetBossCameraObject();
 		Assert.True(bossCamera.activeSelf);
 		Assert.Equal("Kerberos", bossCamera.transform.parent.name);
-		Assert.False(CharacterManager.GetSharedInstance().GetPlayerGameObject().activeSelf);
+		Assert.False(CM.GetPlayerGameObject().activeSelf);
 		Assert.Contains("Label (Boss_Title): Kerberos", Show());
 		Assert.Empty(Monsters(true));
 
 		Assert.Null(Host.Press("ButtonSkip"));
 		Assert.False(bossCamera.activeSelf);
-		Assert.True(CharacterManager.GetSharedInstance().GetPlayerGameObject().activeSelf);
+		Assert.True(CM.GetPlayerGameObject().activeSelf);
 		Assert.Equal("Kerberos", Monsters(true).Single().GetCharacterName());
 		Assert.DoesNotContain("Boss_Title", Show());
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
 	public void ClearingTheStageShowsResultsBanksSoulsAndOpensTheNextDungeon()
 	{
-		EnterDungeon(0, 0);
-		int souls = GIS.GetBlackSoul() ^ Constants.davinci;
+		EnterDungeon();
+		int souls = BlackSoul;
 		KillShownMonsters();
 		KillShownMonsters();
 		int gained = GameStageManager.GetSharedInstance().GetAddingBlackSoulInGame();
@@ -120,8 +85,8 @@ public class GameStageTests : GameTest
 		Assert.Contains("Sprite (Ui_Grade): Ui_GradeSSS", screen);
 
 		Assert.Null(Host.Click("PanelStageResult(Clone)/ButtonNext"));
-		Assert.Equal(souls + gained, GIS.GetBlackSoul() ^ Constants.davinci);
-		Assert.Equal("2", DefineManager.Instance().GetDefine(DefineType.Dungeon_Easy));
+		Assert.Equal(souls + gained, BlackSoul);
+		Assert.Equal("2", Define(DefineType.Dungeon_Easy));
 		Assert.Equal("ClearBonus", Application.loadedLevelName);
 		Host.Wait(1);
 		Assert.Equal("Loading", Application.loadedLevelName);
@@ -133,14 +98,14 @@ public class GameStageTests : GameTest
 		Assert.Equal("", Run("click PanelMain/RightAnchor/Button (next)", "click Button (Easy)"));
 		Assert.Null(Host.Click("PanelDungeonSelect(Clone)/Button (Floor1)"));
 		Assert.Equal("disabled: PanelDungeonSelect(Clone)/Button (Floor2)", Host.Click("PanelDungeonSelect(Clone)/Button (Floor2)"));
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
 	public void SectorsHoldTheHeroUntilClearedAndAPositionEventBringsTheNextGroup()
 	{
 		EnterDungeon(0, 1);
-		Transform hero = CharacterManager.GetSharedInstance().GetPlayerGameObject().transform;
+		Transform hero = CM.GetPlayerGameObject().transform;
 		Run("press Button Move", "drag Button Move 40 0", "wait 8", "release Button Move");
 		Assert.Equal(24f, hero.position.x, 2);
 
@@ -153,6 +118,6 @@ public class GameStageTests : GameTest
 		Run("press Button Move", "drag Button Move 40 0", "wait 3", "release Button Move");
 		Assert.True(hero.position.x >= 30f);
 		Assert.Equal(2, Monsters(true).Count);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 }

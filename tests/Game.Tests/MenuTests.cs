@@ -8,41 +8,16 @@ public class MenuTests : GameTest
 {
 	const string Start = "PanelMain/RightAnchor/Button (next)";
 
-	void StartMenu()
-	{
-		DefineManager.Instance().SetDefine(DefineType.Prologue, "clear");
-		DefineManager.Instance().SetDefine(DefineType.MissionDay, DateTime.Today.ToString());
-		DefineManager.Instance().SetDefine(DefineType.FirstPlay, 1);
-		Host.Start();
-		Application.LoadLevel("Menu");
-		Host.Wait(0.1f);
-		Assert.Equal("Menu", Application.loadedLevelName);
-	}
-
-	static void SetBalance(int gold, int blackSoul, int redSoul)
-	{
-		DefineManager.Instance().SetDefine(DefineType.EncryptGold, gold ^ Constants.davinci);
-		DefineManager.Instance().SetDefine(DefineType.EncryptBlacksoul, blackSoul ^ Constants.davinci);
-		DefineManager.Instance().SetDefine(DefineType.EncryptRedsoul, redSoul ^ Constants.davinci);
-	}
-
 	static string Label(string path) { return GameObject.Find("UI Root/Camera/Anchor/" + path).GetComponent<UILabel>().text; }
 	static GameObject Find(string path) { return GameObject.Find("UI Root/Camera/Anchor/" + path); }
-	static int Balance(int i)
-	{
-		GameInformationStorage gis = GameInformationStorage.GetSharedInstance();
-		return new[] { gis.GetGold(), gis.GetBlackSoul(), gis.GetRedSoul() }[i] ^ Constants.davinci;
-	}
-
-	void NoExceptions() { Assert.DoesNotContain("Exception", Errors.ToString()); }
 
 	[Fact]
 	public void MenuStartShowsBgmHeroEquipmentBalancesAndBadge()
 	{
 		SetBalance(1234, 56, 7);
-		DefineManager.Instance().SetDefine(DefineType.WeaponAmos, "0001, 0000, 1200, 0000, 0000, 0000, 0000, 0000, 0000, 0000, 2");
-		DefineManager.Instance().SetDefine(DefineType.Angel, "1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 1");
-		DefineManager.Instance().SetDefine(DefineType.MissionData, "1004,1,0,2000,0,0,3000,0,0");
+		SetDefine(DefineType.WeaponAmos, "0001, 0000, 1200, 0000, 0000, 0000, 0000, 0000, 0000, 0000, 2");
+		SetDefine(DefineType.Angel, "1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 1");
+		SetDefine(DefineType.MissionData, "1004,1,0,2000,0,0,3000,0,0");
 		StartMenu();
 
 		Assert.True(AudioManager.GetSharedInstance().transform.Find("FW_PreGame_Extended_Version").GetComponent<AudioSource>().isPlaying);
@@ -57,7 +32,7 @@ public class MenuTests : GameTest
 		Assert.Equal("7", Label("PanelMain/RightAnchor/PanelTop/Label (RedSoul)"));
 		Assert.True(Find("PanelMain/LeftAnchor/Button (Mission)/Notipication").activeSelf);
 		Assert.Equal("1", Label("PanelMain/LeftAnchor/Button (Mission)/Notipication/Label"));
-		NoExceptions();
+		AssertNoException();
 	}
 
 	[Fact]
@@ -65,7 +40,7 @@ public class MenuTests : GameTest
 	{
 		StartMenu();
 		Assert.Null(Host.Click("Button (SwitchCharacter)"));
-		Assert.Equal(CharacterType.ANDRA, GameInformationStorage.GetSharedInstance().GetCurrentCharacterType());
+		Assert.Equal(CharacterType.ANDRA, GIS.GetCurrentCharacterType());
 		Assert.Equal("Andra", Label("PanelMain/LeftAnchor/Sprite (Ui_NameBg)/Label"));
 		Assert.Single(GameObject.Find("Andra").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.name.StartsWith("AndraW")));
 		Assert.Equal("disabled: Button (SwitchCharacter)", Host.Click("Button (SwitchCharacter)"));
@@ -76,9 +51,9 @@ public class MenuTests : GameTest
 
 		Host.Wait(2);
 		Assert.Null(Host.Click("Button (SwitchCharacter)"));
-		Assert.Equal(CharacterType.AMOS, GameInformationStorage.GetSharedInstance().GetCurrentCharacterType());
+		Assert.Equal(CharacterType.AMOS, GIS.GetCurrentCharacterType());
 		Assert.Equal("Amos", Label("PanelMain/LeftAnchor/Sprite (Ui_NameBg)/Label"));
-		NoExceptions();
+		AssertNoException();
 	}
 
 	[Fact]
@@ -86,7 +61,7 @@ public class MenuTests : GameTest
 	{
 		StartMenu();
 		Assert.Null(Host.Click("Button (Status)"));
-		CharacterInformation info = GameInformationStorage.GetSharedInstance().GetCharacterInfo(CharacterType.AMOS);
+		CharacterInformation info = GIS.GetCharacterInfo(CharacterType.AMOS);
 		Assert.Equal(info.nAttack.ToString(), Label("PanelMain/CenterAnchor/PanelStatus(Clone)/Attack/Label (Value)"));
 		Assert.Equal(info.nHP.ToString(), Label("PanelMain/CenterAnchor/PanelStatus(Clone)/HP/Label (Value)"));
 		Assert.Contains("Status", Show());
@@ -94,14 +69,14 @@ public class MenuTests : GameTest
 		Run("key Escape");
 		Assert.False(Find("PanelMain/CenterAnchor/PanelStatus(Clone)").activeSelf);
 		Assert.False(Find("PanelAddPopup").activeSelf);
-		NoExceptions();
+		AssertNoException();
 	}
 
 	[Fact]
 	public void StageChoiceLeadsIntoTheGameWithTheSelection()
 	{
-		DefineManager.Instance().SetDefine(DefineType.DungeonOpen, 1);
-		DefineManager.Instance().SetDefine(DefineType.Dungeon_Normal, "12");
+		SetDefine(DefineType.DungeonOpen, 1);
+		SetDefine(DefineType.Dungeon_Normal, "12");
 		StartMenu();
 		Assert.Null(Host.Click(Start));
 		Assert.False(Find("PanelMain/RightAnchor/Button (next)").activeSelf);
@@ -120,11 +95,10 @@ public class MenuTests : GameTest
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Host.Wait(5);
 		Assert.Equal("Game", Application.loadedLevelName);
-		GameInformationStorage gis = GameInformationStorage.GetSharedInstance();
-		Assert.Equal(Constants.GAME_TYPE.STAGEGAME, gis.GetGameType());
-		Assert.Equal(DungeonType.Normal, gis.GetSelectedDungeonType());
-		Assert.Equal(0, gis.GetSelectedDungeonStage());
-		Assert.Equal(7, gis.GetSelectedDungeonIndex());
+		Assert.Equal(Constants.GAME_TYPE.STAGEGAME, GIS.GetGameType());
+		Assert.Equal(DungeonType.Normal, GIS.GetSelectedDungeonType());
+		Assert.Equal(0, GIS.GetSelectedDungeonStage());
+		Assert.Equal(7, GIS.GetSelectedDungeonIndex());
 	}
 
 	[Fact]
@@ -138,14 +112,14 @@ public class MenuTests : GameTest
 		Assert.Null(Host.Click(Start));
 		Host.Wait(5);
 		Assert.Equal("Game", Application.loadedLevelName);
-		Assert.Equal(Constants.GAME_TYPE.TIMEATTACK, GameInformationStorage.GetSharedInstance().GetGameType());
+		Assert.Equal(Constants.GAME_TYPE.TIMEATTACK, GIS.GetGameType());
 	}
 
 	[Fact]
 	public void FinishedMissionIsClaimedOnce()
 	{
 		// 1004: enchant a weapon once, 500 gold; 2000 not finished.
-		DefineManager.Instance().SetDefine(DefineType.MissionData, "1004,1,0,2000,3,0,3000,0,0");
+		SetDefine(DefineType.MissionData, "1004,1,0,2000,3,0,3000,0,0");
 		StartMenu();
 		Assert.Null(Host.Click("Button (Mission)"));
 		string row = "PanelMission(Clone)/Mission";
@@ -155,7 +129,7 @@ public class MenuTests : GameTest
 		Assert.Equal("disabled: " + row + "1/Button (Reward)", Host.Click(row + "1/Button (Reward)"));
 
 		Assert.Null(Host.Click(row + "0/Button (Reward)"));
-		Assert.Equal(500, Balance(0));
+		Assert.Equal(500, Gold);
 		Assert.Equal("500", Label("PanelMain/RightAnchor/PanelTop/Label (Gold)"));
 		Assert.False(Find("PanelMain/LeftAnchor/Button (Mission)/Notipication").activeSelf);
 		Assert.Equal("disabled: " + row + "0/Button (Reward)", Host.Click(row + "0/Button (Reward)"));
@@ -166,33 +140,33 @@ public class MenuTests : GameTest
 		MissionManager.Instance().Combo(3);
 		MissionManager.Instance().InitMissionData();
 		Assert.True(TodayMissionManager.GetSharedInstance().GetIsRewardTodayMission(0));
-		NoExceptions();
+		AssertNoException();
 	}
 
 	[Fact]
 	public void DayRewardIsGivenOnce()
 	{
-		DefineManager.Instance().SetDefine(DefineType.IsDailyReward, "true");
-		DefineManager.Instance().SetDefine(DefineType.DailyReward, 3);
+		SetDefine(DefineType.IsDailyReward, "true");
+		SetDefine(DefineType.DailyReward, 3);
 		StartMenu();
 		Assert.True(Find("PanelDayReward").activeSelf);
-		Assert.Equal(500, Balance(0));
+		Assert.Equal(500, Gold);
 		Assert.Null(Host.Click("Button (receive)"));
 		Assert.False(Find("PanelDayReward").activeSelf);
 
 		Restart();
 		StartMenu();
 		Assert.False(Find("PanelDayReward").activeSelf);
-		Assert.Equal(500, Balance(0));
+		Assert.Equal(500, Gold);
 
 		// Signed-in players: the day count from the server, cleared once paid.
-		DefineManager.Instance().SetDefine(DefineType.GuestMode, "false");
-		DefineManager.Instance().SetDefine(DefineType.DailyReward, 9);
+		SetDefine(DefineType.GuestMode, "false");
+		SetDefine(DefineType.DailyReward, 9);
 		Restart();
 		StartMenu();
-		Assert.Equal(1, GameInformationStorage.GetSharedInstance().GetMiscList()[1]);
-		Assert.Equal(0, (int)DefineManager.Instance().GetDefine(DefineType.DailyReward));
-		NoExceptions();
+		Assert.Equal(1, GIS.GetMiscList()[1]);
+		Assert.Equal(0, (int)Define(DefineType.DailyReward));
+		AssertNoException();
 	}
 
 	class Platform : ISocialPlatform
@@ -216,14 +190,14 @@ public class MenuTests : GameTest
 
 		Assert.Null(Host.Click("PanelOption_Global/Button (BGM)"));
 		Assert.False(bgm.isPlaying);
-		Assert.Equal("off", DefineManager.Instance().GetDefine(DefineType.BGM));
+		Assert.Equal("off", Define(DefineType.BGM));
 		Assert.Null(Host.Click("PanelOption_Global/Button (BGM)"));
 		Assert.True(bgm.isPlaying);
 		Assert.Null(Host.Click("PanelOption_Global/Button (SE)"));
-		Assert.Equal("off", DefineManager.Instance().GetDefine(DefineType.SoundEffect));
+		Assert.Equal("off", Define(DefineType.SoundEffect));
 
 		Assert.Null(Host.Click("LanguageObjects/Button (kor)"));
-		Assert.Equal("kor", DefineManager.Instance().GetDefine(DefineType.Language));
+		Assert.Equal("kor", Define(DefineType.Language));
 		Assert.Equal(Constants.Language.Korean, Constants.SystemLanguage);
 		Assert.Equal(ScriptManager.Instance.GetLabel(10), Label("PanelMain/LeftAnchor/Button (Shop)/Label"));
 		Assert.Null(Host.Click("LanguageObjects/Button (eng)"));
@@ -234,7 +208,7 @@ public class MenuTests : GameTest
 		Assert.Null(Host.Click("Button (option)"));
 		Assert.Null(Host.Click("PanelOption_Global/Button (prologe)"));
 		Assert.Equal("Prologue", Application.loadedLevelName);
-		NoExceptions();
+		AssertNoException();
 	}
 
 	[Fact]
@@ -242,7 +216,7 @@ public class MenuTests : GameTest
 	{
 		StartMenu();
 		Assert.Null(Host.Click("Button (Gift)"));
-		Assert.Equal(3, Balance(2));
+		Assert.Equal(3, RedSoul);
 		Assert.Contains("3", Label("PanelMain/CenterAnchor/PanelPopup(Clone)/LabelMessage"));
 		Assert.Null(Host.Click("PanelPopup(Clone)/ButtonOk"));
 		Assert.Equal("3", Label("PanelMain/RightAnchor/PanelTop/Label (RedSoul)"));
@@ -251,9 +225,9 @@ public class MenuTests : GameTest
 		int seed = Enumerable.Range(1, 1000).First(n => { UnityEngine.Random.seed = n; float r = UnityEngine.Random.Range(0.01f, 100.0f); return r > 41.94f && r <= 57.71f; });
 		UnityEngine.Random.seed = seed;
 		Assert.Null(Host.Click("Button (Gift)"));
-		Assert.Equal(new[] { 0, 20, 3 }, new[] { Balance(0), Balance(1), Balance(2) });
+		Assert.Equal(new[] { 0, 20, 3 }, new[] { Gold, BlackSoul, RedSoul });
 		Assert.Contains("20 black souls", Label("PanelMain/CenterAnchor/PanelPopup(Clone)/LabelMessage"));
-		NoExceptions();
+		AssertNoException();
 	}
 
 	[Fact]
@@ -269,7 +243,7 @@ public class MenuTests : GameTest
 		StartMenu();
 		Assert.Null(Host.Click("Button (achievement)"));
 		Assert.Equal(1, platform.Shown);
-		NoExceptions();
+		AssertNoException();
 	}
 
 	[Fact]
@@ -289,6 +263,6 @@ public class MenuTests : GameTest
 
 		Run("key Escape");
 		Assert.True(Find("PanelAddPopup").activeSelf);
-		NoExceptions();
+		AssertNoException();
 	}
 }

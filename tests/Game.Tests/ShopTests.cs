@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -14,37 +13,23 @@ public class ShopTests : GameTest
 	const string Goods = Anchor + "PanelInapp(Clone)/";
 	const string Popup = Anchor + "PanelMain/CenterAnchor/PanelPopup(Clone)/";
 
-	static GameInformationStorage GIS { get { return GameInformationStorage.GetSharedInstance(); } }
-	static int Gold { get { return GIS.GetGold() ^ Constants.davinci; } }
-	static int BlackSoul { get { return GIS.GetBlackSoul() ^ Constants.davinci; } }
-	static int RedSoul { get { return GIS.GetRedSoul() ^ Constants.davinci; } }
-
 	void StartMenu(int gold, int blackSoul, int redSoul)
 	{
-		DefineManager d = DefineManager.Instance();
-		d.SetDefine(DefineType.Prologue, "clear");
-		d.SetDefine(DefineType.MissionDay, DateTime.Today.ToString());
-		d.SetDefine(DefineType.FirstPlay, 1);
-		d.SetDefine(DefineType.EncryptGold, gold ^ Constants.davinci);
-		d.SetDefine(DefineType.EncryptBlacksoul, blackSoul ^ Constants.davinci);
-		d.SetDefine(DefineType.EncryptRedsoul, redSoul ^ Constants.davinci);
-		Host.Start();
-		Application.LoadLevel("Menu");
-		Host.Wait(0.1f);
-		Assert.Equal("Menu", Application.loadedLevelName);
+		SetBalance(gold, blackSoul, redSoul);
+		StartMenu();
 	}
 
 	// Signed in through the title's sync with the server stand-in, then given the balances.
 	void StartSignedInMenu(int blackSoul, int redSoul)
 	{
-		DefineManager.Instance().SetDefine(DefineType.Prologue, "clear");
-		DefineManager.Instance().SetDefine(DefineType.FirstPlay, 1);
+		SetDefine(DefineType.Prologue, "clear");
+		SetDefine(DefineType.FirstPlay, 1);
 		Host.Start();
 		Host.Wait(8);
 		Assert.Null(Host.Click("Button (next_scene)"));
 		Host.Wait(10);
 		Assert.Equal("Menu", Application.loadedLevelName);
-		Assert.Equal("false", DefineManager.Instance().GetDefine(DefineType.GuestMode).ToString());
+		Assert.Equal("false", Define(DefineType.GuestMode).ToString());
 		GIS.AddBlackSoul(blackSoul - BlackSoul);
 		GIS.AddRedSoul(redSoul - RedSoul);
 	}
@@ -109,7 +94,7 @@ public class ShopTests : GameTest
 		Assert.Equal(GoodsShopPanelManager.GoodsType.RedSoul, GameObject.Find(Goods).GetComponent<GoodsShopPanelManager>()._currentGoodsType);
 		Assert.Equal(100, RedSoul);
 		Assert.Equal(0, GIS.GetWeaponList(CharacterType.AMOS)[5]);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -153,7 +138,7 @@ public class ShopTests : GameTest
 		Assert.True(Active("Amos/AmosW01C"));
 		Assert.False(Active("Amos/AmosW01"));
 		Assert.False(Active(Shop + "Button (evolve)"));
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -164,11 +149,11 @@ public class ShopTests : GameTest
 		Assert.Contains("200", Text(Popup + "LabelMessage"));
 		Click(Popup + "ButtonOk");
 		Assert.Equal(50, RedSoul);
-		Assert.Equal(1000, (int)DefineManager.Instance().GetDefine(DefineType.SkinsAmosCharacter));
+		Assert.Equal(1000, (int)Define(DefineType.SkinsAmosCharacter));
 		Assert.Equal(ScriptManager.Instance.GetLabel(186), Text(Skin + "Button (buy)/Label"));
 
 		Click(Skin + "Button (buy)");
-		Assert.Equal(2000, (int)DefineManager.Instance().GetDefine(DefineType.SkinsAmosCharacter));
+		Assert.Equal(2000, (int)Define(DefineType.SkinsAmosCharacter));
 		Click(Left + "Button (Skin)");
 		Assert.True(Active("Amos/AmosWSkin01"));
 		Assert.False(Active("Amos/AmosW01"));
@@ -177,7 +162,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void GuestBuysAndUpgradesASkillButNotPastLevelTen()
 	{
-		DefineManager.Instance().SetDefine(DefineType.SkillAmos, "0, 10, 0");
+		SetDefine(DefineType.SkillAmos, "0, 10, 0");
 		StartMenu(0, 3500, 0);
 		Click(Left + "Button (Skill)", Skill + "Button (buy)", Popup + "ButtonOk");
 		Assert.Equal(2500, BlackSoul);
@@ -205,7 +190,7 @@ public class ShopTests : GameTest
 		Host.Wait(1);
 		Assert.Equal(0, BlackSoul);
 		Assert.Equal(1, GIS.GetAmosSkillList()[0]);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -242,7 +227,7 @@ public class ShopTests : GameTest
 		Host.Wait(1);
 		Assert.Equal(0, RedSoul);
 		Assert.Equal(3500, Gold);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -257,9 +242,9 @@ public class ShopTests : GameTest
 		Assert.Equal(ScriptManager.Instance.GetPopupTextScript(PopupManager.PopupType.FailPayment), Text(Popup + "LabelMessage"));
 		Assert.False(Active(Anchor + "Progress"));
 		Assert.Equal(0, RedSoul);
-		Assert.Equal(0, int.Parse(DefineManager.Instance().GetDefine(DefineType.StarterPack).ToString()));
+		Assert.Equal(0, int.Parse(Define(DefineType.StarterPack).ToString()));
 		Assert.Equal(0, GIS.GetWeaponList(CharacterType.AMOS)[3]);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]

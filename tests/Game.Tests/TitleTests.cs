@@ -4,16 +4,6 @@ using Xunit;
 
 public class TitleTests : GameTest
 {
-	static object Define(DefineType type)
-	{
-		return DefineManager.Instance().GetDefine(type);
-	}
-
-	static void SetDefine(DefineType type, object value)
-	{
-		DefineManager.Instance().SetDefine(type, value);
-	}
-
 	static GameObject Title(string path)
 	{
 		return GameObject.Find("UI Root/Camera/Anchor").transform.FindChild(path).gameObject;
@@ -39,7 +29,7 @@ public class TitleTests : GameTest
 		Assert.Equal(0, Define(DefineType.DungeonOpen));
 		Assert.True(Title("LanguagePanel").activeSelf);
 		Assert.False(Title("Panel/Button (next_scene)").activeSelf);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -77,7 +67,7 @@ public class TitleTests : GameTest
 		Constants.SystemLanguage = Constants.Language.English;
 		StartToTitle();
 		Assert.Equal(Constants.Language.Taiwan, Constants.SystemLanguage);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -100,7 +90,7 @@ public class TitleTests : GameTest
 		Assert.Null(Host.Click("UI Root/Camera/Anchor"));
 		Assert.Equal("clear", Define(DefineType.Prologue));
 		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 		Host.Wait(4);
 		Assert.Equal("Menu", Application.loadedLevelName);
 	}
@@ -125,7 +115,7 @@ public class TitleTests : GameTest
 		Assert.Null(Host.Click("Button (next_scene)"));
 		Host.Wait(3);
 		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 		Host.Wait(4);
 		Assert.Equal("Menu", Application.loadedLevelName);
 	}
@@ -137,7 +127,7 @@ public class TitleTests : GameTest
 		StartToTitle();
 		Assert.Equal("true", Define(DefineType.GuestMode));
 		Assert.True(Title("LanguagePanel").activeSelf);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -155,7 +145,7 @@ public class TitleTests : GameTest
 		Host.Wait(0.1f);
 		Assert.False(Title("Panel (Popup)").activeSelf);
 		Assert.True(Title("LanguagePanel").activeSelf);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -197,7 +187,7 @@ public class TitleTests : GameTest
 		GameServer.GameServerStandIn.ForceErrorCode = 99;
 		StartToTitle();
 		Assert.Equal(1, Define(DefineType.DailyReward));
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -226,7 +216,7 @@ public class TitleTests : GameTest
 		Assert.Equal(1, Define(DefineType.DungeonOpen));
 		Assert.Equal(640, Define(DefineType.SkinsAmosCharacter));
 		Assert.Equal("0002, 0000, 0005", Define(DefineType.SkillAndra));
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 
 	[Fact]
@@ -249,6 +239,6 @@ public class TitleTests : GameTest
 		Assert.True(popup.activeSelf);
 		Assert.False(Host.Execute("click Button (quit)", Output));
 		Assert.True(Application.isQuitting);
-		Assert.DoesNotContain("Exception", Errors.ToString());
+		AssertNoException();
 	}
 }
