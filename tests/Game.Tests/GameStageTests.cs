@@ -52,6 +52,8 @@ public class GameStageTests : BattleTest
 	public void BossEntryPlaysTheBossCameraAndCanBeSkipped()
 	{
 		EnterDungeon(0, 8);
+		// The hero faces left when the next sectors open: it must still be able to walk on to the boss.
+		Run("press Button Move", "drag Button Move -40 0", "wait 0.3", "release Button Move");
 		KillShownMonsters();
 		KillShownMonsters();
 		GameObject bossCamera = GameUIManager.GetSharedInstance().GetBossCameraObject();
@@ -66,6 +68,10 @@ public class GameStageTests : BattleTest
 		Assert.True(CM.GetPlayerGameObject().activeSelf);
 		Assert.Equal("Kerberos", Monsters(true).Single().GetCharacterName());
 		Assert.DoesNotContain("Boss_Title", Show());
+		Transform hero = CM.GetPlayerGameObject().transform;
+		float x = hero.position.x;
+		Run("press Button Move", "drag Button Move 40 0", "wait 2", "release Button Move");
+		Assert.True(hero.position.x > x + 5);
 		AssertNoException();
 	}
 
@@ -112,7 +118,7 @@ public class GameStageTests : BattleTest
 		KillShownMonsters();
 		Assert.Empty(Monsters(true));
 		Assert.Equal(2, Monsters(false).Count);
-		Assert.Equal(24f, GameStageManager.GetSharedInstance().GetPositionLimitMin());
+		Assert.Equal(0f, GameStageManager.GetSharedInstance().GetPositionLimitMin());
 		Assert.Equal(66f, GameStageManager.GetSharedInstance().GetPositionLimitMax());
 
 		Run("press Button Move", "drag Button Move 40 0", "wait 3", "release Button Move");
