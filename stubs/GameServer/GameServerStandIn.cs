@@ -11,8 +11,9 @@ namespace GameServer
 {
 	public static class GameServerStandIn
 	{
-		// Test-only: when not 0, every request is answered with this code and nothing is applied.
-		public static int ForceErrorCode;
+		// When not 0, every request is answered with this code and nothing is applied, as by a server that is
+		// down: the environment variable GAME_SERVER_ERROR sets it for a run, and a test may set it.
+		public static int ForceErrorCode = ErrorFromEnvironment();
 		// Test-only: this many GetUserInfo requests fail before one succeeds.
 		public static int FailGetUserInfo;
 
@@ -35,8 +36,15 @@ namespace GameServer
 
 		public static void Reset()
 		{
-			ForceErrorCode = 0;
+			ForceErrorCode = ErrorFromEnvironment();
 			FailGetUserInfo = 0;
+		}
+
+		static int ErrorFromEnvironment()
+		{
+			int code;
+			int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_ERROR"), out code);
+			return code;
 		}
 
 		public static Response Handle(Response request)
