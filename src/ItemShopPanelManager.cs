@@ -134,7 +134,7 @@ public class ItemShopPanelManager : MonoBehaviour
 		Dictionary<int, int> skills = new Dictionary<int, int>(), potions = new Dictionary<int, int>();
 		Dictionary<int, int> weaponPrices = new Dictionary<int, int>(), angelPrices = new Dictionary<int, int>(), potionPrices = new Dictionary<int, int>();
 		List<int> skillPrices = new List<int>();
-		int[] skillBasePrices = { 500, 800, 1200, 300, 600, 800 };
+		int[] skillBasePrices = { 300, 600, 800, 500, 800, 1200 };
 		for (int i = 0; i < 10; i++)
 		{
 			amosWeapons.Add(i, GIS.GetWeaponList(CharacterType.AMOS)[i]);
@@ -146,10 +146,10 @@ public class ItemShopPanelManager : MonoBehaviour
 			ItemInformation potion = GIS.GetPotionInformation(i);
 			potionPrices.Add(i, potion.nRed > 0 ? potion.nRed : System.Math.Max(potion.nGold, potion.nBlack));
 		}
-		// Skill prices as the skill shop charges them: Amos's three, then Andra's.
+		// Skill prices as the skill shop charges them, in UIEffect's order: Andra's three, then Amos's.
 		for (int i = 0; i < 6; i++)
 		{
-			skills.Add(i, i < 3 ? GIS.GetAmosSkillList()[i] : GIS.GetAndraSkillList()[i - 3]);
+			skills.Add(i, i < 3 ? GIS.GetAndraSkillList()[i] : GIS.GetAmosSkillList()[i - 3]);
 			skillPrices.Add(skillBasePrices[i] * (skills[i] + 1) * (skills[i] + 1) + skillBasePrices[i]);
 		}
 		UIEffect.GetSharedInstance().PushDataToUIEffect(GIS.GetCharacterInformation(GIS.GetCurrentCharacterType()), GIS, amosWeapons, andraWeapons, angels, skills, potions, weaponPrices, angelPrices, potionPrices);

@@ -9,6 +9,7 @@
  * caches the menu manager.
  */
 using UnityEngine;
+using System.Collections.Generic;
 
 public class SkillPanelManager : MonoBehaviour
 {
@@ -184,6 +185,16 @@ public class SkillPanelManager : MonoBehaviour
 			_itemLevelLabel.gameObject.SetActive(false);
 			_itemMaxLevelSprite.gameObject.SetActive(true);
 		}
+
+		// The skill on show counts as seen for the skill tab's marker; UIEffect keeps Andra's skills
+		// at 0..2 and Amos's at 3..5.
+		int offset = GIS.GetCurrentCharacterType() == CharacterType.AMOS ? 3 : 0;
+		List<int> listPriceSkills = new List<int>(new int[6]);
+		for (int i = 0; i < 3; i++)
+		{
+			listPriceSkills[offset + i] = GetPriceSkill(i);
+		}
+		UIEffect.GetSharedInstance().CheckUserConfirmSkillEffect(offset + _currentIndex, listPriceSkills);
 	}
 	
 	/////////////////////////////////////////////////////////////////////////////

@@ -370,7 +370,7 @@ public class UIEffect : MonoBehaviour
 
         switch (_gis.GetCurrentCharacterType())
         {
-            case CharacterType.AMOS:
+            case CharacterType.ANDRA:
                 for (int i = 0; i < 3; i++)
                 {
                     if ((_gis.GetBlackSoul() ^ Constants.davinci) > listSkillPrice[i] && _skillDict[i] != 10)
@@ -386,7 +386,7 @@ public class UIEffect : MonoBehaviour
                     eff_Setting.SetActive(true);
                 }
                 break;
-            case CharacterType.ANDRA:
+            case CharacterType.AMOS:
                 for (int i = 3; i < 6; i++)
                 {
                     if ((_gis.GetBlackSoul() ^ Constants.davinci) > listSkillPrice[i] && _skillDict[i] != 10)

@@ -258,7 +258,10 @@ public class ShopTests : GameTest
 		Assert.Equal(15960, BlackSoul);
 		Assert.True(effect.eff_EquipTab.activeSelf);
 		Assert.True(effect.eff_Setting.activeSelf);
-		Click(Shop + "ButtonNextItem");
+		Assert.True(effect.eff_SkillTab.activeSelf);
+		Click(Left + "Button (Skill)", Skill + "ButtonNextItem", Skill + "ButtonNextItem");
+		Assert.False(effect.eff_SkillTab.activeSelf);
+		Click(Left + "Button (Shop)", Shop + "ButtonNextItem");
 		Assert.True(effect.eff_NextItem.activeSelf);
 		Click(Shop + "ButtonNextItem", Shop + "ButtonNextItem");
 		Assert.False(effect.eff_NextItem.activeSelf);
