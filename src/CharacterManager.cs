@@ -52,6 +52,8 @@ public class CharacterManager : MonoBehaviour {
 			player.InitCharacterWithTypeAndID((int)type, (int)type);
 			player.SetCharacterStats(info.nAttack, info.nHP, info.nEvasion, info.nCritical, info.nCriticalDamage, info._currentWeapon, GIS.GetWeaponList(type)[info._currentWeapon], info._currentAngel, info.nWeaponSkinType);
 			player.InitSkillCoolTime(skills[0], skills[1], skills[2]);
+			if(1 == i)
+				GIS.SetSecondPlayerSkills(skills[0], skills[1], skills[2]);
 			players[i] = player;
 			dictionarySkillCoolTimers[player.GetCharacterName()] = new float[]{-1f, -1f, -1f};
 
@@ -64,8 +66,6 @@ public class CharacterManager : MonoBehaviour {
 		}
 		GIS.SetPlayerFirst(players[0]);
 		GIS.SetPlayerSecond(players[1]);
-		List<int> second = CharacterType.AMOS == players[1].GetCharacterType() ? GIS.GetAmosSkillList() : GIS.GetAndraSkillList();
-		GIS.SetSecondPlayerSkills(second[0], second[1], second[2]);
 
 		foreach(KeyValuePair<int, MonsterObject> pair in stageData.dictionaryMonsterObjects)
 		{

@@ -5,7 +5,6 @@
  * attack effects follow the hero, named Normal_ or Skill_ as PlayerObject expects.
  */
 using UnityEngine;
-using System.Collections.Generic;
 
 public class EffectManager : MonoBehaviour {
 
@@ -72,16 +71,10 @@ public class EffectManager : MonoBehaviour {
 	// Taking damage cuts the current hero's skill effects short.
 	public void DestroyCharacterSkillEffect()
 	{
-		Transform player = CharacterManager.GetSharedInstance().GetPlayerGameObject().transform;
-		List<GameObject> listEffects = new List<GameObject>();
-		foreach(Transform child in player)
+		foreach(Transform child in CharacterManager.GetSharedInstance().GetPlayerGameObject().transform)
 		{
 			if(child.name.Contains("Skill_"))
-				listEffects.Add(child.gameObject);
-		}
-		foreach(GameObject effect in listEffects)
-		{
-			Destroy(effect);
+				Destroy(child.gameObject);
 		}
 	}
 

@@ -1,7 +1,8 @@
 /*
  * The evolve overlay for the shown weapon: its evolve mission from GameInformationStorage, the
  * progress towards the goal and the goods it needs. Once the mission is met the weapon evolves for
- * those goods: its level passes 999 (the enchant level is kept above 1000), so the "C" weapon shows.
+ * those goods: its stored value gains 1000 (the enchant level stays in the last three digits), so
+ * the "C" weapon shows.
  */
 using UnityEngine;
 

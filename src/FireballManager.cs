@@ -29,7 +29,7 @@ public class FireballManager : MonoBehaviour {
 		fireball.motherTransform = shooter;
 		fireball.nDamage = damage;
 		fireball.fFireballHitRange = radius;
-		fireball.speed = heading / heading.magnitude * speed;
+		fireball.speed = heading.normalized * speed;
 		fireball.bActive = true;
 	}
 }

@@ -2390,17 +2390,17 @@ public class GameUIManager : MonoBehaviour
     /// </summary>
     private void PostEvolveMonsterKillMissionProgressToServer()
     {
-		GameInformationStorage GIS = GameInformationStorage.GetSharedInstance();
-		int stage = GIS.GetSelectedDungeonStage() * 9 + GIS.GetSelectedDungeonIndex() + 1;
-		for (int type = 0; type < 2; type++)
-		{
-			EvolveWeaponInformation info = type == 0 ? GIS.GetAmosEvolveWeaponInfo(GIS.GetEuipmenetWeapon(CharacterType.AMOS)) : GIS.GetAndraEvolveWeaponInfo(GIS.GetEuipmenetWeapon(CharacterType.ANDRA));
-			int count = GIS.GetEvolveMonsterKillAtOneStage(type);
-			if (info.nTargetStage == stage && (info.missionType == Constants.MISSION_TYPE.COMMON_STAGE_NUM_CLEAR || info.missionType - Constants.MISSION_TYPE.EASY_STAGE_NUM_CLEAR == (int)GIS.GetStageDifficulty()))
-				count = 1;
-			if (type == 0) GIS.SetAmosEvolveWeaponProgress(info.nWeaponType, info.nMissionProgress + count);
-			else GIS.SetAndraEvolveWeaponProgress(info.nWeaponType, info.nMissionProgress + count);
-		}
+        GameInformationStorage GIS = GameInformationStorage.GetSharedInstance();
+        int stage = GIS.GetSelectedDungeonStage() * 9 + GIS.GetSelectedDungeonIndex() + 1;
+        for (int type = 0; type < 2; type++)
+        {
+            EvolveWeaponInformation info = type == 0 ? GIS.GetAmosEvolveWeaponInfo(GIS.GetEuipmenetWeapon(CharacterType.AMOS)) : GIS.GetAndraEvolveWeaponInfo(GIS.GetEuipmenetWeapon(CharacterType.ANDRA));
+            int count = GIS.GetEvolveMonsterKillAtOneStage(type);
+            if (info.nTargetStage == stage && (info.missionType == Constants.MISSION_TYPE.COMMON_STAGE_NUM_CLEAR || info.missionType - Constants.MISSION_TYPE.EASY_STAGE_NUM_CLEAR == (int)GIS.GetStageDifficulty()))
+                count = 1;
+            if (type == 0) GIS.SetAmosEvolveWeaponProgress(info.nWeaponType, info.nMissionProgress + count);
+            else GIS.SetAndraEvolveWeaponProgress(info.nWeaponType, info.nMissionProgress + count);
+        }
     }
 
     /// <summary>

@@ -57,8 +57,7 @@ public class ItemShopPanelManager : MonoBehaviour
 
 	public void Open()
 	{
-		if (_menuSceneManager == null)
-			_menuSceneManager = MenuSceneManager.Instance();
+		_menuSceneManager = MenuSceneManager.Instance();
 		_currentIndex = GetEquipIndex();
 		gameObject.SetActive(true);
 		SetLanguage();

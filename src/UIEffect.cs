@@ -359,7 +359,7 @@ public class UIEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// Checks the active character's three skills (indices 0 to 2 for AMOS, 3 to 5 for ANDRA), so
+    /// Checks the active character's three skills (indices 0 to 2 for ANDRA, 3 to 5 for AMOS), so
     /// listSkillPrice needs at least six entries. A skill is a candidate when black soul strictly
     /// exceeds its price and its level is not 10; any candidate lights the skill tab and
     /// eff_Setting.

@@ -46,21 +46,9 @@ namespace WebProtocol
 
 		public class Exchange : Response
 		{
-			// Red souls for the goods shop's gold offers 0-5, then its black soul offers 0-5.
+			// The goods shop's offer: 0-5 its gold offers, 6-11 its black soul offers (bought with red souls).
 			public enum ExchangeType
 			{
-				Gold0,
-				Gold1,
-				Gold2,
-				Gold3,
-				Gold4,
-				Gold5,
-				BlackSoul0,
-				BlackSoul1,
-				BlackSoul2,
-				BlackSoul3,
-				BlackSoul4,
-				BlackSoul5,
 			}
 
 			public ExchangeType type;

@@ -9,13 +9,13 @@ namespace GooglePlayGames
 	{
 		public static bool DebugLogEnabled;
 
-		public static PlayGamesPlatform Instance { get; private set; }
+		static PlayGamesPlatform instance;
 
 		public static PlayGamesPlatform Activate()
 		{
-			if (Instance == null) Instance = new PlayGamesPlatform();
-			Social.Active = Instance;
-			return Instance;
+			if (instance == null) instance = new PlayGamesPlatform();
+			Social.Active = instance;
+			return instance;
 		}
 	}
 }

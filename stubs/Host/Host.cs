@@ -6,12 +6,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 public static class Host
 {
-	public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
+	static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
 	{
 		["Logo"] = () =>
 		{
@@ -99,7 +98,7 @@ public static class Host
 
 	public static void Wait(float seconds) { Engine.RunSeconds(seconds); }
 
-	public static string Key(string name)
+	static string Key(string name)
 	{
 		KeyCode key;
 		if (!Enum.TryParse(name, out key)) return "unknown key: " + name;
@@ -110,22 +109,22 @@ public static class Host
 
 	public static string Click(string path)
 	{
-		return Touch(path, "OnClick", null, l => l.onClick?.Invoke(l.gameObject));
+		return Touch(path, l => l.onClick?.Invoke(l.gameObject));
 	}
 	public static string Press(string path)
 	{
-		return Touch(path, "OnPress", true, l => l.onPress?.Invoke(l.gameObject, true));
+		return Touch(path, l => l.onPress?.Invoke(l.gameObject, true));
 	}
-	public static string Release(string path)
+	static string Release(string path)
 	{
-		return Touch(path, "OnPress", false, l => l.onPress?.Invoke(l.gameObject, false));
+		return Touch(path, l => l.onPress?.Invoke(l.gameObject, false));
 	}
 	public static string Drag(string path, float dx, float dy)
 	{
-		return Touch(path, "OnDrag", new Vector2(dx, dy), l => l.onDrag?.Invoke(l.gameObject, new Vector2(dx, dy)));
+		return Touch(path, l => l.onDrag?.Invoke(l.gameObject, new Vector2(dx, dy)));
 	}
 
-	static string Touch(string path, string message, object arg, Action<UIEventListener> fire)
+	static string Touch(string path, Action<UIEventListener> fire)
 	{
 		List<GameObject> found = Locate(path);
 		if (found.Count == 0) return "not found: " + path;
@@ -137,7 +136,6 @@ public static class Host
 		{
 			UIEventListener listener = go.Peek(typeof(UIEventListener)) as UIEventListener;
 			if (listener != null) fire(listener);
-			go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}
 		catch (Exception e) { Engine.Report(e); }
 		Engine.Step();
@@ -147,14 +145,7 @@ public static class Host
 	// A button (UIButton, UIImageButton) whose isEnabled is false takes no touch.
 	static bool IsDisabled(GameObject go)
 	{
-		foreach (Component c in go.GetComponents<Component>())
-		{
-			PropertyInfo p = c.GetType().GetProperty("isEnabled", BindingFlags.Instance | BindingFlags.Public);
-			FieldInfo f = c.GetType().GetField("isEnabled", BindingFlags.Instance | BindingFlags.Public);
-			object v = p != null ? p.GetValue(c) : f?.GetValue(c);
-			if (v is bool b && !b) return true;
-		}
-		return false;
+		return go.components.Any(c => c is UIButton b && !b.isEnabled || c is UIImageButton i && !i.isEnabled);
 	}
 
 	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
@@ -169,7 +160,7 @@ public static class Host
 		return found.Count > 1 && active.Count > 0 ? active : found;
 	}
 
-	public static void Show(TextWriter output)
+	static void Show(TextWriter output)
 	{
 		output.WriteLine("scene: " + Application.loadedLevelName);
 		foreach (GameObject root in Engine.objects.Where(g => g.transform.parent == null).ToArray()) Show(root.transform, output);
@@ -179,7 +170,7 @@ public static class Host
 	{
 		if (!t.gameObject.activeInHierarchy) return;
 		string path = PathOf(t);
-		foreach (Component c in t.gameObject.GetComponents<Component>())
+		foreach (Component c in t.gameObject.components)
 		{
 			if (c is Behaviour b && !b.enabled) continue;
 			if (c is UILabel label) output.WriteLine("label " + path + ": " + (label.text ?? "").Replace("\n", "\\n"));

@@ -4,20 +4,19 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public float duration = 1f;
+	float duration;
 	float mFactor;
 
 	protected static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
 		T comp = go.GetComponent<T>();
-		if (comp == null) comp = go.AddComponent<T>();
 		comp.duration = duration;
 		comp.mFactor = 0f;
 		comp.enabled = true;
 		return comp;
 	}
 
-	protected void Finish(float duration)
+	protected void Finish()
 	{
 		if (duration > 0f) return;
 		Sample(1f);
@@ -26,7 +25,7 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		mFactor = duration > 0f ? Mathf.Clamp01(mFactor + Time.deltaTime / duration) : 1f;
+		mFactor = Mathf.Clamp01(mFactor + Time.deltaTime / duration);
 		Sample(mFactor);
 		if (mFactor >= 1f) enabled = false;
 	}
@@ -36,8 +35,7 @@ public abstract class UITweener : MonoBehaviour
 
 public class TweenAlpha : UITweener
 {
-	public float from = 1f;
-	public float to = 1f;
+	float from, to;
 	UIPanel mPanel;
 	UIWidget mWidget;
 
@@ -50,9 +48,8 @@ public class TweenAlpha : UITweener
 	void Cache()
 	{
 		if (mPanel != null || mWidget != null) return;
-		UIPanel[] panels = GetComponents<UIPanel>();
-		if (panels.Length > 0) mPanel = panels[0];
-		else mWidget = GetComponent<UIWidget>();
+		mPanel = gameObject.Peek(typeof(UIPanel)) as UIPanel;
+		if (mPanel == null) mWidget = GetComponent<UIWidget>();
 	}
 
 	protected override void Sample(float factor) { value = Mathf.Lerp(from, to, factor); }
@@ -62,15 +59,14 @@ public class TweenAlpha : UITweener
 		TweenAlpha comp = Begin<TweenAlpha>(go, duration);
 		comp.from = comp.value;
 		comp.to = alpha;
-		comp.Finish(duration);
+		comp.Finish();
 		return comp;
 	}
 }
 
 public class TweenPosition : UITweener
 {
-	public Vector3 from;
-	public Vector3 to;
+	Vector3 from, to;
 
 	protected override void Sample(float factor) { transform.localPosition = Vector3.Lerp(from, to, factor); }
 
@@ -79,7 +75,7 @@ public class TweenPosition : UITweener
 		TweenPosition comp = Begin<TweenPosition>(go, duration);
 		comp.from = comp.transform.localPosition;
 		comp.to = pos;
-		comp.Finish(duration);
+		comp.Finish();
 		return comp;
 	}
 }

@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
-	public enum ShowResult { Failed, Skipped, Finished }
+	public enum ShowResult { Finished }
 
 	public class ShowOptions
 	{
@@ -19,13 +19,10 @@ namespace UnityEngine.Advertisements
 
 		public static bool isInitialized { get; private set; }
 
-		public static void Initialize(string appId, bool testMode = false) { isInitialized = true; }
+		public static void Initialize(string appId, bool testMode) { isInitialized = true; }
 
-		public static bool isReady(string zoneId = null) { return true; }
+		public static bool isReady(string zoneId) { return true; }
 
-		public static void Show(string zoneId = null, ShowOptions options = null)
-		{
-			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
-		}
+		public static void Show(string zoneId, ShowOptions options) { options.resultCallback(ShowResult.Finished); }
 	}
 }

@@ -16,7 +16,7 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		public float length { get; set; } = 1f;
+		public float length { get; } = 1f;
 		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 
 		public void AddEvent(AnimationEvent evt)
@@ -30,7 +30,7 @@ namespace UnityEngine
 		public AnimationClip clip { get; internal set; }
 		public float time { get; set; }
 		public float length { get { return clip.length; } }
-		public bool enabled { get; set; }
+		internal bool enabled;
 		internal bool running { get { return enabled && time < length; } }
 	}
 

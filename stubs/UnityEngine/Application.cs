@@ -25,16 +25,10 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time, deltaTime, timeScale = 1;
-		public static int frameCount;
+		internal static int frameCount;
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Home = 278, Menu = 319
-	}
+	public enum KeyCode { Escape = 27, Space = 32 }
 
 	public static class Input
 	{
@@ -50,8 +44,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random(0);
-		static int _seed;
-		public static int seed { get { return _seed; } set { _seed = value; rng = new System.Random(value); } }
+		public static int seed { set { rng = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static float value { get { return (float)rng.NextDouble(); } }

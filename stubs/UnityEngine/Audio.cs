@@ -4,7 +4,7 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public float length { get; set; } = 1f;
+		public float length { get; } = 1f;
 	}
 
 	public class AudioSource : Behaviour

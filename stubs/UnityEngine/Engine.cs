@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal static readonly List<Component> components = new List<Component>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
-		internal static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
+		internal static readonly List<KeyValuePair<GameObject, double>> pendingDestroys = new List<KeyValuePair<GameObject, double>>();
 		internal static bool loadingAsset;
 		internal static double now;
 		static int phase;
@@ -38,13 +38,8 @@ namespace UnityEngine
 			if (types == null)
 			{
 				types = new Dictionary<string, Type>();
-				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-				{
-					Type[] all;
-					try { all = a.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types.Where(t => t != null).ToArray(); }
-					foreach (Type t in all)
-						if (typeof(Object).IsAssignableFrom(t) && !types.ContainsKey(t.Name)) types[t.Name] = t;
-				}
+				foreach (Type t in typeof(Engine).Assembly.GetTypes())
+					if (typeof(Object).IsAssignableFrom(t)) types.TryAdd(t.Name, t);
 			}
 			Type r;
 			return types.TryGetValue(name, out r) ? r : null;
@@ -58,11 +53,7 @@ namespace UnityEngine
 
 		internal static void Invoke(Component c, MethodInfo m, object arg)
 		{
-			try
-			{
-				object r = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
-				if (r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e, m.Name);
-			}
+			try { m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null); }
 			catch (Exception e) { Report(e); }
 		}
 
@@ -76,10 +67,9 @@ namespace UnityEngine
 		{
 			c.awoken = true;
 			Call(c, "Awake");
-			if (c.isEnabled && !c.destroyed) Call(c, "OnEnable");
 		}
 
-		static bool Live(Component c) { return !c.destroyed && c.started && c.isEnabled && c.gameObject.activeInHierarchy; }
+		static bool Live(Component c) { return c.started && c.isEnabled && c.gameObject.activeInHierarchy; }
 
 		public static void Step()
 		{
@@ -89,26 +79,22 @@ namespace UnityEngine
 			Time.time = (float)now;
 			Time.frameCount++;
 			foreach (Component c in components.Where(c => !c.started && c.awoken && c.isEnabled && c.gameObject.activeInHierarchy).ToList())
-				if (!c.started && !c.destroyed) { c.started = true; Call(c, "Start"); }
+			{
+				c.started = true;
+				Call(c, "Start");
+			}
 			foreach (Component c in components.ToArray()) if (Live(c)) Call(c, "Update");
 			RunCoroutines(false);
 			foreach (InvokeEntry i in invokes.ToArray())
 			{
-				if (!invokes.Contains(i) || i.frame == Time.frameCount || now < i.due - 1e-6) continue;
+				if (i.frame == Time.frameCount || now < i.due - 1e-6) continue;
 				if (i.rate < 0) invokes.Remove(i); else i.due += i.rate;
-				if (i.owner.destroyed) { invokes.Remove(i); continue; }
 				MethodInfo m = FindMethod(i.owner.GetType(), i.method);
 				if (m != null) Invoke(i.owner, m, null);
 			}
-			foreach (Component c in components.ToArray()) if (Live(c)) Call(c, "LateUpdate");
 			RunCoroutines(true);
-			for (bool any = true; any;)
-			{
-				var due = pendingDestroys.Where(p => p.Value <= now + 1e-6).ToList();
-				pendingDestroys.RemoveAll(p => p.Value <= now + 1e-6);
-				any = due.Count > 0;
-				foreach (var p in due) DestroyNow(p.Key);
-			}
+			foreach (var p in pendingDestroys.Where(p => p.Value <= now + 1e-6).ToList()) DestroyNow(p.Key);
+			pendingDestroys.RemoveAll(p => p.Value <= now + 1e-6);
 			if (Application.pendingLevel != null)
 			{
 				string level = Application.pendingLevel;
@@ -138,35 +124,18 @@ namespace UnityEngine
 			for (int i = 0; i < n && !Application.isQuitting; i++) Step();
 		}
 
-		internal static void DestroyNow(Object o)
+		internal static void DestroyNow(GameObject g)
 		{
-			if (o is null || o.destroyed) return;
-			if (o is GameObject g)
+			if (g.destroyed) return;
+			var all = new List<GameObject>();
+			g.Collect(all);
+			foreach (GameObject x in all)
 			{
-				var all = new List<GameObject>();
-				g.Collect(all);
-				foreach (GameObject x in all)
-					if (x.activeInHierarchy)
-						foreach (Component c in x.components.ToArray()) if (c.awoken && c.isEnabled) Call(c, "OnDisable");
-				foreach (GameObject x in all)
-					foreach (Component c in x.components.ToArray()) if (c.awoken) Call(c, "OnDestroy");
-				foreach (GameObject x in all)
-				{
-					x.destroyed = true;
-					foreach (Component c in x.components) { c.destroyed = true; components.Remove(c); }
-					objects.Remove(x);
-				}
-				g.transform.Attach(null);
+				x.destroyed = true;
+				foreach (Component c in x.components) { c.destroyed = true; components.Remove(c); }
+				objects.Remove(x);
 			}
-			else if (o is Component c && !(o is Transform))
-			{
-				if (c.awoken && c.isEnabled && c.gameObject.activeInHierarchy) Call(c, "OnDisable");
-				if (c.awoken) Call(c, "OnDestroy");
-				c.destroyed = true;
-				c.gameObject.components.Remove(c);
-				components.Remove(c);
-			}
-			else if (!(o is Transform)) o.destroyed = true;
+			g.transform.Attach(null);
 			coroutines.RemoveAll(r => r.owner.destroyed);
 			invokes.RemoveAll(i => i.owner.destroyed);
 		}
@@ -183,7 +152,7 @@ namespace UnityEngine
 				Debug.Log("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = owner, method = method, root = routine };
+			Coroutine c = new Coroutine { owner = owner, method = method };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Resume(c);
@@ -230,14 +199,7 @@ namespace UnityEngine
 			if (y is WaitForEndOfFrame) return endOfFrame && c.phase < phase;
 			if (endOfFrame || c.frame >= Time.frameCount) return false;
 			if (y is WaitForSeconds) return now >= c.until - 1e-6;
-			if (y is Coroutine w) return w.done;
-			if (y != null)
-			{
-				MemberInfo m = (MemberInfo)y.GetType().GetProperty("isDone") ?? y.GetType().GetField("isDone");
-				if (m is PropertyInfo p) return (bool)p.GetValue(y);
-				if (m is FieldInfo f) return (bool)f.GetValue(y);
-			}
-			return true;
+			return !(y is Coroutine w) || w.done;
 		}
 
 		static void RunCoroutines(bool endOfFrame)
@@ -245,8 +207,7 @@ namespace UnityEngine
 			phase++;
 			foreach (Coroutine c in coroutines.ToArray())
 			{
-				if (c.done || c.owner.destroyed) continue;
-				if (Ready(c, endOfFrame)) Resume(c);
+				if (!c.done && Ready(c, endOfFrame)) Resume(c);
 			}
 		}
 

@@ -8,14 +8,11 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeSelfRaw = true, isAsset, dontDestroyOnLoad;
-		public string tag = "Untagged";
-		public int layer;
+		internal bool isAsset, dontDestroyOnLoad;
+		internal string tag = "Untagged";
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
@@ -31,7 +28,7 @@ namespace UnityEngine
 
 		internal void Attach(Component c)
 		{
-			c.gameObjectRaw = this;
+			c.gameObject = this;
 			components.Add(c);
 			if (!isAsset) Engine.components.Add(c);
 		}
@@ -52,38 +49,24 @@ namespace UnityEngine
 			foreach (Transform c in transform.children) c.gameObject.Collect(list);
 		}
 
-		public bool activeSelf { get { return activeSelfRaw; } }
+		public bool activeSelf { get; internal set; } = true;
 		public bool activeInHierarchy
 		{
-			get { return activeSelfRaw && (transform.parentRaw is null || transform.parentRaw.gameObject.activeInHierarchy); }
+			get { return activeSelf && (transform.parentRaw is null || transform.parentRaw.gameObject.activeInHierarchy); }
 		}
 
 		public void SetActive(bool value)
 		{
-			if (activeSelfRaw == value) return;
+			if (activeSelf == value) return;
+			activeSelf = value;
+			if (isAsset || destroyed) return;
 			var all = new List<GameObject>();
 			Collect(all);
-			bool[] before = all.Select(g => g.activeInHierarchy).ToArray();
-			activeSelfRaw = value;
-			if (isAsset || destroyed) return;
-			for (int i = 0; i < all.Count; i++)
-			{
-				GameObject g = all[i];
-				if (g.activeInHierarchy == before[i] || g.destroyed) continue;
-				foreach (Component c in g.components.ToArray())
-				{
-					if (value)
-					{
-						if (!c.awoken) Engine.Awake(c);
-						else if (c.isEnabled) Engine.Call(c, "OnEnable");
-					}
-					else
-					{
-						if (c.awoken && c.isEnabled) Engine.Call(c, "OnDisable");
-						if (c is MonoBehaviour m) m.StopAllCoroutines();
-					}
-				}
-			}
+			if (!value) Engine.StopCoroutines(r => all.Contains(r.owner.gameObject));
+			else
+				foreach (GameObject g in all)
+					foreach (Component c in g.components.ToArray())
+						if (!c.awoken && g.activeInHierarchy) Engine.Awake(c);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -132,10 +115,7 @@ namespace UnityEngine
 			return concrete == null ? null : Add(concrete, 0);
 		}
 
-		public T[] GetComponents<T>() where T : Component { return components.OfType<T>().Where(c => !c.destroyed).ToArray(); }
-
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName, object value)
 		{
 			bool found = false;
 			foreach (Component c in components.ToArray())
@@ -145,8 +125,7 @@ namespace UnityEngine
 				found = true;
 				Engine.Invoke(c, m, value);
 			}
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.Log("SendMessage " + methodName + " has no receiver!");
+			if (!found) Debug.Log("SendMessage " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find(string name)
@@ -157,17 +136,16 @@ namespace UnityEngine
 				GameObject root = Engine.objects.FirstOrDefault(g => g.name == parts[0] && g.transform.parentRaw is null && g.activeInHierarchy) ?? new GameObject(parts[0]);
 				return parts.Length > 1 ? root.transform.Find(parts[1]).gameObject : root;
 			}
-			return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && !g.destroyed) ?? new GameObject(name);
+			return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy) ?? new GameObject(name);
 		}
 
 		public static GameObject FindWithTag(string tag)
 		{
-			return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy && !g.destroyed) ?? new GameObject(tag) { tag = tag };
+			return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy) ?? new GameObject(tag) { tag = tag };
 		}
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object: names, instance ids, Instantiate (clones a GameObject tree with its
+// Stand-in for UnityEngine.Object: names, Instantiate (clones a GameObject tree with its
 // components and field values), Destroy at the end of the frame, DontDestroyOnLoad, FindObjectOfType,
 // and the Unity rule that a destroyed object compares equal to null.
 using System;
@@ -10,15 +10,12 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int lastId;
-		readonly int id = ++lastId;
-		string _name = "";
 		internal bool destroyed;
 
-		public virtual string name { get { return _name; } set { _name = value; } }
+		public virtual string name { get; set; } = "";
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o) || (o is null && destroyed); }
-		public override int GetHashCode() { return id; }
+		public override int GetHashCode() { return base.GetHashCode(); }
 
 		static bool Dead(Object o) { return o is null || o.destroyed; }
 		public static bool operator ==(Object a, Object b) { return Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b); }
@@ -31,18 +28,12 @@ namespace UnityEngine
 		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-			if (source is null)
-			{
-				Object copy = (Object)original.MemberwiseClone();
-				copy._name = original.name + "(Clone)";
-				return copy;
-			}
+			GameObject source = (GameObject)original;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject root = CloneTree(source, null, map, pairs);
 			root.name = source.name + "(Clone)";
-			if (source.isAsset) root.activeSelfRaw = true;
+			if (source.isAsset) root.activeSelf = true;
 			if (position.HasValue) { root.transform.position = position.Value; root.transform.rotation = rotation.Value; }
 			foreach (var p in pairs) CopyFields(p.Key, p.Value, map);
 			var all = new List<GameObject>();
@@ -50,21 +41,20 @@ namespace UnityEngine
 			foreach (GameObject g in all)
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components.ToArray()) if (!c.awoken) Engine.Awake(c);
-			return (Object)map[original];
+			return root;
 		}
 
 		static GameObject CloneTree(GameObject s, Transform parent, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
 		{
 			GameObject g = new GameObject(s.name);
-			g.activeSelfRaw = s.activeSelfRaw;
+			g.activeSelf = s.activeSelf;
 			g.tag = s.tag;
-			g.layer = s.layer;
 			map[s] = g;
 			map[s.transform] = g.transform;
 			Transform t = g.transform;
-			t.localPositionRaw = s.transform.localPositionRaw;
-			t.localRotationRaw = s.transform.localRotationRaw;
-			t.localScaleRaw = s.transform.localScaleRaw;
+			t.localPosition = s.transform.localPosition;
+			t.localRotation = s.transform.localRotation;
+			t.localScale = s.transform.localScale;
 			if (parent != null) t.Attach(parent);
 			foreach (Component c in s.components)
 			{
@@ -108,7 +98,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
 		{
-			if (!Dead(obj)) Engine.pendingDestroys.Add(new KeyValuePair<Object, double>(obj, Engine.now + t));
+			if (!Dead(obj)) Engine.pendingDestroys.Add(new KeyValuePair<GameObject, double>((GameObject)obj, Engine.now + t));
 		}
 
 		public static void DontDestroyOnLoad(Object target)
@@ -120,7 +110,7 @@ namespace UnityEngine
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (Component c in Engine.components)
-				if (type.IsInstanceOfType(c) && !c.destroyed && c.gameObject.activeInHierarchy) return c;
+				if (type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy) return c;
 			return null;
 		}
 	}

@@ -8,8 +8,8 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Collider collider { get; private set; }
-		public Vector3 point { get; private set; }
+		public Collider collider { get; }
+		public Vector3 point { get; }
 	}
 
 	public static class Physics

@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public Color backgroundColor { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float fieldOfView { get; set; } = 60f;
 
 		// The enabled camera tagged "MainCamera".
 		public static Camera main
@@ -24,11 +23,11 @@ namespace UnityEngine
 		// The camera rendering at the moment: none, as nothing renders.
 		public static Camera current { get { return null; } }
 
-		// Perspective projection onto the screen, in pixels; z is the depth in world units.
+		// Perspective projection (60 degrees high) onto the screen, in pixels; z is the depth in world units.
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float h = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * v.z;
+			float h = (float)Math.Tan(30 * Mathf.Deg2Rad) * v.z;
 			float w = h * Screen.width / Screen.height;
 			return new Vector3((v.x / w + 1f) * 0.5f * Screen.width, (v.y / h + 1f) * 0.5f * Screen.height, v.z);
 		}
@@ -47,12 +46,12 @@ namespace UnityEngine
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		public Shader shader { get; set; }
 
-		public Material(Shader shader)
+		internal Material(Shader shader)
 		{
 			this.shader = shader;
 		}
 
-		public Material(Material source)
+		internal Material(Material source)
 		{
 			name = source.name;
 			shader = source.shader;
@@ -90,28 +89,19 @@ namespace UnityEngine
 	{
 	}
 
-	public enum TextureFormat
-	{
-		RGB24 = 3,
-		RGBA32 = 4,
-	}
+	public enum TextureFormat { RGB24 = 3 }
 
 	public class Texture : Object
 	{
-		public int width { get; protected set; }
-		public int height { get; protected set; }
 	}
 
 	public class Texture2D : Texture
 	{
+		readonly int width, height;
 		Color[][] levels;
-		public int mipmapCount { get; private set; } = 1;
+		public int mipmapCount { get; } = 1;
 
 		public Texture2D()
-		{
-		}
-
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
 		{
 		}
 

@@ -31,13 +31,13 @@ namespace UnityEngine
 			string name = Path.GetFileName(path);
 			foreach (string ext in new[] { ".xml", ".json", ".txt" })
 				if (File.Exists(file + ext)) return new TextAsset { name = name, text = File.ReadAllText(file + ext) };
-			if (File.Exists(file + ".png")) return CreateAsset(Engine.FindType("Texture2D"), name);
+			if (File.Exists(file + ".png")) return new Texture2D { name = name };
 			bool asset = Engine.loadingAsset;
 			Engine.loadingAsset = true;
 			try
 			{
 				GameObject root = new GameObject(name);
-				if (!File.Exists(file + ".prefab")) { root.activeSelfRaw = false; return root; }
+				if (!File.Exists(file + ".prefab")) { root.activeSelf = false; return root; }
 				Component last = null;
 				foreach (string raw in File.ReadAllLines(file + ".prefab"))
 				{
@@ -50,26 +50,15 @@ namespace UnityEngine
 					}
 					int colon = line.IndexOf(':');
 					string[] head = line.Substring(0, colon).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-					FieldInfo f = last.GetType().GetField(head[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-					Type type = head[1] == "GameObject" ? typeof(GameObject) : Engine.FindType(head[1]);
-					var items = new List<object>();
+					FieldInfo f = last.GetType().GetField(head[0]);
+					Type type = Engine.FindType(head[1]), et = f.FieldType.GetGenericArguments()[0];
+					IList list = (IList)(f.GetValue(last) ?? Activator.CreateInstance(f.FieldType));
 					foreach (string item in line.Substring(colon + 1).Split(','))
-						if (item.Trim().Length > 0) items.Add(CreateAsset(type, item.Trim()));
-					Type ft = f.FieldType, et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
-					for (int i = 0; i < items.Count; i++)
-						if (items[i] is GameObject g && typeof(Component).IsAssignableFrom(et)) items[i] = g.GetComponent(et);
-					if (ft.IsArray)
 					{
-						Array a = Array.CreateInstance(et, items.Count);
-						for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
-						f.SetValue(last, a);
+						Object o = CreateAsset(type, item.Trim());
+						list.Add(o is GameObject g && typeof(Component).IsAssignableFrom(et) ? g.GetComponent(et) : o);
 					}
-					else
-					{
-						IList list = (IList)(f.GetValue(last) ?? Activator.CreateInstance(ft));
-						foreach (object item in items) list.Add(item);
-						f.SetValue(last, list);
-					}
+					f.SetValue(last, list);
 				}
 				return root;
 			}
@@ -78,12 +67,7 @@ namespace UnityEngine
 
 		static Object CreateAsset(Type type, string name)
 		{
-			Object o;
-			if (type == typeof(GameObject)) o = new GameObject(name) { activeSelfRaw = false };
-			else if (typeof(Component).IsAssignableFrom(type)) o = new GameObject(name) { activeSelfRaw = false }.AddComponent(type);
-			else if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-				o = (Object)Activator.CreateInstance(type, true);
-			else o = (Object)Activator.CreateInstance(type, 2, 2);
+			Object o = type == typeof(GameObject) ? new GameObject(name) { activeSelf = false } : (Object)Activator.CreateInstance(type);
 			o.name = name;
 			return o;
 		}

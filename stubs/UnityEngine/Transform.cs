@@ -9,8 +9,6 @@ namespace UnityEngine
 	{
 		internal Transform parentRaw;
 		internal readonly List<Transform> children = new List<Transform>();
-		internal Vector3 localPositionRaw, localScaleRaw = Vector3.one;
-		internal Quaternion localRotationRaw = Quaternion.identity;
 
 		internal Transform() { }
 
@@ -21,25 +19,24 @@ namespace UnityEngine
 			if (p is not null) p.children.Add(this);
 		}
 
+		// The world position, rotation and scale stay.
 		public Transform parent
 		{
 			get { return parentRaw; }
-			set { SetParent(value, true); }
-		}
-		public void SetParent(Transform p, bool worldPositionStays)
-		{
-			Vector3 pos = position, scale = lossyScale;
-			Quaternion rot = rotation;
-			Attach(p);
-			if (!worldPositionStays) return;
-			position = pos;
-			rotation = rot;
-			Vector3 ps = p is null ? Vector3.one : p.lossyScale;
-			localScaleRaw = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			set
+			{
+				Vector3 pos = position, scale = lossyScale;
+				Quaternion rot = rotation;
+				Attach(value);
+				position = pos;
+				rotation = rot;
+				Vector3 ps = value is null ? Vector3.one : value.lossyScale;
+				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			}
 		}
 		static float Div(float a, float b) { return b == 0 ? a : a / b; }
 
-		public Transform root { get { return parentRaw is null ? this : parentRaw.root; } }
+		internal Transform root { get { return parentRaw is null ? this : parentRaw.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
@@ -56,48 +53,35 @@ namespace UnityEngine
 			return t;
 		}
 
-		// The host's look-up: no blank objects made.
-		internal Transform FindExisting(string path)
-		{
-			Transform t = this;
-			foreach (string part in path.Split('/'))
-			{
-				if (part.Length == 0) continue;
-				t = t.children.Find(c => c.name == part);
-				if (t is null) return null;
-			}
-			return t;
-		}
-
-		public Vector3 localPosition { get { return localPositionRaw; } set { localPositionRaw = value; } }
-		public Quaternion localRotation { get { return localRotationRaw; } set { localRotationRaw = value; } }
-		public Vector3 localScale { get { return localScaleRaw; } set { localScaleRaw = value; } }
+		public Vector3 localPosition { get; set; }
+		public Quaternion localRotation { get; set; } = Quaternion.identity;
+		public Vector3 localScale { get; set; } = Vector3.one;
 
 		public Vector3 position
 		{
-			get { return parentRaw is null ? localPositionRaw : parentRaw.TransformPoint(localPositionRaw); }
-			set { localPositionRaw = parentRaw is null ? value : parentRaw.InverseTransformPoint(value); }
+			get { return parentRaw is null ? localPosition : parentRaw.TransformPoint(localPosition); }
+			set { localPosition = parentRaw is null ? value : parentRaw.InverseTransformPoint(value); }
 		}
 		public Quaternion rotation
 		{
-			get { return parentRaw is null ? localRotationRaw : parentRaw.rotation * localRotationRaw; }
-			set { localRotationRaw = parentRaw is null ? value : Quaternion.Inverse(parentRaw.rotation) * value; }
+			get { return parentRaw is null ? localRotation : parentRaw.rotation * localRotation; }
+			set { localRotation = parentRaw is null ? value : Quaternion.Inverse(parentRaw.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return parentRaw is null ? localScaleRaw : Vector3.Scale(parentRaw.lossyScale, localScaleRaw); } }
+		Vector3 lossyScale { get { return parentRaw is null ? localScale : Vector3.Scale(parentRaw.lossyScale, localScale); } }
 
-		public Vector3 TransformPoint(Vector3 p)
+		Vector3 TransformPoint(Vector3 p)
 		{
-			Vector3 v = localRotationRaw * Vector3.Scale(localScaleRaw, p) + localPositionRaw;
+			Vector3 v = localRotation * Vector3.Scale(localScale, p) + localPosition;
 			return parentRaw is null ? v : parentRaw.TransformPoint(v);
 		}
-		public Vector3 InverseTransformPoint(Vector3 p)
+		Vector3 InverseTransformPoint(Vector3 p)
 		{
-			Vector3 v = Quaternion.Inverse(localRotationRaw) * ((parentRaw is null ? p : parentRaw.InverseTransformPoint(p)) - localPositionRaw);
-			return new Vector3(Div0(v.x, localScaleRaw.x), Div0(v.y, localScaleRaw.y), Div0(v.z, localScaleRaw.z));
+			Vector3 v = Quaternion.Inverse(localRotation) * ((parentRaw is null ? p : parentRaw.InverseTransformPoint(p)) - localPosition);
+			return new Vector3(Div0(v.x, localScale.x), Div0(v.y, localScale.y), Div0(v.z, localScale.z));
 		}
 		static float Div0(float a, float b) { return b == 0 ? 0 : a / b; }
 
-		public void Rotate(Vector3 eulerAngles) { localRotationRaw = localRotationRaw * Quaternion.Euler(eulerAngles); }
+		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
 	}
 }

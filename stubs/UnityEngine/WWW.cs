@@ -1,16 +1,11 @@
-// Stand-in for UnityEngine's WWW and WWWForm: nothing is sent; a request is done at once, with a
-// "no network" error and empty text.
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine's WWW and WWWForm: nothing is sent; a request is done at once (a yield on it
+// waits one frame) with empty text.
 namespace UnityEngine
 {
 	public class WWWForm
 	{
-		readonly Dictionary<string, string> fields = new Dictionary<string, string>();
-
 		public void AddField(string fieldName, string value)
 		{
-			fields[fieldName] = value;
 		}
 	}
 
@@ -20,8 +15,6 @@ namespace UnityEngine
 		{
 		}
 
-		public bool isDone { get { return true; } }
-		public string error { get { return "no network"; } }
 		public string text { get { return ""; } }
 	}
 }
