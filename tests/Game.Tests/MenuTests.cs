@@ -24,7 +24,7 @@ public class MenuTests : GameTest
 		Assert.Equal("Amos", Label("PanelMain/LeftAnchor/Sprite (Ui_NameBg)/Label"));
 		Transform amos = GameObject.Find("Amos").transform;
 		Assert.True(amos.Find("AmosW03C").gameObject.activeSelf);
-		Assert.Single(amos.Cast<Transform>().Where(t => t.gameObject.activeSelf));
+		Assert.Single(amos.Cast<Transform>(), t => t.gameObject.activeSelf);
 		Assert.True(GameObject.Find("Angels").transform.Find("Angel1").gameObject.activeSelf);
 		Assert.False(GameObject.Find("Angels").transform.Find("Angel0").gameObject.activeSelf);
 		Assert.Equal("1,234", Label("PanelMain/RightAnchor/PanelTop/Label (Gold)"));
@@ -42,7 +42,7 @@ public class MenuTests : GameTest
 		Assert.Null(Host.Click("Button (SwitchCharacter)"));
 		Assert.Equal(CharacterType.ANDRA, GIS.GetCurrentCharacterType());
 		Assert.Equal("Andra", Label("PanelMain/LeftAnchor/Sprite (Ui_NameBg)/Label"));
-		Assert.Single(GameObject.Find("Andra").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.name.StartsWith("AndraW")));
+		Assert.Single(GameObject.Find("Andra").transform.Cast<Transform>(), t => t.gameObject.activeSelf && t.name.StartsWith("AndraW"));
 		Assert.Equal("disabled: Button (SwitchCharacter)", Host.Click("Button (SwitchCharacter)"));
 
 		float before = GameObject.Find("Andra").transform.localRotation.eulerAngles.y;
