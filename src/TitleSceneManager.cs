@@ -93,6 +93,8 @@ public class TitleSceneManager : MonoBehaviour
 	void HandleAutherticated(bool success)
 	{
 		_socialFlag = true;
+		if (success)
+			GameInformationStorage.GetSharedInstance().SetUserID(Social.localUser.id);
 	}
 
 	private void WebserverRegistOldUser()

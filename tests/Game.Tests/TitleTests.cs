@@ -21,6 +21,7 @@ public class TitleTests : GameTest
 	{
 		StartToTitle();
 		Assert.True(Social.localUser.authenticated);
+		Assert.Equal(Social.localUser.id, GIS.GetUserID());
 		Assert.Equal("false", Define(DefineType.GuestMode));
 		Assert.Equal("0", Define(DefineType.AlreadyRegisterUserData));
 		// GetUserInfo rewrites the saved lists in its own number format.
