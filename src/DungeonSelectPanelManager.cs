@@ -72,6 +72,8 @@ public class DungeonSelectPanelManager : MonoBehaviour
 		gis.SetGameType(Constants.GAME_TYPE.STAGEGAME);
 		gis.SetSelectedDungeonStage(dungeon);
 		gis.SetSelectedDungeonIndex(floor);
+		gis.SetCurrentDungeonForDifficulty((int)gis.GetSelectedDungeonType(), dungeon);
+		gis.SetCurrentStageForDifficulty((int)gis.GetSelectedDungeonType(), dungeon * kFloorCount + floor + 1);
 		transform.FindChild("Eff_Stage").localPosition = _floorButtons[floor].transform.localPosition;
 		UIEffect.GetSharedInstance().SetSelectDungeonEffect((int)gis.GetSelectedDungeonType(), dungeon, floor);
 	}

@@ -99,6 +99,8 @@ public class MenuTests : GameTest
 		Assert.Equal(DungeonType.Normal, GIS.GetSelectedDungeonType());
 		Assert.Equal(0, GIS.GetSelectedDungeonStage());
 		Assert.Equal(7, GIS.GetSelectedDungeonIndex());
+		// The battle's soul level and camera read the stage as one number per difficulty.
+		Assert.Equal(8, GIS.GetCurrentStageForDifficulty((int)DungeonType.Normal));
 	}
 
 	[Fact]
