@@ -1916,9 +1916,8 @@ public class GameUIManager : MonoBehaviour
 	
 	/// <summary>
 	/// Counts up to the given seconds in 1/100 steps, building a TimeSpan from the start-time
-	/// difference. It formats minutes, seconds padded to two digits and the first two digits of the
-	/// milliseconds, so 65.5 s reads "1:05:50". A zero millisecond value is written as "00". Any
-	/// key press jumps to the final time.
+	/// difference. It formats minutes, seconds padded to two digits and the hundredths, so 65.5 s
+	/// reads "1:05:50" and 65.05 s "1:05:05". Any key press jumps to the final time.
 	/// </summary>
 	IEnumerator CountTime(double time, UILabel timeLabel, string fontColor)
 	{
@@ -1937,7 +1936,7 @@ public class GameUIManager : MonoBehaviour
 		    }
 			
 			playTime = GameStageManager.GetSharedInstance().GetGameStartTime().AddSeconds(count) - GameStageManager.GetSharedInstance().GetGameStartTime();
-			millSeconds = playTime.Milliseconds.ToString().Length > 2 ? playTime.Milliseconds.ToString().Remove(2) : playTime.Milliseconds.ToString();
+			millSeconds = playTime.Milliseconds.ToString("000").Remove(2);
 			millSeconds = "0" == millSeconds ? "00" : millSeconds;
 			colon = playTime.Seconds.ToString().Length == 1 ? ":0" : ":";
 		    count += deltaTimePerFrame;
@@ -1949,7 +1948,7 @@ public class GameUIManager : MonoBehaviour
 		AudioManager.GetSharedInstance().StopSoundWithName("Increase_Number");
 		playTime = GameStageManager.GetSharedInstance().GetGameStartTime().AddSeconds(time) - GameStageManager.GetSharedInstance().GetGameStartTime();
 		colon = playTime.Seconds.ToString().Length == 1 ? ":0" : ":";
-		millSeconds = playTime.Milliseconds.ToString().Length > 2 ? playTime.Milliseconds.ToString().Remove(2) : playTime.Milliseconds.ToString();
+		millSeconds = playTime.Milliseconds.ToString("000").Remove(2);
 		millSeconds = "0" == millSeconds ? "00" : millSeconds;
 		timeLabel.text = fontColor + playTime.Minutes + colon + playTime.Seconds + ":" + millSeconds;
 		yield return new WaitForSeconds(0.5f);

@@ -204,7 +204,7 @@ public class ResultPanelManager : MonoBehaviour
 
             TimeSpan playTime = GameStageManager.GetSharedInstance().GetGameStartTime().AddSeconds(count) - GameStageManager.GetSharedInstance().GetGameStartTime();
 
-            string millSeconds = playTime.Milliseconds.ToString().Length > 2 ? playTime.Milliseconds.ToString().Remove(2) : playTime.Milliseconds.ToString();
+            string millSeconds = playTime.Milliseconds.ToString("000").Remove(2);
             millSeconds = "0" == millSeconds ? "00" : millSeconds;
 
 		    string colon = playTime.Seconds.ToString().Length == 1 ? ":0" : ":";
@@ -218,7 +218,7 @@ public class ResultPanelManager : MonoBehaviour
 
         TimeSpan gamePlayTime = GameStageManager.GetSharedInstance().GetGameStartTime().AddSeconds(time) - GameStageManager.GetSharedInstance().GetGameStartTime();
         string gamePlayColon = gamePlayTime.Seconds.ToString().Length == 1 ? ":0" : ":";
-        string gamePlayMillSeconds = gamePlayTime.Milliseconds.ToString().Length > 2 ? gamePlayTime.Milliseconds.ToString().Remove(2) : gamePlayTime.Milliseconds.ToString();
+        string gamePlayMillSeconds = gamePlayTime.Milliseconds.ToString("000").Remove(2);
         gamePlayMillSeconds = "0" == gamePlayMillSeconds ? "00" : gamePlayMillSeconds;
         timeLabel.text = fontColor + gamePlayTime.Minutes + gamePlayColon + gamePlayTime.Seconds + "." + gamePlayMillSeconds;
 

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -80,12 +81,15 @@ public class GameStageTests : BattleTest
 	{
 		EnterDungeon();
 		int souls = BlackSoul;
+		Host.Wait(0.5f);
 		KillShownMonsters();
 		KillShownMonsters();
 		int gained = GameStageManager.GetSharedInstance().GetAddingBlackSoulInGame();
 		Assert.True(gained > 0);
 		Host.Wait(20);
 		string screen = Show();
+		// The time's own hundredths: 8.0333 s reads 0:08.03.
+		Assert.Contains("Label (PlayTime): [f0ebdc]" + TimeSpan.FromSeconds(GameStageManager.GetSharedInstance().GetDoublePlayingTime()).ToString(@"m\:ss\.ff"), screen);
 		Assert.Contains("Label (GetBlackSoulCount): [f0ebdc]" + gained, screen);
 		Assert.Contains("Label (DamagedCount): [eb3213]0", screen);
 		Assert.Contains("Sprite (Ui_Grade): Ui_GradeSSS", screen);
