@@ -1362,10 +1362,10 @@ public class PlayerObject : MonoBehaviour
 					{
 						float timeFromBegin	= time - fSlidingAttackBeginTime;
 						
-						// Total movement follows the distance times the elapsed fraction, with
-						// each frame adding only the difference. For a distance of 2 over 0.2
-						// seconds, 0.05 seconds in gives 0.5 covered so far.
-						float currentRatio	= timeFromBegin / fSlidingAttackDuration;
+						// Total movement follows the distance times the elapsed fraction, held at
+						// 1, with each frame adding only the difference. For a distance of 2 over
+						// 0.2 seconds, 0.05 seconds in gives 0.5 covered so far.
+						float currentRatio	= Mathf.Min(1f, timeFromBegin / fSlidingAttackDuration);
 						
 						if (fSlidingAttackDistanceX > fSlidingAttackDistanceAlreadyMovedX)
 						{

@@ -56,6 +56,8 @@ public class GameStageTests : BattleTest
 		// The hero faces left when the next sectors open: it must still be able to walk on to the boss.
 		Run("press Button Move", "drag Button Move -40 0", "wait 0.3", "release Button Move");
 		KillShownMonsters();
+		// Attack held while walking into the boss floor: a step's slide is under way as the intro starts.
+		Run("press Button Move", "drag Button Move 40 0", "press Button Attack", "wait 0.25");
 		KillShownMonsters();
 		GameObject bossCamera = GameUIManager.GetSharedInstance().GetBossCameraObject();
 		Assert.True(bossCamera.activeSelf);
@@ -64,14 +66,19 @@ public class GameStageTests : BattleTest
 		Assert.Contains("Label (Boss_Title): Kerberos", Show());
 		Assert.Empty(Monsters(true));
 
+		Assert.StartsWith("normal_", Hero.GetCurrentPlayerAnimationName());
+		Transform hero = CM.GetPlayerGameObject().transform;
+		float x = hero.position.x;
 		Assert.Null(Host.Press("ButtonSkip"));
+		Engine.Step();
+		// The step ends at its own distance (0.4), not at the distance for the whole intro.
+		Assert.InRange(hero.position.x - x, 0f, 0.4f);
 		Assert.False(bossCamera.activeSelf);
 		Assert.True(CM.GetPlayerGameObject().activeSelf);
 		Assert.Equal("Kerberos", Monsters(true).Single().GetCharacterName());
 		Assert.DoesNotContain("Boss_Title", Show());
-		Transform hero = CM.GetPlayerGameObject().transform;
-		float x = hero.position.x;
-		Run("press Button Move", "drag Button Move 40 0", "wait 2", "release Button Move");
+		x = hero.position.x;
+		Run("release Button Attack", "press Button Move", "drag Button Move 40 0", "wait 2", "release Button Move");
 		Assert.True(hero.position.x > x + 5);
 		AssertNoException();
 	}
