@@ -543,6 +543,14 @@ public class GameUIManager : MonoBehaviour
 			_currentCharacterSpirte.spriteName = "Ui_Character02";
 		}
 
+		if(GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.WAVEGAME)
+		{
+			_waveModeObject.SetActive(true);
+			// Wave counter starts at "1 / N", where N is the number of sector events in the stage
+			// data.
+			_waveModeObject.transform.FindChild("Label").GetComponent<UILabel>().text = "1 / " + this.stageData.dictionaryStageSectorEvents.Count;
+		}
+
         // If the PlayTutorial define is below 3, the tutorial panel always opens. Otherwise it
         // opens only when a learned skill (level above 0) has no stored "tutorialSkill_" key. AMOS
         // skills use keys 3..5 and ANDRA skills use keys 0..2. The title tween plays only when no
@@ -575,14 +583,6 @@ public class GameUIManager : MonoBehaviour
 		else
 		{
 			_tutorialObject.SetActive( true );
-		}
-
-		if(GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.WAVEGAME)
-		{
-			_waveModeObject.SetActive(true);
-			// Wave counter starts at "1 / N", where N is the number of sector events in the stage
-			// data.
-			_waveModeObject.transform.FindChild("Label").GetComponent<UILabel>().text = "1 / " + this.stageData.dictionaryStageSectorEvents.Count;
 		}
 	}
 

@@ -30,9 +30,13 @@ public class GameModeTests : BattleTest
 	[Fact]
 	public void WaveModeBringsWavesAndGivingUpShowsTheScoresThenTheMenu()
 	{
+		// Right after learning a skill: the wave counter shows behind its tutorial.
+		SetDefine(DefineType.SkillAndra, "0, 1, 0");
 		EnterMode(Constants.GAME_TYPE.WAVEGAME);
 		GameStageDataObject stageData = GameStageManager.GetSharedInstance().GetGameStageDataObject();
 		Assert.Equal(new[] { 5.9f, 6.8f, 7.7f }, new[] { 0, 2, 4 }.Select(k => stageData.dictionaryMonsterObjects[k].fLevel));
+		Assert.Contains("WaveObject/Label: 1 / 3", Show());
+		Assert.Null(Host.Click("PanelTutorial"));
 		Host.Wait(1);
 		string screen = Show();
 		Assert.Contains("Label (Main_Title): 1 WAVE", screen);
