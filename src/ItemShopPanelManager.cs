@@ -140,8 +140,9 @@ public class ItemShopPanelManager : MonoBehaviour
 			andraWeapons.Add(i, GIS.GetWeaponList(CharacterType.ANDRA)[i]);
 			angels.Add(i, GIS.GetAngelList()[i]);
 			potions.Add(i, GIS.GetMiscList()[i]);
-			weaponPrices.Add(i, Constants.weaponPrice[i]);
-			angelPrices.Add(i, Constants.angelPrice[i]);
+			ItemInformation weapon = GIS.GetWeaponInformation(i), angel = GIS.GetWeaponInformation(20 + i);
+			weaponPrices.Add(i, weapon.nRed > 0 ? weapon.nRed : weapon.nBlack);
+			angelPrices.Add(i, angel.nRed > 0 ? angel.nRed : angel.nBlack);
 			ItemInformation potion = GIS.GetPotionInformation(i);
 			potionPrices.Add(i, potion.nRed > 0 ? potion.nRed : System.Math.Max(potion.nGold, potion.nBlack));
 		}

@@ -77,6 +77,27 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void TiersSixToEightCostRedSoulsAndLightTheMarkerAndTheStartingWeaponCostsBlackSouls()
+	{
+		SetDefine(DefineType.WeaponAmos, "1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 5");
+		StartMenu(0, 1000, 250);
+		Assert.True(UIEffect.GetSharedInstance().eff_EquipTab.activeSelf);
+		Click(Shop + "ButtonNextItem");
+		Assert.Equal("Icon_RedSoul", GameObject.Find(Shop + "ItemInfo/Sprite (price_type)").GetComponent<UISprite>().spriteName);
+		Assert.Equal("[f0ebdc]200", Text(Shop + "ItemInfo/Label (price)"));
+		Click(Shop + "Button (buy)", Popup + "ButtonOk");
+		Assert.Equal(new[] { 1000, 50 }, new[] { BlackSoul, RedSoul });
+		Assert.Equal(1, GIS.GetWeaponList(CharacterType.AMOS)[6]);
+
+		for (int i = 0; i < 6; i++)
+			Click(Shop + "ButtonBackItem");
+		Click(Shop + "Button (buy)", Enchant + "Button (enchant)");
+		Assert.Equal(400, BlackSoul);
+		Assert.Equal(2, GIS.GetWeaponList(CharacterType.AMOS)[0]);
+		AssertNoException();
+	}
+
+	[Fact]
 	public void TooFewSoulsShowTheNotEnoughPopupAndChangeNothing()
 	{
 		StartMenu(0, 1000, 100);
