@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's Social API and UnityEngine.SocialPlatforms: no online service; the
-// default platform (Local) signs a local player in and takes the signed-in player's reports.
+// default platform (Local) signs a local player in, unless GAME_SIGN_IN_REFUSED is 1, and takes the
+// signed-in player's reports.
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -62,8 +63,8 @@ namespace UnityEngine.SocialPlatforms
 
 		public void Authenticate(Action<bool> callback)
 		{
-			authenticated = true;
-			callback(true);
+			authenticated = Environment.GetEnvironmentVariable("GAME_SIGN_IN_REFUSED") != "1";
+			callback(authenticated);
 		}
 	}
 }

@@ -122,6 +122,30 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
+	public void SignInRefusedStillRegistersAndTheMenuGoesOnSignedOut()
+	{
+		Environment.SetEnvironmentVariable("GAME_SIGN_IN_REFUSED", "1");
+		try
+		{
+			SetDefine(DefineType.Prologue, "clear");
+			StartToTitle();
+			Assert.Equal(string.Empty, GIS.GetUserID());
+			Assert.Equal("false", Define(DefineType.GuestMode));
+			Assert.Null(Host.Click("Button (next_scene)"));
+			Host.Wait(7);
+			Assert.Equal("Menu", Application.loadedLevelName);
+			Assert.Equal("inactive: Button (achievement)", Host.Click("Button (achievement)"));
+			Assert.Null(Host.Click("Button (option)"));
+			Assert.Equal("Guest", GameObject.Find("UI Root/Camera/Anchor/PanelOption_Global/Label (User_Id)").GetComponent<UILabel>().text);
+			AssertNoException();
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_SIGN_IN_REFUSED", null);
+		}
+	}
+
+	[Fact]
 	public void ServerErrorFallsBackToGuestAndGoesOn()
 	{
 		GameServer.GameServerStandIn.ForceErrorCode = 99;
