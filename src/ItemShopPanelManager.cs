@@ -140,9 +140,8 @@ public class ItemShopPanelManager : MonoBehaviour
 			andraWeapons.Add(i, GIS.GetWeaponList(CharacterType.ANDRA)[i]);
 			angels.Add(i, GIS.GetAngelList()[i]);
 			potions.Add(i, GIS.GetMiscList()[i]);
-			ItemInformation weapon = GIS.GetWeaponInformation(i), angel = GIS.GetWeaponInformation(20 + i);
-			weaponPrices.Add(i, weapon.nRed > 0 ? weapon.nRed : weapon.nBlack);
-			angelPrices.Add(i, angel.nRed > 0 ? angel.nRed : angel.nBlack);
+			weaponPrices.Add(i, Price(GIS.GetWeaponInformation(i)));
+			angelPrices.Add(i, Price(GIS.GetWeaponInformation(20 + i)));
 			ItemInformation potion = GIS.GetPotionInformation(i);
 			potionPrices.Add(i, potion.nRed > 0 ? potion.nRed : System.Math.Max(potion.nGold, potion.nBlack));
 		}
@@ -176,7 +175,15 @@ public class ItemShopPanelManager : MonoBehaviour
 
 	public int GetPrice()
 	{
-		return GetInformation().nRed > 0 ? GetInformation().nRed : GetInformation().nBlack;
+		return Price(GetInformation());
+	}
+
+	/// <summary>
+	/// A Weapons table row's price: its red souls where it gives them, else its black souls.
+	/// </summary>
+	static int Price(ItemInformation item)
+	{
+		return item.nRed > 0 ? item.nRed : item.nBlack;
 	}
 
 	public string GetItemName()
