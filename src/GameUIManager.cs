@@ -1937,7 +1937,6 @@ public class GameUIManager : MonoBehaviour
 			
 			playTime = GameStageManager.GetSharedInstance().GetGameStartTime().AddSeconds(count) - GameStageManager.GetSharedInstance().GetGameStartTime();
 			millSeconds = playTime.Milliseconds.ToString("000").Remove(2);
-			millSeconds = "0" == millSeconds ? "00" : millSeconds;
 			colon = playTime.Seconds.ToString().Length == 1 ? ":0" : ":";
 		    count += deltaTimePerFrame;
 			timeLabel.text = fontColor + playTime.Minutes + colon + playTime.Seconds + ":" + millSeconds;
@@ -1949,7 +1948,6 @@ public class GameUIManager : MonoBehaviour
 		playTime = GameStageManager.GetSharedInstance().GetGameStartTime().AddSeconds(time) - GameStageManager.GetSharedInstance().GetGameStartTime();
 		colon = playTime.Seconds.ToString().Length == 1 ? ":0" : ":";
 		millSeconds = playTime.Milliseconds.ToString("000").Remove(2);
-		millSeconds = "0" == millSeconds ? "00" : millSeconds;
 		timeLabel.text = fontColor + playTime.Minutes + colon + playTime.Seconds + ":" + millSeconds;
 		yield return new WaitForSeconds(0.5f);
 	}

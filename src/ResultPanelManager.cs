@@ -205,7 +205,6 @@ public class ResultPanelManager : MonoBehaviour
             TimeSpan playTime = GameStageManager.GetSharedInstance().GetGameStartTime().AddSeconds(count) - GameStageManager.GetSharedInstance().GetGameStartTime();
 
             string millSeconds = playTime.Milliseconds.ToString("000").Remove(2);
-            millSeconds = "0" == millSeconds ? "00" : millSeconds;
 
 		    string colon = playTime.Seconds.ToString().Length == 1 ? ":0" : ":";
 		
@@ -219,7 +218,6 @@ public class ResultPanelManager : MonoBehaviour
         TimeSpan gamePlayTime = GameStageManager.GetSharedInstance().GetGameStartTime().AddSeconds(time) - GameStageManager.GetSharedInstance().GetGameStartTime();
         string gamePlayColon = gamePlayTime.Seconds.ToString().Length == 1 ? ":0" : ":";
         string gamePlayMillSeconds = gamePlayTime.Milliseconds.ToString("000").Remove(2);
-        gamePlayMillSeconds = "0" == gamePlayMillSeconds ? "00" : gamePlayMillSeconds;
         timeLabel.text = fontColor + gamePlayTime.Minutes + gamePlayColon + gamePlayTime.Seconds + "." + gamePlayMillSeconds;
 
         yield return new WaitForSeconds(0.5f);
