@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Xml;
+using System.Globalization;
 
 public class GameInformationStorage : MonoBehaviour {
     public GameInformationStorage() { }
@@ -808,7 +809,7 @@ public class GameInformationStorage : MonoBehaviour {
                 _redSoulInfo.nEventType = int.Parse(chidNode.ChildNodes[1].InnerText);
                 _redSoulInfo.nEventRate = int.Parse(chidNode.ChildNodes[2].InnerText);
                 _redSoulInfo.nEventPrice = int.Parse(chidNode.ChildNodes[3].InnerText);
-                _redSoulInfo._iosPrice = float.Parse(chidNode.ChildNodes[4].InnerText) ;
+                _redSoulInfo._iosPrice = float.Parse(chidNode.ChildNodes[4].InnerText, CultureInfo.InvariantCulture) ;
                 _redSoulInfo.nEventReward = int.Parse(chidNode.ChildNodes[5].InnerText);
                 _redSoulInfo.stringPayCode = chidNode.ChildNodes[6].InnerText;
                 dictionaryInAppRedSoulInfo.Add(_redSoulInfo.nOriginIndex, _redSoulInfo);
@@ -937,64 +938,64 @@ public class GameInformationStorage : MonoBehaviour {
 
                     // 프리팹 적용을 위한 값입니다.
                     attackGroup.stringName = subChildNode.Attributes["Name"].Value;
-                    attackGroup.fBeginTime = float.Parse(subChildNode.Attributes["BeginTime"].Value);
-                    attackGroup.fEndTime = float.Parse(subChildNode.Attributes["EndTime"].Value);
+                    attackGroup.fBeginTime = float.Parse(subChildNode.Attributes["BeginTime"].Value, CultureInfo.InvariantCulture);
+                    attackGroup.fEndTime = float.Parse(subChildNode.Attributes["EndTime"].Value, CultureInfo.InvariantCulture);
 
                     // 그 외 값들 값입니다.
                     if (null != subChildNode.Attributes["EffectTime"] &&
                         null != subChildNode.Attributes["EffectType"]) {
 
-                        attackGroup.fEffectTime  = float.Parse(subChildNode.Attributes["EffectTime"].Value);
+                        attackGroup.fEffectTime  = float.Parse(subChildNode.Attributes["EffectTime"].Value, CultureInfo.InvariantCulture);
                         attackGroup.nEffectType  = int.Parse(subChildNode.Attributes["EffectType"].Value);
                     }
                     if (null != subChildNode.Attributes["CameraBeginTime"] &&
                         null != subChildNode.Attributes["CameraEndTime"] &&
                         null != subChildNode.Attributes["TimeScale"]) {
 
-                        attackGroup.fCameraBeginTime = float.Parse(subChildNode.Attributes["CameraBeginTime"].Value);
-                        attackGroup.fCameraEndTime = float.Parse(subChildNode.Attributes["CameraEndTime"].Value);
-                        attackGroup.fCameraSpeed = float.Parse(subChildNode.Attributes["TimeScale"].Value);
+                        attackGroup.fCameraBeginTime = float.Parse(subChildNode.Attributes["CameraBeginTime"].Value, CultureInfo.InvariantCulture);
+                        attackGroup.fCameraEndTime = float.Parse(subChildNode.Attributes["CameraEndTime"].Value, CultureInfo.InvariantCulture);
+                        attackGroup.fCameraSpeed = float.Parse(subChildNode.Attributes["TimeScale"].Value, CultureInfo.InvariantCulture);
                     }
                     if (null != subChildNode.Attributes["ShakeBeginTime"] &&
                         null != subChildNode.Attributes["ShakeEndTime"] &&
                         null != subChildNode.Attributes["ShakeRange"] &&
                         null != subChildNode.Attributes["ShakeDirection"]) {
 
-                        attackGroup.fShakeBeginTime = float.Parse(subChildNode.Attributes["ShakeBeginTime"].Value);
-                        attackGroup.fShakeEndTime = float.Parse(subChildNode.Attributes["ShakeEndTime"].Value);
-                        attackGroup.fShakeRange = float.Parse(subChildNode.Attributes["ShakeRange"].Value);
+                        attackGroup.fShakeBeginTime = float.Parse(subChildNode.Attributes["ShakeBeginTime"].Value, CultureInfo.InvariantCulture);
+                        attackGroup.fShakeEndTime = float.Parse(subChildNode.Attributes["ShakeEndTime"].Value, CultureInfo.InvariantCulture);
+                        attackGroup.fShakeRange = float.Parse(subChildNode.Attributes["ShakeRange"].Value, CultureInfo.InvariantCulture);
                         attackGroup.nShakeDirection = int.Parse(subChildNode.Attributes["ShakeDirection"].Value);
                     }
                     if (null != subChildNode.Attributes["Direction"]) {
                         attackGroup.nAttackDirection = int.Parse(subChildNode.Attributes["Direction"].Value);
                     }
                     if (null != subChildNode.Attributes["PushDistance"]) {
-                        attackGroup.fPushDistance = float.Parse(subChildNode.Attributes["PushDistance"].Value);
+                        attackGroup.fPushDistance = float.Parse(subChildNode.Attributes["PushDistance"].Value, CultureInfo.InvariantCulture);
                     }
                     if (null != subChildNode.Attributes["SightRange_Z"]) {
-                        attackGroup.fSightRangeZ = float.Parse(subChildNode.Attributes["SightRange_Z"].Value);
+                        attackGroup.fSightRangeZ = float.Parse(subChildNode.Attributes["SightRange_Z"].Value, CultureInfo.InvariantCulture);
                     }
                     if (null != subChildNode.Attributes["MinAttackRange_Melee"]) {
-                        attackGroup.fMinAttackRangeMelee = float.Parse(subChildNode.Attributes["MinAttackRange_Melee"].Value);
+                        attackGroup.fMinAttackRangeMelee = float.Parse(subChildNode.Attributes["MinAttackRange_Melee"].Value, CultureInfo.InvariantCulture);
                     }
                     if (null != subChildNode.Attributes["MaxAttackRange_Melee"]) {
-                        attackGroup.fMaxAttackRangeMelee = float.Parse(subChildNode.Attributes["MaxAttackRange_Melee"].Value);
+                        attackGroup.fMaxAttackRangeMelee = float.Parse(subChildNode.Attributes["MaxAttackRange_Melee"].Value, CultureInfo.InvariantCulture);
                     }
                     if (null != subChildNode.Attributes["MoveTime"]) {
-                        attackGroup.fMoveTime = float.Parse(subChildNode.Attributes["MoveTime"].Value);
+                        attackGroup.fMoveTime = float.Parse(subChildNode.Attributes["MoveTime"].Value, CultureInfo.InvariantCulture);
                     }
                     if (null != subChildNode.Attributes["MoveDistance"]) {
-                        attackGroup.fMoveDistance = float.Parse(subChildNode.Attributes["MoveDistance"].Value);
+                        attackGroup.fMoveDistance = float.Parse(subChildNode.Attributes["MoveDistance"].Value, CultureInfo.InvariantCulture);
                     }
 
                     if (null != subChildNode.Attributes["SoundName"]) {
                         attackGroup.stringSound = subChildNode.Attributes["SoundName"].Value;
                         if (null != subChildNode.Attributes["SoundTime"]) {
-                            attackGroup.fSoundTime = float.Parse(subChildNode.Attributes["SoundTime"].Value);
+                            attackGroup.fSoundTime = float.Parse(subChildNode.Attributes["SoundTime"].Value, CultureInfo.InvariantCulture);
                         }
                     }
                     if (null != subChildNode.Attributes["MoveDuration"]) {
-                        attackGroup.fMoveDuration = float.Parse(subChildNode.Attributes["MoveDuration"].Value);
+                        attackGroup.fMoveDuration = float.Parse(subChildNode.Attributes["MoveDuration"].Value, CultureInfo.InvariantCulture);
                     }
 
                     characterAttackInfo.listAttackTimeObjects.Add(attackGroup);
@@ -1044,12 +1045,12 @@ public class GameInformationStorage : MonoBehaviour {
             newMonsterInformation.nCritical = int.Parse(monsterInformationNode.Attributes["Critical"].Value);
             newMonsterInformation.nCriticalDamage = int.Parse(monsterInformationNode.Attributes["CriticalDamage"].Value);
             newMonsterInformation.nEvasion = int.Parse(monsterInformationNode.Attributes["Evasion"].Value);
-            newMonsterInformation.fMoveSpeed = float.Parse(monsterInformationNode.Attributes["Speed"].Value);
-            newMonsterInformation.fFindRangeZ = float.Parse(monsterInformationNode.Attributes["FindRange_Z"].Value);
-            newMonsterInformation.fMinAttackRangeMelee = float.Parse(monsterInformationNode.Attributes["MinFindRange_Melee"].Value);
-            newMonsterInformation.fMaxAttackRangeMelee = float.Parse(monsterInformationNode.Attributes["MaxFindRange_Melee"].Value);
-            newMonsterInformation.fMinAttackRangeFireball = float.Parse(monsterInformationNode.Attributes["MinAttackRange_Fireball"].Value);
-            newMonsterInformation.fMaxAttackRangeFireball = float.Parse(monsterInformationNode.Attributes["MaxAttackRange_Fireball"].Value);
+            newMonsterInformation.fMoveSpeed = float.Parse(monsterInformationNode.Attributes["Speed"].Value, CultureInfo.InvariantCulture);
+            newMonsterInformation.fFindRangeZ = float.Parse(monsterInformationNode.Attributes["FindRange_Z"].Value, CultureInfo.InvariantCulture);
+            newMonsterInformation.fMinAttackRangeMelee = float.Parse(monsterInformationNode.Attributes["MinFindRange_Melee"].Value, CultureInfo.InvariantCulture);
+            newMonsterInformation.fMaxAttackRangeMelee = float.Parse(monsterInformationNode.Attributes["MaxFindRange_Melee"].Value, CultureInfo.InvariantCulture);
+            newMonsterInformation.fMinAttackRangeFireball = float.Parse(monsterInformationNode.Attributes["MinAttackRange_Fireball"].Value, CultureInfo.InvariantCulture);
+            newMonsterInformation.fMaxAttackRangeFireball = float.Parse(monsterInformationNode.Attributes["MaxAttackRange_Fireball"].Value, CultureInfo.InvariantCulture);
             if (null != monsterInformationNode.Attributes["CC_Level"]) {
                 newMonsterInformation.nCCLevel = int.Parse(monsterInformationNode.Attributes["CC_Level"].Value);
             }
@@ -1060,10 +1061,10 @@ public class GameInformationStorage : MonoBehaviour {
                 AttackInformation attackInformation = new AttackInformation();
 
                 if (null != attackNode.Attributes["MoveDistance"]) {
-                    attackInformation.fMoveDistance = float.Parse(attackNode.Attributes["MoveDistance"].Value);
+                    attackInformation.fMoveDistance = float.Parse(attackNode.Attributes["MoveDistance"].Value, CultureInfo.InvariantCulture);
                 }
                 if (null != attackNode.Attributes["MoveTiming"]) {
-                    attackInformation.fMoveTiming = float.Parse(attackNode.Attributes["MoveTiming"].Value);
+                    attackInformation.fMoveTiming = float.Parse(attackNode.Attributes["MoveTiming"].Value, CultureInfo.InvariantCulture);
                 }
                 if (null != attackNode.Attributes["StatusEffect"]) {
                     attackInformation.nStatusEffect = int.Parse(attackNode.Attributes["StatusEffect"].Value);
@@ -1072,11 +1073,11 @@ public class GameInformationStorage : MonoBehaviour {
                 XmlNodeList attackTimeNodes = attackNode.ChildNodes;
                 foreach (XmlNode attackTimeNode in attackTimeNodes) {
                     AttackTimeInformation timeInformation = new AttackTimeInformation();
-                    timeInformation.fBeginTime = float.Parse(attackTimeNode.Attributes["BeginTime"].Value);
+                    timeInformation.fBeginTime = float.Parse(attackTimeNode.Attributes["BeginTime"].Value, CultureInfo.InvariantCulture);
                     
                     if (null == attackTimeNode.Attributes["FireballType"]) {
                         if (null != attackTimeNode.Attributes["EndTime"]) {
-                            timeInformation.fEndTime = float.Parse(attackTimeNode.Attributes["EndTime"].Value);
+                            timeInformation.fEndTime = float.Parse(attackTimeNode.Attributes["EndTime"].Value, CultureInfo.InvariantCulture);
                         }
                         if (null != attackTimeNode.Attributes["Direction"]) {
                             timeInformation.nAttackDirection = int.Parse(attackTimeNode.Attributes["Direction"].Value);
@@ -1085,49 +1086,49 @@ public class GameInformationStorage : MonoBehaviour {
                     else {
                         timeInformation.nFireballType = int.Parse(attackTimeNode.Attributes["FireballType"].Value);
                         if (null != attackTimeNode.Attributes["FireballRadius"]) {
-                            timeInformation.fFireballRadius = float.Parse(attackTimeNode.Attributes["FireballRadius"].Value);
+                            timeInformation.fFireballRadius = float.Parse(attackTimeNode.Attributes["FireballRadius"].Value, CultureInfo.InvariantCulture);
                         }
                         if (null != attackTimeNode.Attributes["FireballSpeed"]) {
-                            timeInformation.fFireballSpeed = float.Parse(attackTimeNode.Attributes["FireballSpeed"].Value);
+                            timeInformation.fFireballSpeed = float.Parse(attackTimeNode.Attributes["FireballSpeed"].Value, CultureInfo.InvariantCulture);
                         }
                     }
                     if (null != attackTimeNode.Attributes["SightRange_Z"]) {
-                        timeInformation.fSightRangeZ = float.Parse(attackTimeNode.Attributes["SightRange_Z"].Value);
+                        timeInformation.fSightRangeZ = float.Parse(attackTimeNode.Attributes["SightRange_Z"].Value, CultureInfo.InvariantCulture);
                     }
                     if (null != attackTimeNode.Attributes["MinAttackRange_Melee"]) {
-                        timeInformation.fMinAttackRangeMelee = float.Parse(attackTimeNode.Attributes["MinAttackRange_Melee"].Value);
+                        timeInformation.fMinAttackRangeMelee = float.Parse(attackTimeNode.Attributes["MinAttackRange_Melee"].Value, CultureInfo.InvariantCulture);
                     }
                     if (null != attackTimeNode.Attributes["MaxAttackRange_Melee"]) {
-                        timeInformation.fMaxAttackRangeMelee = float.Parse(attackTimeNode.Attributes["MaxAttackRange_Melee"].Value);
+                        timeInformation.fMaxAttackRangeMelee = float.Parse(attackTimeNode.Attributes["MaxAttackRange_Melee"].Value, CultureInfo.InvariantCulture);
                     }
 
                     if (null != attackTimeNode.Attributes["SoundName"]) {
                         timeInformation.stringSound = attackTimeNode.Attributes["SoundName"].Value;
                         if (null != attackTimeNode.Attributes["SoundTime"]) {
-                            timeInformation.fSoundTime = float.Parse(attackTimeNode.Attributes["SoundTime"].Value);
+                            timeInformation.fSoundTime = float.Parse(attackTimeNode.Attributes["SoundTime"].Value, CultureInfo.InvariantCulture);
                         }
                     }
                     if (null != attackTimeNode.Attributes["Damage"]) {
                         timeInformation.nDamage = int.Parse(attackTimeNode.Attributes["Damage"].Value);
                     }
                     if (null != attackTimeNode.Attributes["EffectTime"] && null != attackTimeNode.Attributes["EffectType"]) {
-                        timeInformation.fEffectTime  = float.Parse(attackTimeNode.Attributes["EffectTime"].Value);
+                        timeInformation.fEffectTime  = float.Parse(attackTimeNode.Attributes["EffectTime"].Value, CultureInfo.InvariantCulture);
                         timeInformation.nEffectType  = int.Parse(attackTimeNode.Attributes["EffectType"].Value);
                     }
                     if (null != attackTimeNode.Attributes["PushDistance"]) {
-                        timeInformation.fPushDistance = float.Parse(attackTimeNode.Attributes["PushDistance"].Value);
+                        timeInformation.fPushDistance = float.Parse(attackTimeNode.Attributes["PushDistance"].Value, CultureInfo.InvariantCulture);
                     }
                     if (null != attackTimeNode.Attributes["Jump"]) {
                         timeInformation.bJump = bool.Parse(attackTimeNode.Attributes["Jump"].Value);
                     }
                     if (null != attackTimeNode.Attributes["MoveTime"]) {
-                        timeInformation.fMoveTime = float.Parse(attackTimeNode.Attributes["MoveTime"].Value);
+                        timeInformation.fMoveTime = float.Parse(attackTimeNode.Attributes["MoveTime"].Value, CultureInfo.InvariantCulture);
                     }
                     if (null != attackTimeNode.Attributes["MoveDistance"]) {
-                        timeInformation.fMoveDistance = float.Parse(attackTimeNode.Attributes["MoveDistance"].Value);
+                        timeInformation.fMoveDistance = float.Parse(attackTimeNode.Attributes["MoveDistance"].Value, CultureInfo.InvariantCulture);
                     }
                     if (null != attackTimeNode.Attributes["MoveDuration"]) {
-                        timeInformation.fMoveDuration = float.Parse(attackTimeNode.Attributes["MoveDuration"].Value);
+                        timeInformation.fMoveDuration = float.Parse(attackTimeNode.Attributes["MoveDuration"].Value, CultureInfo.InvariantCulture);
                     }
                     attackInformation.listAttackTimes.Add(timeInformation);
                 }
@@ -1279,7 +1280,7 @@ public class GameInformationStorage : MonoBehaviour {
         foreach (XmlNode node in stageLevelInfoNodes) {
             if (node.Name.Contains("Stage")) {
                 string stringStageNumber = node.Name.Replace("Stage", string.Empty);
-                dictionaryStageLevels.Add(int.Parse(stringStageNumber), float.Parse(node.InnerText));
+                dictionaryStageLevels.Add(int.Parse(stringStageNumber), float.Parse(node.InnerText, CultureInfo.InvariantCulture));
             }
         }
     }

@@ -9,6 +9,7 @@
 using UnityEngine;
 using System;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 
 /*
@@ -102,7 +103,7 @@ public class GameStageDataObject
 					// Position is three space-separated floats in x y z order.
 					string stringPosition = node.Attributes["position"].Value;
 					string[] stringSeparate = stringPosition.Split(' ');
-					Vector3 position = new Vector3(float.Parse(stringSeparate[0]), float.Parse(stringSeparate[1]), float.Parse(stringSeparate[2]));
+					Vector3 position = new Vector3(float.Parse(stringSeparate[0], CultureInfo.InvariantCulture), float.Parse(stringSeparate[1], CultureInfo.InvariantCulture), float.Parse(stringSeparate[2], CultureInfo.InvariantCulture));
 					monsterObject.position = position;
 					
 					string stringName = node.Attributes["name"].Value;
@@ -114,7 +115,7 @@ public class GameStageDataObject
 					{
 						if (null != node.Attributes["level"])
 						{
-							monsterObject.fLevel = float.Parse(node.Attributes["level"].Value);
+							monsterObject.fLevel = float.Parse(node.Attributes["level"].Value, CultureInfo.InvariantCulture);
 						}
 					}
 					else
@@ -139,7 +140,7 @@ public class GameStageDataObject
 						
 						if (null != node.Attributes["SpawnEffectTime"])
 						{
-							monsterObject.fSpawnEffectTime = float.Parse(node.Attributes["SpawnEffectTime"].Value);
+							monsterObject.fSpawnEffectTime = float.Parse(node.Attributes["SpawnEffectTime"].Value, CultureInfo.InvariantCulture);
 						}
 					}
 					
@@ -149,7 +150,7 @@ public class GameStageDataObject
 						
 						if (null != node.Attributes["DeathEffectTime"])
 						{
-							monsterObject.fDeathEffectTime = float.Parse(node.Attributes["DeathEffectTime"].Value);
+							monsterObject.fDeathEffectTime = float.Parse(node.Attributes["DeathEffectTime"].Value, CultureInfo.InvariantCulture);
 						}
 					}
 					
@@ -173,7 +174,7 @@ public class GameStageDataObject
 					{
 						if(null != node.Attributes["time"])
 						{
-							monsterObject.fTime = float.Parse(node.Attributes["time"].Value);
+							monsterObject.fTime = float.Parse(node.Attributes["time"].Value, CultureInfo.InvariantCulture);
 						}
 					}
 					
@@ -241,8 +242,8 @@ public class GameStageDataObject
 					string[] stringPositionBegin	= node.Attributes["begin"].Value.Split(' ');
 					string[] stringPositionEnd		= node.Attributes["end"].Value.Split(' ');
 					
-					float begin	= float.Parse(stringPositionBegin[0]);
-					float end = float.Parse(stringPositionEnd[0]);
+					float begin	= float.Parse(stringPositionBegin[0], CultureInfo.InvariantCulture);
+					float end = float.Parse(stringPositionEnd[0], CultureInfo.InvariantCulture);
 					
 					// Keeps begin no greater than end: begin 30 and end 10 are stored as 10 and
 					// 30.
@@ -266,7 +267,7 @@ public class GameStageDataObject
 					CharacterEventPosition characterEventPosition = new CharacterEventPosition();
 					
 					string[] stringPositionBegin	= node.Attributes["position"].Value.Split(' ');
-					Vector3 position = new Vector3(float.Parse(stringPositionBegin[0]), float.Parse(stringPositionBegin[1]), float.Parse(stringPositionBegin[2]));
+					Vector3 position = new Vector3(float.Parse(stringPositionBegin[0], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[1], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[2], CultureInfo.InvariantCulture));
 					
 					int nGroupNumber	= int.Parse(node.Attributes["group"].Value);
 					
@@ -280,7 +281,7 @@ public class GameStageDataObject
 					CharacterRegenPositionAtTimeAttack characterRegenPositionAtTimeAttack = new CharacterRegenPositionAtTimeAttack();
 					
 					string[] stringPositionBegin	= node.Attributes["position"].Value.Split(' ');
-					Vector3 position = new Vector3(float.Parse(stringPositionBegin[0]), float.Parse(stringPositionBegin[1]), float.Parse(stringPositionBegin[2]));
+					Vector3 position = new Vector3(float.Parse(stringPositionBegin[0], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[1], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[2], CultureInfo.InvariantCulture));
 					
 					int nPositionNum	= int.Parse(node.Attributes["positionNum"].Value);
 					
@@ -290,7 +291,7 @@ public class GameStageDataObject
 				else if(node.Name.Equals("CharacterSpawnPosition"))
 				{
 					string[] stringPositionBegin	= node.Attributes["position"].Value.Split(' ');
-					Vector3 position = new Vector3(float.Parse(stringPositionBegin[0]), float.Parse(stringPositionBegin[1]), float.Parse(stringPositionBegin[2]));
+					Vector3 position = new Vector3(float.Parse(stringPositionBegin[0], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[1], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[2], CultureInfo.InvariantCulture));
 					
 					positionSpawnPlayer = position;
 				}
@@ -299,12 +300,12 @@ public class GameStageDataObject
 					string[] stringColor = node.Attributes["color"].Value.Split(' ');
 					// Four floats in red, green, blue, alpha order replace the default fog color;
 					// the last FogColor element wins.
-					colorFog = new Color(float.Parse(stringColor[0]), float.Parse(stringColor[1]), float.Parse(stringColor[2]), float.Parse(stringColor[3]));
+					colorFog = new Color(float.Parse(stringColor[0], CultureInfo.InvariantCulture), float.Parse(stringColor[1], CultureInfo.InvariantCulture), float.Parse(stringColor[2], CultureInfo.InvariantCulture), float.Parse(stringColor[3], CultureInfo.InvariantCulture));
 				}
 				else if(node.Name.Equals("AmbientLight"))
 				{
 					string[] stringColor = node.Attributes["color"].Value.Split(' ');
-					ambientLight = new Color(float.Parse(stringColor[0]), float.Parse(stringColor[1]), float.Parse(stringColor[2]), float.Parse(stringColor[3]));
+					ambientLight = new Color(float.Parse(stringColor[0], CultureInfo.InvariantCulture), float.Parse(stringColor[1], CultureInfo.InvariantCulture), float.Parse(stringColor[2], CultureInfo.InvariantCulture), float.Parse(stringColor[3], CultureInfo.InvariantCulture));
 				}
 				else if(node.Name.Equals("BGM"))
 				{

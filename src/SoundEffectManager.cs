@@ -5,6 +5,7 @@
  */
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 
 public class SoundEffectManager : MonoBehaviour {
@@ -41,7 +42,7 @@ public class SoundEffectManager : MonoBehaviour {
 				foreach(XmlNode soundNode in animationNode.ChildNodes)
 				{
 					SoundEffectInformation.SoundEffectTime soundTime = new SoundEffectInformation.SoundEffectTime();
-					soundTime.fBeginTime = float.Parse(soundNode.Attributes["BeginTime"].Value);
+					soundTime.fBeginTime = float.Parse(soundNode.Attributes["BeginTime"].Value, CultureInfo.InvariantCulture);
 					soundTime.nAnimationSound = int.Parse(soundNode.Attributes["Index"].Value);
 					animationSound.listSoundEffectTime.Add(soundTime);
 				}

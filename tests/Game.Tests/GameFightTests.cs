@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -59,7 +60,11 @@ public class GameFightTests : BattleTest
 	[Fact]
 	public void AttackHitsAMonsterAndHoldingChainsACombo()
 	{
+		// On a device whose numbers take a decimal comma the attack and monster tables read as written.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		EnterDungeon();
+		CultureInfo.CurrentCulture = culture;
 		Host.Wait(3);
 		EnemyObject imp = CM.GetListOfMonsters().Select(m => m.GetComponent<EnemyObject>()).OrderBy(e => e.transform.position.x).First();
 		Run("press Button Attack", "release Button Attack", "wait 0.5");
