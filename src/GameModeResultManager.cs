@@ -146,7 +146,8 @@ public class GameModeResultManager : MonoBehaviour
 			timeScore 		= GameInformationStorage.GetSharedInstance().GetTimeScore();
 			finalScore 		= GameInformationStorage.GetSharedInstance().GetStageScore(isClear);
 
-			GameInformationStorage.GetSharedInstance().SetTimeAttackKillScore(finalScore);
+			if(finalScore > GameInformationStorage.GetSharedInstance().GetTimeAttackKillScore())
+				GameInformationStorage.GetSharedInstance().SetTimeAttackKillScore(finalScore);
 
             if(finalScore > GameInformationStorage.GetSharedInstance().GetTimeAttackKillScore() && GameInformationStorage.GetSharedInstance().GetIsTimeAttackScoreSetting())
                 GameInformationStorage.GetSharedInstance().SetTimeAttackKillScore(finalScore);

@@ -104,6 +104,13 @@ public class GameModeTests : BattleTest
 		Assert.Contains("Label (MonsterScore): 45,270", screen);
 		Assert.Contains("Label (Score): " + final.ToString("n0"), screen);
 		Assert.Equal(final, PlayerPrefs.GetInt("TimeAttackScore"));
+
+		// A later run with no kills scores lower and keeps the best.
+		Restart();
+		EnterMode(Constants.GAME_TYPE.TIMEATTACK);
+		Host.Wait(141);
+		Assert.Contains("Label (Score): " + (15000 + 8 * 120).ToString("n0"), Show());
+		Assert.Equal(final, PlayerPrefs.GetInt("TimeAttackScore"));
 		AssertNoException();
 	}
 
