@@ -281,7 +281,7 @@ public class ResultPanelManager : MonoBehaviour
 
         if (currentDungeon == 45)
         {
-            if (openDungeonCount == 2) return;
+            if (openDungeonCount == 2 || openDungeonCount > (int)type) return;
 
             DefineManager.Instance().SetDefine(difficultyMaxClear, currentDungeon.ToString());
             difficultyMaxClear = (DefineType)((int)difficultyMaxClear + 1);

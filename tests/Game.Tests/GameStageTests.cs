@@ -119,6 +119,21 @@ public class GameStageTests : BattleTest
 	}
 
 	[Fact]
+	public void ReplayingTheLastEasyFloorKeepsNormalProgressAndHardShut()
+	{
+		SetDefine(DefineType.DungeonOpen, 1);
+		SetDefine(DefineType.Dungeon_Easy, "45");
+		SetDefine(DefineType.Dungeon_Normal, "5");
+		EnterDungeon(4, 8);
+		for (int i = 0; i < 6; i++) KillShownMonsters();
+		Host.Wait(20);
+		Assert.Null(Host.Click("PanelStageResult(Clone)/ButtonNext"));
+		Assert.Equal(1, Define(DefineType.DungeonOpen));
+		Assert.Equal("5", Define(DefineType.Dungeon_Normal));
+		AssertNoException();
+	}
+
+	[Fact]
 	public void SectorsHoldTheHeroUntilClearedAndAPositionEventBringsTheNextGroup()
 	{
 		EnterDungeon(0, 1);
