@@ -254,6 +254,8 @@ public class SkillPanelManager : MonoBehaviour
 	void BuySkill(object obj)
 	{
 		_itemBuyButton.isEnabled = false;
+		// The reply raises the skill that was asked for, even if the player has paged on since.
+		int skillIndex = _currentIndex;
 		
 		// Online Processing
 		if (DefineManager.Instance().GetDefine(DefineType.GuestMode).ToString() == "false")
@@ -268,7 +270,7 @@ public class SkillPanelManager : MonoBehaviour
 					// The server takes 1-based numbers: the character enum value plus one, and the
 					// page index plus one, so index 0 is sent as skill 1.
 					protocol.character_idx = (int)GIS.GetCurrentCharacterType() + 1;
-					protocol.skill_idx = _currentIndex + 1;
+					protocol.skill_idx = skillIndex + 1;
 					return protocol;
 				},
 				// recv from server
@@ -281,7 +283,7 @@ public class SkillPanelManager : MonoBehaviour
 					// leaves the currency and levels unchanged.
 					if (response.code == 0)
 					{
-						SaveSkillShopping();
+						SaveSkillShopping(skillIndex);
 					}
 					else
 					{
@@ -293,25 +295,25 @@ public class SkillPanelManager : MonoBehaviour
 		else
 		{
 			_itemBuyButton.isEnabled = true;
-			SaveSkillShopping();
+			SaveSkillShopping(skillIndex);
 		}
 	}
 	
-	void SaveSkillShopping()
+	void SaveSkillShopping(int skillIndex)
 	{
 		// The currency is spent before the level rises, so GetPriceSkill still reads the old level
 		// and charges the price that was shown.
-		GIS.UseBlackSoul(GetPriceSkill(_currentIndex));
+		GIS.UseBlackSoul(GetPriceSkill(skillIndex));
 		
 		string data = string.Empty;
 		if( GIS.GetCurrentCharacterType() == CharacterType.AMOS)
 		{
-			// Rebuilds the whole list as a comma-separated string with only the current skill
+			// Rebuilds the whole list as a comma-separated string with only the bought skill
 			// raised by one; for example, levels 1, 0, 4 with index 2 give "1, 0, 5". The i < 2
 			// test puts separators after the first two entries only.
 			for (int i = 0 ; i < GIS.GetAmosSkillList().Count; i++)
 			{
-				if (i == _currentIndex)
+				if (i == skillIndex)
 				{
 					data +=(GIS.GetAmosSkillList()[i] + 1).ToString();
 				}
@@ -332,7 +334,7 @@ public class SkillPanelManager : MonoBehaviour
 		{
 			for (int i = 0 ; i < GIS.GetAndraSkillList().Count; i++)
 			{
-				if (i == _currentIndex)
+				if (i == skillIndex)
 				{
 					data +=(GIS.GetAndraSkillList()[i] + 1).ToString();
 				}

@@ -207,10 +207,15 @@ public class ShopTests : GameTest
 		Assert.Equal(1000, BlackSoul);
 
 		GameServer.GameServerStandIn.ForceErrorCode = 0;
-		Click(Popup + "ButtonOk", Skill + "Button (buy)", Popup + "ButtonOk");
+		Click(Popup + "ButtonOk", Skill + "Button (buy)");
+		// Confirmed and paged on before the server's reply (a touch here takes a frame, so the
+		// confirm is fired directly): the reply buys the skill that was asked for.
+		UIEventListener.Get(GameObject.Find(Popup + "ButtonOk")).onClick(null);
+		Click(Skill + "ButtonNextItem");
 		Host.Wait(1);
 		Assert.Equal(0, BlackSoul);
 		Assert.Equal(1, GIS.GetAmosSkillList()[0]);
+		Assert.Equal(0, GIS.GetAmosSkillList()[1]);
 		AssertNoException();
 	}
 
