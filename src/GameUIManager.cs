@@ -280,12 +280,15 @@ public class GameUIManager : MonoBehaviour
 	/// </summary>
 	private float TIME_ATTACK_PRESSED = -1.0f;
 	/// <summary>
+	/// Time.time stamp of the attack press itself, which the release measures the one-shot from.
+	/// </summary>
+	private float TIME_ATTACK_DOWN = -1.0f;
+	/// <summary>
 	/// Minimum gap in seconds between repeated AttackSpecial calls while the attack button is held.
 	/// </summary>
 	private float TIME_ATTACK_SPECIAL = 0.05f;
 	/// <summary>
-	/// On release, a gap since the last stamp of at most this many seconds counts as a one-shot
-	/// attack.
+	/// On release, a press of at most this many seconds counts as a one-shot attack.
 	/// </summary>
 	private float TIME_ATTACK_CHECK = 0.1f;
 	#endregion
@@ -1429,20 +1432,20 @@ public class GameUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Press stamps the time. On release, a gap of at most 0.1 s since the last stamp is a
-	/// one-shot. Because Update moves the stamp on each special repeat, the gap is measured from
-	/// the latest repeat: press at 1.00, repeat at 1.06, release at 1.10 gives 0.04 and a one-shot.
+	/// Press stamps the time. On release, at most 0.1 s since the press is a one-shot: press at
+	/// 1.00 and release at 1.10 is one, while a hold released at 2.00 is not, whatever repeats ran.
 	/// </summary>
 	void ProcessAttackButton(GameObject sender, bool isPressed)
 	{
 		if(isPressed)
 		{
 			this.TIME_ATTACK_PRESSED = Time.time;
+			this.TIME_ATTACK_DOWN = Time.time;
 		}
 		else
 		{
 			bool isOneShot = false;
-			if(this.TIME_ATTACK_CHECK >= Time.time - this.TIME_ATTACK_PRESSED)
+			if(this.TIME_ATTACK_CHECK >= Time.time - this.TIME_ATTACK_DOWN)
 			{
 				isOneShot = true;
 			}

@@ -75,6 +75,11 @@ public class GameFightTests : BattleTest
 		Run("press Button Attack", "wait 2", "release Button Attack");
 		Assert.True(GIS.GetBestComboCnt() >= 2);
 		Assert.Contains("ComboText(Clone)/Label (Count): ", Show());
+		// A hold let go between two of its attacks is no tap: no normal attack follows.
+		Run("press Button Attack", "wait 1.5");
+		for (int i = 0; i < 120 && !Hero.IsIdle(); i++) Engine.Step();
+		Run("release Button Attack");
+		Assert.True(Hero.IsIdle());
 		Run("wait 1", "press Button Move", "drag Button Move -100 0");
 		Assert.Equal("dash_01_2", Hero.GetCurrentPlayerAnimationName());
 		AssertNoException();
