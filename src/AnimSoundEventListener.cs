@@ -73,6 +73,7 @@ public class AnimSoundEventListener : MonoBehaviour {
 		AudioClip clip=AudioManager.GetSharedInstance().GetGameSoundWithIndex(animEvent.intParameter).clip;
 		this.gameObject.GetComponent<AudioSource>().clip=clip;
 		
-		this.gameObject.GetComponent<AudioSource>().Play ();
+		if(AudioManager.GetSharedInstance().IsSEOn())
+			this.gameObject.GetComponent<AudioSource>().Play ();
 	}
 }

@@ -140,10 +140,18 @@ public class GameFightTests : BattleTest
 	[Fact]
 	public void MonstersChaseAndHitTheHero()
 	{
+		SetDefine(DefineType.SoundEffect, "off");
 		EnterDungeon();
 		EnemyObject imp = Monster("ImpA");
 		float x = imp.GetSpawnPosition().x;
-		Host.Wait(8);
+		bool heard = false;
+		for (int i = 0; i < 8 * 60; i++)
+		{
+			Engine.Step();
+			heard |= CM.GetListOfMonsters().Any(m => m.GetComponent<AudioSource>().isPlaying);
+		}
+		// With sound effects off the monsters' attack sounds stay silent.
+		Assert.False(heard);
 		Assert.True(imp.transform.position.x < x - 4);
 		Assert.True(Hero.GetHP() < Hero.GetHPMax());
 		Assert.True(GIS.GetDamagedCnt() > 0);
