@@ -127,14 +127,17 @@ public class ContinuePanelManager : MonoBehaviour
 		// 광고를 보지 않았고 광고지원 디바이스이면서, 광고를 받을 수 있는 상태임.
 		if (!this._isAlreadyAd && Advertisement.isSupported && Advertisement.isReady("resurrection")) 
 		{
-			// Shows the ad with the game paused. The callback never inspects the result value, so
-			// every outcome marks the ad as used, continues the game and closes the panel.
+			// Shows the ad with the game paused. Only a finished ad marks the ad as used, continues
+			// the game and closes the panel.
 			Advertisement.Show("resurrection", new ShowOptions()
 			{
 				pause = true,
 				resultCallback = result =>
 			    {
 					Debug.Log("Advertisement resultCallback");
+					
+					if (ShowResult.Finished != result)
+						return;
 					
 					// 광고를 1번 본 상태임.
 					this._isAlreadyAd = true; 

@@ -1100,13 +1100,16 @@ public class MenuSceneManager : MonoBehaviour
 
     /// <summary>
     /// Shows the "menuPresent" ad with the game paused. When the ad finishes, its result callback
-    /// grants a reward and opens a popup that names it.
+    /// grants a reward and opens a popup that names it; a skipped or failed ad gives nothing.
     /// </summary>
     void ProcessShowAdButton(GameObject sender)
     {
 		Advertisement.Show ("menuPresent", new ShowOptions {
 			pause = true,
 			resultCallback = result => {
+				if (ShowResult.Finished != result)
+					return;
+				
 				// The very first rewarded ad, tracked by the FirstUnityAd define, always grants 3
 				// red souls. Later ads draw a random reward.
 				PopupManager.PopupType popupType = PopupManager.PopupType.PresentBlackSoul;
