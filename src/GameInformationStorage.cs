@@ -1806,23 +1806,23 @@ public class GameInformationStorage : MonoBehaviour {
     }
 
     public void SetAtk(int atk, int characterType) {
-        dictionaryCharacters[characterType].nAttack = atk;
+        _characterDictionary[characterType].nAttack = atk;
     }
 
     public void SetHP(int hp, int characterType) {
-        dictionaryCharacters[characterType].nHP = hp;
+        _characterDictionary[characterType].nHP = hp;
     }
 
     public void SetEvasion(int ev, int characterType) {
-        dictionaryCharacters[characterType].nEvasion = ev;
+        _characterDictionary[characterType].nEvasion = ev;
     }
 
     public void SetCritical(int critical, int characterType) {
-        dictionaryCharacters[characterType].nCritical = critical;
+        _characterDictionary[characterType].nCritical = critical;
     }
 
     public void SetCriticalDamage(int damage, int characterType) {
-        dictionaryCharacters[characterType].nCriticalDamage = damage;
+        _characterDictionary[characterType].nCriticalDamage = damage;
     }
 
     public void SetWeapon(int currentWeapon, int characterType) {
@@ -2034,12 +2034,12 @@ public class GameInformationStorage : MonoBehaviour {
 
     public string GetStoredFavoriteFriendID(int favoriteFriendIndex) {
         Hashtable temp = JSONPaser.Decoding(PlayerPrefs.GetString("favorite" + favoriteFriendIndex.ToString()));
-        return (string)temp["id"];
+        return (string)((Hashtable)temp["0"])["id"];
     }
 
     public string GetStoredFavoriteFriendTime(int favoriteFriendIndex) {
         Hashtable favorite = JSONPaser.Decoding(PlayerPrefs.GetString("favorite" + favoriteFriendIndex.ToString()));
-        return (string)favorite["time"];
+        return ((Hashtable)favorite["0"])["time"].ToString();
     }
 
     public void RemoveFavouriteFriend(string characterID) {
@@ -2479,7 +2479,7 @@ public class GameInformationStorage : MonoBehaviour {
     }
     public void SetCharacterInfo(CharacterType characterType, CharacterInformation characters)
     {
-        dictionaryCharacters[(int)characterType] = characters;
+        _characterDictionary[(int)characterType] = characters;
     }
 
     public CharacterInformation GetCharacterInfo(CharacterType characterType)
