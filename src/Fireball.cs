@@ -50,7 +50,8 @@ public class Fireball : MonoBehaviour {
 		
 		GameObject	goPlayer		= CharacterManager.GetSharedInstance().GetPlayerGameObject();
 		
-		Vector2	vec2PlayerPos		= new Vector2(goPlayer.transform.position.x, goPlayer.transform.position.z);
+		// Without a player the position stays zero; the check below then destroys the ball.
+		Vector2	vec2PlayerPos		= null == goPlayer ? Vector2.zero : new Vector2(goPlayer.transform.position.x, goPlayer.transform.position.z);
 		Vector2	vec2CurrentPos		= new Vector2(gameObject.transform.position.x, gameObject.transform.position.z);
 
 

@@ -42,7 +42,7 @@ public class Label : MonoBehaviour {
 	{
 		targetTransform = target;
 		
-		Vector3 vec = Camera.current.WorldToScreenPoint(targetTransform.position);
+		Vector3 vec = Camera.main.WorldToScreenPoint(targetTransform.position);
 		
 		Debug.Log(vec);
 		

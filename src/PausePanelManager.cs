@@ -114,7 +114,7 @@ public class PausePanelManager : MonoBehaviour
             Time.timeScale = GameStageManager.GetSharedInstance().GetLastTimeScale();
             GameStageManager.GetSharedInstance().SetPauseState(false);
             GameStageManager.GetSharedInstance().PauseGame(false);
-            gameObject.SetActive(false);
+            Close();
         }
     }
 
