@@ -1180,7 +1180,7 @@ public class EnemyObject : MonoBehaviour {
 
                 ////////////////////////////////////////////////////////// Sector Event
                 if(fSlidingAttackDistanceX > fSlidingAttackDistanceAlreadyMovedX || 
-                   fSlidingAttackDistanceZ > fSlidingAttackDistanceAlreadyMovedZ) {
+                   Mathf.Abs(fSlidingAttackDistanceZ) > Mathf.Abs(fSlidingAttackDistanceAlreadyMovedZ)) {
                     // Each frame moves only the part of the slide not yet covered. For a 2 unit
                     // slide over 0.5 seconds, at 0.25 seconds the total should be 1; if 0.8 is
                     // already covered this frame moves 0.2. The slide ends once the amount covered
@@ -1198,7 +1198,7 @@ public class EnemyObject : MonoBehaviour {
                                     fSlidingAttackDistanceAlreadyMovedX += xFactor;
                                 }
                                 
-                                if(fSlidingAttackDistanceZ > fSlidingAttackDistanceAlreadyMovedZ) {
+                                if(Mathf.Abs(fSlidingAttackDistanceZ) > Mathf.Abs(fSlidingAttackDistanceAlreadyMovedZ)) {
                                     zFactor = (fSlidingAttackDistanceZ * factor) - fSlidingAttackDistanceAlreadyMovedZ;
                                     fSlidingAttackDistanceAlreadyMovedZ += zFactor;
                                 }

@@ -233,12 +233,11 @@ public class GameModeResultManager : MonoBehaviour
 			}
 			
 			// Adding count seconds to the start time and subtracting the start again yields a
-			// TimeSpan of count seconds. The milliseconds keep only their first two digits, a lone
-			// 0 becomes 00, and single-digit seconds get a leading zero, so 75.5 seconds reads
-			// 1:15:50.
+			// TimeSpan of count seconds. The milliseconds, padded to three digits, keep their first
+			// two, and single-digit seconds get a leading zero, so 75.5 seconds reads 1:15:50 and
+			// 65.05 seconds 1:05:05.
 			playTime	= GameStageManager.GetSharedInstance().GetGameStartTime().AddSeconds(count) - GameStageManager.GetSharedInstance().GetGameStartTime();
-			millSeconds = playTime.Milliseconds.ToString().Length > 2 ? playTime.Milliseconds.ToString().Remove(2) : playTime.Milliseconds.ToString();
-			millSeconds = "0" == millSeconds ? "00" : millSeconds;
+			millSeconds = playTime.Milliseconds.ToString("000").Remove(2);
 			colon		= playTime.Seconds.ToString().Length == 1 ? ":0" : ":";
 			
 			count += deltaTimePerFrame;
@@ -253,8 +252,7 @@ public class GameModeResultManager : MonoBehaviour
 		// After the loop ends or a key is pressed, the exact time is formatted the same way.
 		playTime    = GameStageManager.GetSharedInstance().GetGameStartTime().AddSeconds(time) - GameStageManager.GetSharedInstance().GetGameStartTime();
 		colon       = playTime.Seconds.ToString().Length == 1 ? ":0" : ":";
-		millSeconds = playTime.Milliseconds.ToString().Length > 2 ? playTime.Milliseconds.ToString().Remove(2) : playTime.Milliseconds.ToString();
-		millSeconds = "0" == millSeconds ? "00" : millSeconds;
+		millSeconds = playTime.Milliseconds.ToString("000").Remove(2);
 		
 		timeLabel.text = fontColor + playTime.Minutes + colon + playTime.Seconds + ":" + millSeconds;
 		

@@ -1556,7 +1556,7 @@ public class GameUIManager : MonoBehaviour
 			    
                 
                 float yPos = 0;
-                if((Camera.main.WorldToScreenPoint(invisivleMonsters[i].transform.localPosition).y >= 0) || (Camera.main.WorldToScreenPoint(invisivleMonsters[i].transform.localPosition).y <= Screen.height))
+                if((Camera.main.WorldToScreenPoint(invisivleMonsters[i].transform.localPosition).y >= 0) && (Camera.main.WorldToScreenPoint(invisivleMonsters[i].transform.localPosition).y <= Screen.height))
                 {
                     yPos = Camera.main.WorldToScreenPoint(invisivleMonsters[i].transform.localPosition).y - Screen.height * 0.5f;
                 }

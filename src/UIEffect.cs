@@ -209,10 +209,12 @@ public class UIEffect : MonoBehaviour
     /// For each of the three categories, walks tiers from best owned plus one up to 9 and keeps the
     /// last tier whose price is strictly below the currency value XORed with Constants.davinci.
     /// Example: amosBestWeapon 3, black soul 500, tier 4 priced 400 and red soul 0 gives
-    /// buyableAmosWeapon 4. A currency value equal to the price does not count.
+    /// buyableAmosWeapon 4. A currency value equal to the price does not count, and with no tier
+    /// affordable the pass leaves 0.
     /// </summary>
     public void SetBuyableItems()
     {
+        buyableAmosWeapon = buyableAndraWeapon = buyableAngel = 0;
 
         // Tier 9 is the top, so there is nothing above it to scan.
         if (amosBestWeapon != 9)
