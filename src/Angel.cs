@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class Angel : MonoBehaviour
 {
-	float kSpeed = 2.0f;
+	float fSpeed = 2.0f;
 	Vector3 positionTarget = Vector3.one;
 	
 	float fTimePositionCounter = 0.0f;
@@ -48,11 +48,11 @@ Transform _targetTransform;
 			
 			// Speed rises to 3.5 units per second only when the goal lies 4 or more units toward
 			// +x; otherwise it is 2.0.
-			kSpeed = 4.0f > diffPosition.x ? 2.0f : 3.5f;
+			fSpeed = 4.0f > diffPosition.x ? 2.0f : 3.5f;
 			
 			diffPosition /= diffPosition.magnitude;
 			
-			this.gameObject.transform.position += diffPosition * kSpeed * Time.deltaTime;
+			this.gameObject.transform.position += diffPosition * fSpeed * Time.deltaTime;
 		}
 	}
 	

@@ -45,12 +45,12 @@ public class AnimSoundEventListener : MonoBehaviour {
 					for(int j=0;j<dictionarySoundEffectInformation[key].listAnimation[i].listSoundEffectTime.Count;j++)
 					{
 						AnimationClip clip=this.gameObject.animation[dictionarySoundEffectInformation[key].listAnimation[i].animationName].clip;
-						float g_time = dictionarySoundEffectInformation[key].listAnimation[i].listSoundEffectTime[j].fBeginTime;
+						float beginTime = dictionarySoundEffectInformation[key].listAnimation[i].listSoundEffectTime[j].fBeginTime;
 						float sizeofanimclip = clip.length;
 						// time is fBeginTime divided by the clip length and later multiplied back,
 						// so the event fires at fBeginTime seconds. For example, 0.3 on a 1.2 s
 						// clip gives 0.25, then 0.3 again.
-						float time = g_time/sizeofanimclip;
+						float time = beginTime/sizeofanimclip;
 						AnimationEvent ae = new AnimationEvent();   
 						ae.intParameter=dictionarySoundEffectInformation[key].listAnimation[i].listSoundEffectTime[j].nAnimationSound;
 						ae.stringParameter=dictionarySoundEffectInformation[key].listAnimation[i].animationName;

@@ -105,9 +105,9 @@ public class CameraManager : MonoBehaviour
 		{
 			// The background loses 0.1 of red per frame, so a full red background clears in ten
 			// frames.
-			Color b = this.cameraMain.backgroundColor - new Color(0.1f, 0f, 0f, 0f);
-			this.cameraMain.backgroundColor = b;
-			if (0f >= b.r)
+			Color colorBackground = this.cameraMain.backgroundColor - new Color(0.1f, 0f, 0f, 0f);
+			this.cameraMain.backgroundColor = colorBackground;
+			if (0f >= colorBackground.r)
 			{
 				this.bHit = false;
 			}
@@ -116,9 +116,9 @@ public class CameraManager : MonoBehaviour
 
 	public void UpdateCameraPositionWithPlayerPosition(Vector3 pos)
 	{
-		int num = GameInformationStorage.GetSharedInstance().GetCurrentStageForDifficulty((int)GameInformationStorage.GetSharedInstance().GetStageDifficulty());
-		num = ((num != 0) ? (num % 9) : 9);
-		num = ((num == -1) ? 0 : num);
+		int nStage = GameInformationStorage.GetSharedInstance().GetCurrentStageForDifficulty((int)GameInformationStorage.GetSharedInstance().GetStageDifficulty());
+		nStage = ((nStage != 0) ? (nStage % 9) : 9);
+		nStage = ((nStage == -1) ? 0 : nStage);
 		Vector3 position;
 		if (this.bZoomIn)
 		{
@@ -128,21 +128,21 @@ public class CameraManager : MonoBehaviour
 			}
 			// The zoomed position is two thirds of pos plus the offset. For example, (3,6,-9)
 			// becomes (2,4,-6).
-			Vector3 a = pos + this.positionCameraOffset;
-			a /= this.fZoomInFactor;
-			position = pos + this.positionCameraOffset - a;
+			Vector3 vectorZoomShift = pos + this.positionCameraOffset;
+			vectorZoomShift /= this.fZoomInFactor;
+			position = pos + this.positionCameraOffset - vectorZoomShift;
 		}
 		else
 		{
-			RaycastHit raycastHit;
-			RaycastHit raycastHit2;
+			RaycastHit raycastHitDown;
+			RaycastHit raycastHitUp;
 			// When a CollMeshDown surface lies within 3.5 units behind a point 5 units above the
 			// player, and no CollMeshUp lies ahead of a point 20 units up, the camera z is held
 			// 2.2 units in front of the hit point.
-			if (Physics.Raycast(new Vector3(pos.x, pos.y + 5f, pos.z), Vector3.back, out raycastHit, 3.5f) && raycastHit.collider.gameObject.name == "CollMeshDown"
-				&& !(Physics.Raycast(new Vector3(pos.x, pos.y + 20f, pos.z), Vector3.forward, out raycastHit2, 3.5f) && raycastHit2.collider.gameObject.name == "CollMeshUp"))
+			if (Physics.Raycast(new Vector3(pos.x, pos.y + 5f, pos.z), Vector3.back, out raycastHitDown, 3.5f) && raycastHitDown.collider.gameObject.name == "CollMeshDown"
+				&& !(Physics.Raycast(new Vector3(pos.x, pos.y + 20f, pos.z), Vector3.forward, out raycastHitUp, 3.5f) && raycastHitUp.collider.gameObject.name == "CollMeshUp"))
 			{
-				this.fMinCameraZ = raycastHit.point.z - 2.2f;
+				this.fMinCameraZ = raycastHitDown.point.z - 2.2f;
 				position = new Vector3(pos.x + this.positionCameraOffset.x, pos.y + this.positionCameraOffset.y, this.fMinCameraZ);
 			}
 			else
@@ -152,16 +152,16 @@ public class CameraManager : MonoBehaviour
 		}
 		if (!CharacterManager.GetSharedInstance().NoMonsterShowing())
 		{
-			float num2 = 4.1f;
+			float fLimitMarginX = 4.1f;
 			// While a monster is showing, x is held 4.1 units inside the stage limits. The maximum
 			// is checked first, so it wins when the limits are closer than 8.2 units.
-			if (GameStageManager.GetSharedInstance().GetPositionLimitMax() - num2 < position.x)
+			if (GameStageManager.GetSharedInstance().GetPositionLimitMax() - fLimitMarginX < position.x)
 			{
-				position = new Vector3(GameStageManager.GetSharedInstance().GetPositionLimitMax() - num2, position.y, position.z);
+				position = new Vector3(GameStageManager.GetSharedInstance().GetPositionLimitMax() - fLimitMarginX, position.y, position.z);
 			}
-			else if (GameStageManager.GetSharedInstance().GetPositionLimitCurrentMin() + num2 > position.x)
+			else if (GameStageManager.GetSharedInstance().GetPositionLimitCurrentMin() + fLimitMarginX > position.x)
 			{
-				position = new Vector3(GameStageManager.GetSharedInstance().GetPositionLimitCurrentMin() + num2, position.y, position.z);
+				position = new Vector3(GameStageManager.GetSharedInstance().GetPositionLimitCurrentMin() + fLimitMarginX, position.y, position.z);
 			}
 		}
 		this.positionCameraCurrent = position;
@@ -184,9 +184,9 @@ public class CameraManager : MonoBehaviour
 		// UpdateCameraPositionWithPlayerPosition returns early until the zoom ends.
 		if (!moveCameraWhileZoom)
 		{
-			Vector3 b = targetPosition + this.positionCameraOffset;
-			b /= this.fZoomInFactor;
-			this.positionCameraCurrent = targetPosition + this.positionCameraOffset - b;
+			Vector3 vectorZoomShift = targetPosition + this.positionCameraOffset;
+			vectorZoomShift /= this.fZoomInFactor;
+			this.positionCameraCurrent = targetPosition + this.positionCameraOffset - vectorZoomShift;
 		}
 		this.bZoomIn = true;
 	}

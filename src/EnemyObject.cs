@@ -460,7 +460,7 @@ public class EnemyObject : MonoBehaviour {
     /// facing. Only monster types 0 and 1 can fall, others return at once.
     /// </summary>
     public void MakeCharacterFalldown() {
-        if( 1 < nMonsterType ) {
+        if( (int)MonsterGrade.ELITE < nMonsterType ) {
             return;
         }
         
@@ -554,11 +554,11 @@ public class EnemyObject : MonoBehaviour {
         
         // Difficulty 0, 1 and 2 give a damage bonus of 0, 2 and 4; any other value keeps the
         // previous bonus.
-        if(stageDifficulty == 0) {
+        if(stageDifficulty == (int)DungeonType.Easy) {
             nStageDifficulty = 0;
-        } else if(stageDifficulty == 1) {
+        } else if(stageDifficulty == (int)DungeonType.Normal) {
             nStageDifficulty = 2;
-        } else if(stageDifficulty == 2) {
+        } else if(stageDifficulty == (int)DungeonType.Hard) {
             nStageDifficulty = 4;
         }
 
@@ -579,8 +579,7 @@ public class EnemyObject : MonoBehaviour {
         // of whichever attack runs.
         listAttackChecker = new List<BOOL_ATTACK_CHECKER>();
         for(int nIndex = 0; nIndex < listCountMax; ++nIndex) {
-            BOOL_ATTACK_CHECKER checker = new BOOL_ATTACK_CHECKER();
-            listAttackChecker.Add(checker);
+            listAttackChecker.Add(new BOOL_ATTACK_CHECKER());
         }
     }
     
@@ -770,7 +769,7 @@ public class EnemyObject : MonoBehaviour {
         else if(1 == statusEffect && 0 == nCCLevel) {
             // The stagger only applies to types 0 and 1, and only while idle, running or
             // attacking, so it never interrupts a knockdown or stand-up.
-            if(2 <= nMonsterType) {
+            if((int)MonsterGrade.DIRECTOR <= nMonsterType) {
                 return;
             }
 
@@ -939,11 +938,9 @@ public class EnemyObject : MonoBehaviour {
         
         // The depth gap must be below kFindRangeZ and the full 3D distance within the band,
         // inclusive at both ends.
-        bool ret =
+        return
 			(kFindRangeZ > Mathf.Abs(position.z - this.transform.position.z) &&
              RA.max >= heading.magnitude && RA.min <= heading.magnitude);
-        
-        return ret;
     }
 
     /// <summary>
@@ -954,11 +951,9 @@ public class EnemyObject : MonoBehaviour {
         RangeAttribute RA = rangeAttackFireball;
         Vector3 heading = position - this.gameObject.transform.position;
         
-        bool ret =
+        return
 			(kFindRangeZ > Mathf.Abs(position.z - this.transform.position.z) &&
              RA.max >= heading.magnitude && RA.min <= heading.magnitude);
-        
-        return ret;
     }
 	
     #region Monster dissolve
@@ -1463,13 +1458,13 @@ public class EnemyObject : MonoBehaviour {
             bEscape = false;
             
             fStatusDuration = Random.Range(1, 3);
-            float xDistance = Random.Range(0, 2) == 0 ? fAIDistanceFactor : -fAIDistanceFactor;
+            float zDistance = Random.Range(0, 2) == 0 ? fAIDistanceFactor : -fAIDistanceFactor;
             
-            positionDestination = CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position + new Vector3(0, 5, xDistance);
+            positionDestination = CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position + new Vector3(0, 5, zDistance);
             // Probes the offset point 5 units above the player; if CheckRaycast fails, the side
             // offset becomes -1.
             if(false == CharacterManager.GetSharedInstance().CheckRaycast(positionDestination)) {
-                xDistance = -1;
+                zDistance = -1;
             }
             
             // Here the enemy is in front of the player. With the player at x 5 and the enemy at x
@@ -1477,7 +1472,7 @@ public class EnemyObject : MonoBehaviour {
             // x 2 behind, and ends at x 4.5 on the player's line.
             if((IsLookingRight(CharacterManager.GetSharedInstance().GetPlayerGameObject().transform) && 0 > heading.x) ||
                (IsLookingLeft(CharacterManager.GetSharedInstance().GetPlayerGameObject().transform) && 0 < heading.x)) {
-                positionDestination = CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position + new Vector3(0, 0, xDistance);
+                positionDestination = CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position + new Vector3(0, 0, zDistance);
                 listPositions.Add(positionDestination);
                 
                 heading /= heading.magnitude;
@@ -1505,18 +1500,18 @@ public class EnemyObject : MonoBehaviour {
             else {
                 // Otherwise the enemy moves 2 units to the side opposite the player's facing, with
                 // the side offset, then to a third of that distance on the player's line.
-                float xDistance2 = fAIDistanceFactor;
+                float xDistance = fAIDistanceFactor;
                 
                 if(IsLookingRight(CharacterManager.GetSharedInstance().GetPlayerGameObject().transform)) {
-                    xDistance2 *= -1;
+                    xDistance *= -1;
                 }
                 
-                positionDestination = new Vector3(CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position.x + xDistance2, 
+                positionDestination = new Vector3(CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position.x + xDistance, 
                                                     CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position.y, 
-                                                    CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position.z + xDistance);
+                                                    CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position.z + zDistance);
                 SetPositionTarget(positionDestination); 
                 
-                positionDestination = new Vector3(CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position.x + xDistance2 / 3, 
+                positionDestination = new Vector3(CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position.x + xDistance / 3, 
                                                     CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position.y, 
                                                     CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.position.z );
                 

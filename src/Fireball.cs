@@ -57,14 +57,14 @@ public class Fireball : MonoBehaviour {
 
 		// The ball survives only while x is below the max limit plus 0.1 and above the min limit
 		// minus 0.1.
-		bool leftBound				= (float)(GameStageManager.GetSharedInstance().GetPositionLimitMax() + 0.1f) > gameObject.transform.position.x ? true : false;
-		bool rightBound				= (float)(GameStageManager.GetSharedInstance().GetPositionLimitMin() - 0.1f) < gameObject.transform.position.x ? true : false;
+		bool leftBound				= (GameStageManager.GetSharedInstance().GetPositionLimitMax() + 0.1f) > gameObject.transform.position.x ? true : false;
+		bool rightBound				= (GameStageManager.GetSharedInstance().GetPositionLimitMin() - 0.1f) < gameObject.transform.position.x ? true : false;
 
 		bool raycast 				= CharacterManager.GetSharedInstance().CheckRaycast(gameObject.transform.position);
 		
-		// foo is true only while the player is under 30 units away, measured on x and z only,
+		// nearPlayer is true only while the player is under 30 units away, measured on x and z only,
 		// ignoring height.
-		bool foo					= 30 > Mathf.Abs((vec2PlayerPos - vec2CurrentPos).magnitude) ? true : false;
+		bool nearPlayer				= 30 > Mathf.Abs((vec2PlayerPos - vec2CurrentPos).magnitude) ? true : false;
 
 		
 		//-- 1. 플레이어 없거나 2. 시점 Out(왼쪽) 3. 시점 Out(오른쪽) 4. 벽 닿임 5. 거리가 멀어서 Player에게 충돌하지 않을 경우
@@ -72,7 +72,7 @@ public class Fireball : MonoBehaviour {
 		    || ! leftBound
 		    || ! rightBound
 		    || ! raycast
-		    || ! foo) 
+		    || ! nearPlayer) 
 		{
 			Destroy(gameObject);
 			return;

@@ -67,14 +67,14 @@ public class GameStageDataObject
 			path = "StageInformation/stage" + stage + "_" + subStage;
 		}
 		
-		TextAsset textAsset = (TextAsset)Resources.Load(path) as TextAsset;
+		TextAsset textAsset = (TextAsset)Resources.Load(path);
 		
 		// A missing asset falls back to stage1_1, but the element searched below is still named
 		// after the requested sub-stage.
 		if(null == textAsset)
 		{
 			path = "StageInformation/stage1_1";
-			textAsset = (TextAsset)Resources.Load(path) as TextAsset;
+			textAsset = (TextAsset)Resources.Load(path);
 		}
 		
 		XmlDocument xmlDocument = new XmlDocument();
@@ -87,9 +87,9 @@ public class GameStageDataObject
 		path = "Stage" + subStage;
 		
 		XmlNodeList nodeList = xmlDocument.GetElementsByTagName(path);
-		foreach(XmlNode nodes in nodeList)
+		foreach(XmlNode stageNode in nodeList)
 		{
-			XmlNodeList nodeChildList = nodes.ChildNodes;
+			XmlNodeList nodeChildList = stageNode.ChildNodes;
 			foreach(XmlNode node in nodeChildList)
 			{
 				if(node.Name.Equals("MonsterObject"))
@@ -101,13 +101,10 @@ public class GameStageDataObject
 					monsterObject.nGroupNumber = nGroupNumber;
 					
 					// Position is three space-separated floats in x y z order.
-					string stringPosition = node.Attributes["position"].Value;
-					string[] stringSeparate = stringPosition.Split(' ');
-					Vector3 position = new Vector3(float.Parse(stringSeparate[0], CultureInfo.InvariantCulture), float.Parse(stringSeparate[1], CultureInfo.InvariantCulture), float.Parse(stringSeparate[2], CultureInfo.InvariantCulture));
-					monsterObject.position = position;
+					string[] stringPosition = node.Attributes["position"].Value.Split(' ');
+					monsterObject.position = new Vector3(float.Parse(stringPosition[0], CultureInfo.InvariantCulture), float.Parse(stringPosition[1], CultureInfo.InvariantCulture), float.Parse(stringPosition[2], CultureInfo.InvariantCulture));
 					
-					string stringName = node.Attributes["name"].Value;
-					monsterObject.stringName = stringName;
+					monsterObject.stringName = node.Attributes["name"].Value;
 					
 					// In time attack the level comes from the optional level attribute, or else
 					// stays 1.
@@ -266,8 +263,8 @@ public class GameStageDataObject
 				{
 					CharacterEventPosition characterEventPosition = new CharacterEventPosition();
 					
-					string[] stringPositionBegin	= node.Attributes["position"].Value.Split(' ');
-					Vector3 position = new Vector3(float.Parse(stringPositionBegin[0], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[1], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[2], CultureInfo.InvariantCulture));
+					string[] stringPosition	= node.Attributes["position"].Value.Split(' ');
+					Vector3 position = new Vector3(float.Parse(stringPosition[0], CultureInfo.InvariantCulture), float.Parse(stringPosition[1], CultureInfo.InvariantCulture), float.Parse(stringPosition[2], CultureInfo.InvariantCulture));
 					
 					int nGroupNumber	= int.Parse(node.Attributes["group"].Value);
 					
@@ -280,8 +277,8 @@ public class GameStageDataObject
 				{
 					CharacterRegenPositionAtTimeAttack characterRegenPositionAtTimeAttack = new CharacterRegenPositionAtTimeAttack();
 					
-					string[] stringPositionBegin	= node.Attributes["position"].Value.Split(' ');
-					Vector3 position = new Vector3(float.Parse(stringPositionBegin[0], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[1], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[2], CultureInfo.InvariantCulture));
+					string[] stringPosition	= node.Attributes["position"].Value.Split(' ');
+					Vector3 position = new Vector3(float.Parse(stringPosition[0], CultureInfo.InvariantCulture), float.Parse(stringPosition[1], CultureInfo.InvariantCulture), float.Parse(stringPosition[2], CultureInfo.InvariantCulture));
 					
 					int nPositionNum	= int.Parse(node.Attributes["positionNum"].Value);
 					
@@ -290,10 +287,8 @@ public class GameStageDataObject
 				}
 				else if(node.Name.Equals("CharacterSpawnPosition"))
 				{
-					string[] stringPositionBegin	= node.Attributes["position"].Value.Split(' ');
-					Vector3 position = new Vector3(float.Parse(stringPositionBegin[0], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[1], CultureInfo.InvariantCulture), float.Parse(stringPositionBegin[2], CultureInfo.InvariantCulture));
-					
-					positionSpawnPlayer = position;
+					string[] stringPosition	= node.Attributes["position"].Value.Split(' ');
+					positionSpawnPlayer = new Vector3(float.Parse(stringPosition[0], CultureInfo.InvariantCulture), float.Parse(stringPosition[1], CultureInfo.InvariantCulture), float.Parse(stringPosition[2], CultureInfo.InvariantCulture));
 				}
 				else if(node.Name.Equals("FogColor"))
 				{
@@ -337,9 +332,9 @@ public class GameStageDataObject
 	/// The argument is a sector's load-order key, not its cleargroup; the sector comes back until
 	/// bCleared is set.
 	/// </summary>
-	public StageSectorEvent IsStageSectorEventCleared(int groupNumber)
+	public StageSectorEvent IsStageSectorEventCleared(int sectorKey)
 	{
-		StageSectorEvent stageSectorEvent = dictionaryStageSectorEvents[groupNumber];
+		StageSectorEvent stageSectorEvent = dictionaryStageSectorEvents[sectorKey];
 		if(false == stageSectorEvent.bCleared)
 			return stageSectorEvent;
 		

@@ -164,8 +164,9 @@ public class GameStageManager : MonoBehaviour {
 		return true;
 	}
 
-	// The heroes leave the screen while a stand-in of the boss takes the boss camera; GameUIManager's
-	// SkipBossScene brings them back and runs the checks again, which then let the group in.
+	// The heroes leave the screen while an empty object named after the boss takes the boss
+	// camera; GameUIManager's SkipBossScene brings them back and runs the checks again, which then
+	// let the group in.
 	private void RunBossScene(MonsterObject monsterObject)
 	{
 		GameObject boss = new GameObject(monsterObject.stringName);

@@ -151,7 +151,7 @@ public class Kerberos : EnemyObject
 		if (false == CheckAttackRange())
 		{
 			float fMaxAttackRange;
-			if ((int)(monsterInformation.listAttacks.Count) == nNumberOfShootingOnlyTypeAttack)
+			if (monsterInformation.listAttacks.Count == nNumberOfShootingOnlyTypeAttack)
 				fMaxAttackRange = rangeAttackFireball.max;
 			else
 				fMaxAttackRange = rangeFindTarget.max;

@@ -30,9 +30,8 @@ public class LandscapeUIUtility
     /// </summary>
     public static void SetUICameraSize(Camera uiCamera, GameObject resizeObject)
     {
-        double widthRatio = _screenHeight / _originScreenHeight;
-        double heightRatio = _screenWidth / widthRatio;
-        if (widthRatio <= 1)
+        double heightRatio = _screenHeight / _originScreenHeight;
+        if (heightRatio <= 1)
         {
             return;
         }

@@ -71,7 +71,7 @@ public class PlayerObject : MonoBehaviour
 	private float kSkillCoolTimeMax1    = 5f;
 	private float kSkillCoolTimeMax2    = 5f;
 	private float kSkillCoolTimeMax3    = 5f;
-	public int nCharacterSkinType		= 100;
+	public int nCharacterSkinType		= Constants.NO_EQUIP_SKIN;
 	
 	
 	private string stringName 			= string.Empty;
@@ -155,7 +155,7 @@ public class PlayerObject : MonoBehaviour
 	/// <summary>
 	/// Chance in percent of a second, push-free hit on the same enemy after each hit that lands.
 	/// </summary>
-	private float nBonusAttackPercent = 0f;
+	private float fBonusAttackPercent = 0f;
 
     /// <summary>
     /// Counts frames between multiplayer transform sends.
@@ -355,7 +355,7 @@ public class PlayerObject : MonoBehaviour
             nCharacterSkinType = 1;
         }
 
-        string weaponLevelString = weapon < 9 ? "0" + (weapon + 1) : (weapon + 1).ToString();
+        string weaponNumberString = weapon < 9 ? "0" + (weapon + 1) : (weapon + 1).ToString();
 
         string weaponType = string.Empty;
 
@@ -365,13 +365,13 @@ public class PlayerObject : MonoBehaviour
             {
                 listEvolvedWeapons[weapon].SetActive(true);
 
-                weaponType = "W" + weaponLevelString + "C_";
+                weaponType = "W" + weaponNumberString + "C_";
             }
             else
             {
                 listWeapons[weapon].SetActive(true);
 
-                weaponType = "W" + weaponLevelString + "_";
+                weaponType = "W" + weaponNumberString + "_";
             }
 
             // processing weapon clone for second hands
@@ -700,14 +700,14 @@ public class PlayerObject : MonoBehaviour
 		}
 		// Rearming every entry lets Update replay the effect, sound, slide and hit for this step;
 		// each flag is cleared once it fires.
-		foreach (CharacterAttackTimeInformation obj in listAttacks[nAttackType]._attacklist[nAttackCount].listAttackTimeObjects)
+		foreach (CharacterAttackTimeInformation attackTimeInfo in listAttacks[nAttackType]._attacklist[nAttackCount].listAttackTimeObjects)
 		{
 			bSlindingAttackReadyToSet = true;
 			
-			obj.bReadyToAttack			= true;
-			obj.bReadyToMove			= true;
-			obj.bReadyToPlayEffect		= true;
-			obj.bReadyToPlaySound		= true;
+			attackTimeInfo.bReadyToAttack			= true;
+			attackTimeInfo.bReadyToMove			= true;
+			attackTimeInfo.bReadyToPlayEffect		= true;
+			attackTimeInfo.bReadyToPlaySound		= true;
 		}
 		
 		fSlidingAttackDistanceX	= 0f;
@@ -766,14 +766,14 @@ public class PlayerObject : MonoBehaviour
 			nAttackCount	= 0;
 			nAttackType	= GetCurrentAttackTypeAndIncreaseByOne();
 		}
-		foreach (CharacterAttackTimeInformation obj in listAttacks[nAttackType]._attacklist[nAttackCount].listAttackTimeObjects)
+		foreach (CharacterAttackTimeInformation attackTimeInfo in listAttacks[nAttackType]._attacklist[nAttackCount].listAttackTimeObjects)
 		{
 			bSlindingAttackReadyToSet = true;
 			
-			obj.bReadyToAttack			= true;
-			obj.bReadyToMove			= true;
-			obj.bReadyToPlayEffect		= true;
-			obj.bReadyToPlaySound		= true;
+			attackTimeInfo.bReadyToAttack			= true;
+			attackTimeInfo.bReadyToMove			= true;
+			attackTimeInfo.bReadyToPlayEffect		= true;
+			attackTimeInfo.bReadyToPlaySound		= true;
 		}
 		
 		fSlidingAttackDistanceX	= 0f;
@@ -855,14 +855,14 @@ public class PlayerObject : MonoBehaviour
 			nAttackCount	= 0;
 		}
 		
-		foreach (CharacterAttackTimeInformation obj in listSkills[nAttackType]._attacklist[nAttackCount].listAttackTimeObjects)
+		foreach (CharacterAttackTimeInformation attackTimeInfo in listSkills[nAttackType]._attacklist[nAttackCount].listAttackTimeObjects)
 		{
 			bSlindingAttackReadyToSet = true;
 			
-			obj.bReadyToAttack			= true;
-			obj.bReadyToMove			= true;
-			obj.bReadyToPlayEffect		= true;
-			obj.bReadyToPlaySound		= true;
+			attackTimeInfo.bReadyToAttack			= true;
+			attackTimeInfo.bReadyToMove			= true;
+			attackTimeInfo.bReadyToPlayEffect		= true;
+			attackTimeInfo.bReadyToPlaySound		= true;
 		}
 		
 		fSlidingAttackDistanceX	= 0f;
@@ -1067,14 +1067,12 @@ public class PlayerObject : MonoBehaviour
 	/// Builds "normal_0N_M" or "skill_0N_M" from one-based table and step numbers, so table 1, step
 	/// 0 gives "normal_02_1".
 	/// </summary>
-	private string GetAttackName(int type)
+	private string GetAttackName(int attackCount)
 	{
 		int nAttackStageLevel	= nAttackType + 1;
 		
-		++type;
-        string returnValue = (bIsAttackNotSkill ? ("normal_0" + nAttackStageLevel + "_" + type) : ("skill_0" + nAttackStageLevel + "_" + type));
-		
-		return returnValue;
+		++attackCount;
+		return (bIsAttackNotSkill ? ("normal_0" + nAttackStageLevel + "_" + attackCount) : ("skill_0" + nAttackStageLevel + "_" + attackCount));
 	}
 	
 	/// <summary>
@@ -1408,16 +1406,16 @@ public class PlayerObject : MonoBehaviour
 			}
 			
 			
-			foreach (CharacterAttackTimeInformation obj in info.listAttackTimeObjects)
+			foreach (CharacterAttackTimeInformation attackTimeInfo in info.listAttackTimeObjects)
 			{
 					
 				// Each timing entry fires its effect once when its time is reached; a negative
 				// effect type means no effect.
-				if (0 <= obj.nEffectType && obj.bReadyToPlayEffect && time >= obj.fEffectTime)
+				if (0 <= attackTimeInfo.nEffectType && attackTimeInfo.bReadyToPlayEffect && time >= attackTimeInfo.fEffectTime)
 				{
-					obj.bReadyToPlayEffect	= false;
+					attackTimeInfo.bReadyToPlayEffect	= false;
 					
-					EffectManager.GetSharedInstance().ShowEffectWithType(obj.nEffectType, gameObject.transform, true, nCharacterType, nCharacterSkinType);
+					EffectManager.GetSharedInstance().ShowEffectWithType(attackTimeInfo.nEffectType, gameObject.transform, true, nCharacterType, nCharacterSkinType);
 				}
 			
                     // Inside the entry's camera window time runs at fCameraSpeed, otherwise at
@@ -1425,9 +1423,9 @@ public class PlayerObject : MonoBehaviour
                     // in the list sets the frame's timeScale.
                     if (!GameStageManager.GetSharedInstance().GetPauseState())
                     {
-                        if (obj.fCameraBeginTime <= time && obj.fCameraEndTime >= time)
+                        if (attackTimeInfo.fCameraBeginTime <= time && attackTimeInfo.fCameraEndTime >= time)
                         {
-                            Time.timeScale = obj.fCameraSpeed;
+                            Time.timeScale = attackTimeInfo.fCameraSpeed;
                         }
                         else
                         {
@@ -1436,42 +1434,42 @@ public class PlayerObject : MonoBehaviour
                     }
 
                 
-				if (null != obj.stringSound && !obj.stringSound.Equals(string.Empty) && obj.bReadyToPlaySound && obj.fSoundTime <= time)
+				if (null != attackTimeInfo.stringSound && !attackTimeInfo.stringSound.Equals(string.Empty) && attackTimeInfo.bReadyToPlaySound && attackTimeInfo.fSoundTime <= time)
 				{
 					if (null != AudioManager.GetSharedInstance())
 					{
-						AudioManager.GetSharedInstance().PlaySoundWithName(obj.stringSound);
+						AudioManager.GetSharedInstance().PlaySoundWithName(attackTimeInfo.stringSound);
 					}
 					
-					obj.bReadyToPlaySound	= false;
+					attackTimeInfo.bReadyToPlaySound	= false;
 				}
 				
 				// Only the first entry still ready to move after the step starts sets up the
 				// slide: forward fMoveDistance on X, with Z marked done.
-				if (obj.bReadyToMove && bSlindingAttackReadyToSet)
+				if (attackTimeInfo.bReadyToMove && bSlindingAttackReadyToSet)
 				{
 					bSlindingAttackReadyToSet = false;
 					
-					obj.bReadyToMove			= false;
+					attackTimeInfo.bReadyToMove			= false;
 					
 					fSlidingAttackDistanceZ	= 0f;
-					fSlidingAttackDistanceX	= obj.fMoveDistance;
-					fSlidingAttackBeginTime	= obj.fMoveTime;
-					fSlidingAttackDuration	= obj.fMoveDuration;
+					fSlidingAttackDistanceX	= attackTimeInfo.fMoveDistance;
+					fSlidingAttackBeginTime	= attackTimeInfo.fMoveTime;
+					fSlidingAttackDuration	= attackTimeInfo.fMoveDuration;
 					fSlidingAttackDistanceAlreadyMovedX	= 0f;
 					fSlidingAttackDistanceAlreadyMovedZ	= 100f;
 				}
 				
-				if (obj.bReadyToAttack)
+				if (attackTimeInfo.bReadyToAttack)
 				{
 					if(characterState == Constants.CHARACTER_STATE.CHARACTER_STATE_ATTACK 
 						|| characterState == Constants.CHARACTER_STATE.CHARACTER_STATE_ATTACK_SPECIAL
 						|| Constants.CHARACTER_STATE.CHARACTER_STATE_SKILL == characterState)
 					{
 						// Hits land only between the entry's begin and end times.
-						if (time >= obj.fBeginTime && time <= obj.fEndTime)
+						if (time >= attackTimeInfo.fBeginTime && time <= attackTimeInfo.fEndTime)
 						{
-							RangeAttribute rangeAttack = GetAttackRange(obj);
+							RangeAttribute rangeAttack = GetAttackRange(attackTimeInfo);
 							
 							List<GameObject>	listMonster	= CharacterManager.GetSharedInstance().GetListOfMonsters();
 							EnemyObject	objEnemy;
@@ -1489,14 +1487,14 @@ public class PlayerObject : MonoBehaviour
 								
 								// Direction 2 hits both sides, 0 hits only enemies in front, and 1
 								// hits only enemies behind.
-								if ((2 == obj.nAttackDirection)
-									|| ((0 == obj.nAttackDirection) && ((IsLookingRight(this.transform) && 0 < delta.x) || (IsLookingLeft(this.transform) && 0 > delta.x)))
-									|| ((1 == obj.nAttackDirection) && ((!(IsLookingRight(this.transform)) && 0 < delta.x) || (!(IsLookingLeft(this.transform)) && 0 > delta.x)))
+								if ((2 == attackTimeInfo.nAttackDirection)
+									|| ((0 == attackTimeInfo.nAttackDirection) && ((IsLookingRight(this.transform) && 0 < delta.x) || (IsLookingLeft(this.transform) && 0 > delta.x)))
+									|| ((1 == attackTimeInfo.nAttackDirection) && ((!(IsLookingRight(this.transform)) && 0 < delta.x) || (!(IsLookingLeft(this.transform)) && 0 > delta.x)))
 								)
 								{
 									// Enemies must be inside the depth band and inside the melee
 									// range by full distance.
-									if (obj.fSightRangeZ > Mathf.Abs(delta.z))
+									if (attackTimeInfo.fSightRangeZ > Mathf.Abs(delta.z))
 									{
 										if (rangeAttack.max >= delta.magnitude && rangeAttack.min <= delta.magnitude)
 										{
@@ -1531,13 +1529,13 @@ public class PlayerObject : MonoBehaviour
 												{
 												if( "Player1" == stringName )
 												{
-														int nSkillLevel1 = (int)(Constants.amosSkillLevelDamage[nAttackType] * GIS.GetAmosSkillList()[nAttackType] + Constants.skillBaseDamage[nAttackType + 3]);
-														damage = (int)((damage * (nSkillLevel1*0.01f))) + UnityEngine.Random.Range(0,21) - 10;
+														int nSkillDamagePercent = (int)(Constants.amosSkillLevelDamage[nAttackType] * GIS.GetAmosSkillList()[nAttackType] + Constants.skillBaseDamage[nAttackType + 3]);
+														damage = (int)((damage * (nSkillDamagePercent*0.01f))) + UnityEngine.Random.Range(0,21) - 10;
 												}
 												else
 												{
-														int nSkillLevel2 = (int)(Constants.amosSkillLevelDamage[nAttackType] * GIS.GetSecondPlayerSkillLevel(nAttackType) + Constants.skillBaseDamage[nAttackType + 3]);
-														damage = (int)((damage * (nSkillLevel2*0.01f))) + UnityEngine.Random.Range(0,21) - 10;
+														int nSkillDamagePercent = (int)(Constants.amosSkillLevelDamage[nAttackType] * GIS.GetSecondPlayerSkillLevel(nAttackType) + Constants.skillBaseDamage[nAttackType + 3]);
+														damage = (int)((damage * (nSkillDamagePercent*0.01f))) + UnityEngine.Random.Range(0,21) - 10;
 											
 												}
 												}
@@ -1545,13 +1543,13 @@ public class PlayerObject : MonoBehaviour
 												{
 												if( "Player1" == stringName )
 												{
-														int nSkillLevel1 = (int)(Constants.andraSkillLevelDamage[nAttackType] * GIS.GetAndraSkillList()[nAttackType] + Constants.skillBaseDamage[nAttackType]);
-														damage = (int)((damage * (nSkillLevel1*0.01f))) + UnityEngine.Random.Range(0,41) - 20;
+														int nSkillDamagePercent = (int)(Constants.andraSkillLevelDamage[nAttackType] * GIS.GetAndraSkillList()[nAttackType] + Constants.skillBaseDamage[nAttackType]);
+														damage = (int)((damage * (nSkillDamagePercent*0.01f))) + UnityEngine.Random.Range(0,41) - 20;
 												}
 												else
 												{
-														int nSkillLevel2 = (int)(Constants.andraSkillLevelDamage[nAttackType] * GIS.GetSecondPlayerSkillLevel(nAttackType) + Constants.skillBaseDamage[nAttackType]);
-														damage = (int)((damage * (nSkillLevel2*0.01f))) + UnityEngine.Random.Range(0,41) - 20;
+														int nSkillDamagePercent = (int)(Constants.andraSkillLevelDamage[nAttackType] * GIS.GetSecondPlayerSkillLevel(nAttackType) + Constants.skillBaseDamage[nAttackType]);
+														damage = (int)((damage * (nSkillDamagePercent*0.01f))) + UnityEngine.Random.Range(0,41) - 20;
 														
 												}
 													
@@ -1579,31 +1577,31 @@ public class PlayerObject : MonoBehaviour
                                             }
 											
 											// The push points away from the hero along x.
-											float pushDistance	= obj.fPushDistance * (delta.x > 0 ? 1 : -1);
+											float pushDistance	= attackTimeInfo.fPushDistance * (delta.x > 0 ? 1 : -1);
 											
-											objEnemy.SetAttackDamage(damage, transform, info.nStatusEffect, bShownCritical, bSkillDamage, obj.fShakeEndTime - obj.fShakeBeginTime, obj.fShakeRange, obj.nShakeDirection, pushDistance);
+											objEnemy.SetAttackDamage(damage, transform, info.nStatusEffect, bShownCritical, bSkillDamage, attackTimeInfo.fShakeEndTime - attackTimeInfo.fShakeBeginTime, attackTimeInfo.fShakeRange, attackTimeInfo.nShakeDirection, pushDistance);
 										
 											GameUIManager.GetSharedInstance().ShowHitCombo();
 											
 											// The ready check sits outside the monster loop, so
 											// every enemy in range this frame is still hit; after
 											// that, the entry hits nothing more in this step.
-											obj.bReadyToAttack	= false;
+											attackTimeInfo.bReadyToAttack	= false;
 											
-											if (0f < nBonusAttackPercent)
+											if (0f < fBonusAttackPercent)
 											{
 												// Range(0, 100) <= percent, so a bonus of 10
 												// triggers on 11 rolls in 100; the extra hit has no
 												// push.
 												int randNumber = Random.Range (0, 100);
 												
-												if (randNumber <= nBonusAttackPercent)
+												if (randNumber <= fBonusAttackPercent)
 												{
-													objEnemy.SetAttackDamage(damage, transform, info.nStatusEffect, bShownCritical, bSkillDamage, obj.fShakeEndTime - obj.fShakeBeginTime, obj.fShakeRange, obj.nShakeDirection, 0f);
+													objEnemy.SetAttackDamage(damage, transform, info.nStatusEffect, bShownCritical, bSkillDamage, attackTimeInfo.fShakeEndTime - attackTimeInfo.fShakeBeginTime, attackTimeInfo.fShakeRange, attackTimeInfo.nShakeDirection, 0f);
 													
 													if (null != AudioManager.GetSharedInstance())
 													{
-														AudioManager.GetSharedInstance().PlaySoundWithName(obj.stringSound);
+														AudioManager.GetSharedInstance().PlaySoundWithName(attackTimeInfo.stringSound);
 													}
 												}
 											}
@@ -1611,9 +1609,9 @@ public class PlayerObject : MonoBehaviour
 									} // for z range
 								} // for 90/270 side attack
 							} // for (gameObject monster list)
-						} // for obj.fBeginTime dammage time
+						} // for attackTimeInfo.fBeginTime dammage time
 					} // for if( state == CHARACTER_ATK or CHAT_ATK_SPE or CHR_SKILL
-				} // for if obj.bReadyToAttack
+				} // for if attackTimeInfo.bReadyToAttack
 			}
 			
 		}
@@ -1742,18 +1740,18 @@ public class PlayerObject : MonoBehaviour
 	/// </summary>
 	public void TurnOffAllEffects()
 	{
-		foreach (CharacterAttackInformationList obj in listAttacks)
+		foreach (CharacterAttackInformationList attackTable in listAttacks)
 		{
-			foreach (CharacterAttackInformation nestObj in obj._attacklist)
+			foreach (CharacterAttackInformation attackInfo in attackTable._attacklist)
 			{
-				foreach (CharacterAttackTimeInformation objTime in nestObj.listAttackTimeObjects)
+				foreach (CharacterAttackTimeInformation attackTimeInfo in attackInfo.listAttackTimeObjects)
 				{
 					bSlindingAttackReadyToSet = true;
 					
-					objTime.bReadyToAttack			= true;
-					objTime.bReadyToMove			= true;
-					objTime.bReadyToPlayEffect		= true;
-					objTime.bReadyToPlaySound		= true;
+					attackTimeInfo.bReadyToAttack			= true;
+					attackTimeInfo.bReadyToMove			= true;
+					attackTimeInfo.bReadyToPlayEffect		= true;
+					attackTimeInfo.bReadyToPlaySound		= true;
 				}	
 			}
 		}
