@@ -566,9 +566,7 @@ public class Constants
 	/// </summary>
 	public static string GetBackgroundNameWithDungeonAndStageNumber(int dungeon, int stage)
 	{
-		string backgroundName 	= "BG/Dungeon/" + "Dungeon_v" + dungeon + "-" + stage;
-		
-		return backgroundName;
+		return "BG/Dungeon/" + "Dungeon_v" + dungeon + "-" + stage;
 	}
 	
 	public const float SCREEN_WIDTH		= 960.0f;

@@ -1158,24 +1158,24 @@ public class GameInformationStorage : MonoBehaviour {
             foreach (XmlNode chidNode in WeaponInfo) {
                 ItemInformation newItem = new ItemInformation();
                 XmlNodeList weaponInformationNodes = chidNode.ChildNodes;
-                foreach (XmlNode us in weaponInformationNodes) {
-                    if (us.Name.Equals("id")) {
-                        key = int.Parse(us.InnerText);
+                foreach (XmlNode weaponInformationNode in weaponInformationNodes) {
+                    if (weaponInformationNode.Name.Equals("id")) {
+                        key = int.Parse(weaponInformationNode.InnerText);
                     }
-                    else if (us.Name.Equals("Name")) {
-                        newItem.stringName = us.InnerText;
+                    else if (weaponInformationNode.Name.Equals("Name")) {
+                        newItem.stringName = weaponInformationNode.InnerText;
                     }
-                    else if (us.Name.Equals("Star")) {
-                        newItem.nStar = int.Parse(us.InnerText);
+                    else if (weaponInformationNode.Name.Equals("Star")) {
+                        newItem.nStar = int.Parse(weaponInformationNode.InnerText);
                     }
-                    else if (us.Name.Equals("Red")) {
-                        newItem.nRed = int.Parse(us.InnerText);
+                    else if (weaponInformationNode.Name.Equals("Red")) {
+                        newItem.nRed = int.Parse(weaponInformationNode.InnerText);
                     }
-                    else if (us.Name.Equals("Black")) {
-                        newItem.nBlack = int.Parse(us.InnerText);
+                    else if (weaponInformationNode.Name.Equals("Black")) {
+                        newItem.nBlack = int.Parse(weaponInformationNode.InnerText);
                     }
-                    else if (us.Name.Equals("Option")) {
-                        newItem.nOption = int.Parse(us.InnerText);
+                    else if (weaponInformationNode.Name.Equals("Option")) {
+                        newItem.nOption = int.Parse(weaponInformationNode.InnerText);
                     }
                 }
                 dictionaryWeaponInformation.Add(key, newItem);
@@ -1572,19 +1572,19 @@ public class GameInformationStorage : MonoBehaviour {
     }
 
     public void SetIsEquipWeaponSkin(int characterType, bool isEquip) {
-        if (0 == characterType) {
+        if ((int)CharacterType.AMOS == characterType) {
             bIsEquipAmosWeaponSkin = isEquip;
         }
-        else if (1 == characterType) {
+        else if ((int)CharacterType.ANDRA == characterType) {
             bIsEquipAndraWeaponSkin = isEquip;
         }
     }
 
     public bool GetIsEquipWeaponSkin(int characterType) {
-        if (0 == characterType) {
+        if ((int)CharacterType.AMOS == characterType) {
             return bIsEquipAmosWeaponSkin;
         }
-        else if (1 == characterType) {
+        else if ((int)CharacterType.ANDRA == characterType) {
             return bIsEquipAndraWeaponSkin;
         }
 
@@ -2033,8 +2033,8 @@ public class GameInformationStorage : MonoBehaviour {
     }
 
     public string GetStoredFavoriteFriendID(int favoriteFriendIndex) {
-        Hashtable temp = JSONPaser.Decoding(PlayerPrefs.GetString("favorite" + favoriteFriendIndex.ToString()));
-        return (string)((Hashtable)temp["0"])["id"];
+        Hashtable favorite = JSONPaser.Decoding(PlayerPrefs.GetString("favorite" + favoriteFriendIndex.ToString()));
+        return (string)((Hashtable)favorite["0"])["id"];
     }
 
     public string GetStoredFavoriteFriendTime(int favoriteFriendIndex) {
@@ -2117,8 +2117,7 @@ public class GameInformationStorage : MonoBehaviour {
             return null;
         }
 
-        string[] _friendList = friendList.Split(';');
-        return _friendList;
+        return friendList.Split(';');
     }
 
     public void SaveListOfFriends() {
@@ -2284,11 +2283,10 @@ public class GameInformationStorage : MonoBehaviour {
 
     public int GetCalcTimeAttackScore()
     {
-        float acor = 0;
-        acor = (GetBestComboCnt() * GetMonsterKillCntForTimeAttack()) * GetMonsterScore() * 0.001f - (GetDamagedCnt() * 5500f);
-        acor = (acor < Constants.MinimumScore) ? Constants.MinimumScore : acor;
+        float score = (GetBestComboCnt() * GetMonsterKillCntForTimeAttack()) * GetMonsterScore() * 0.001f - (GetDamagedCnt() * 5500f);
+        score = (score < Constants.MinimumScore) ? Constants.MinimumScore : score;
 
-        return (int)acor;
+        return (int)score;
     }
 
     public int GetMonsterScore()
@@ -2303,9 +2301,7 @@ public class GameInformationStorage : MonoBehaviour {
 
     public int GetTimeScore()
     {
-        int result = 0;
-        result = Constants.ScorePerSecond * nGameTime;
-        return result;
+        return Constants.ScorePerSecond * nGameTime;
     }
 
     private float GetDifficultyPoint()

@@ -98,7 +98,7 @@ public class GameUIManager : MonoBehaviour
 	/// Stored by SetLastShotCaptureTexture together with isShotCapture. This class never clears
 	/// either one.
 	/// </summary>
-	private Texture2D lastShopCaptureTex;
+	private Texture2D lastShotCaptureTex;
 	private bool isShotCapture;
 
 	private GameModeResultManager _gameModeResultManager;
@@ -352,21 +352,21 @@ public class GameUIManager : MonoBehaviour
 		
 		// The generic popup panel is created hidden. Its PopupManager is what ShowResultUI uses to
 		// report a failed server call.
-		GameObject temp = (GameObject)Instantiate(Resources.Load("Prefebs/0_PANELS/2_MenuScene/PanelPopup"), Vector3.zero, Quaternion.identity);
+		GameObject panelObject = (GameObject)Instantiate(Resources.Load("Prefebs/0_PANELS/2_MenuScene/PanelPopup"), Vector3.zero, Quaternion.identity);
 		// This and the next two lines place the panel at the anchor origin at its authored scale.
 		// Without them it would keep the world position and scale it had before being reparented.
-		temp.transform.parent = transform.FindChild("Camera/Anchor");
-		temp.transform.localPosition = Vector3.zero;
-		temp.transform.localScale = Vector3.one;
-		temp.SetActive(false);
-		this._popupManager = temp.GetComponent<PopupManager>();
+		panelObject.transform.parent = transform.FindChild("Camera/Anchor");
+		panelObject.transform.localPosition = Vector3.zero;
+		panelObject.transform.localScale = Vector3.one;
+		panelObject.SetActive(false);
+		this._popupManager = panelObject.GetComponent<PopupManager>();
 		
-		temp = (GameObject)Instantiate(Resources.Load("Prefebs/0_PANELS/2_MenuScene/PanelInapp"), Vector3.zero, Quaternion.identity);
-		temp.transform.parent = transform.FindChild("Camera/Anchor");
-		temp.transform.localPosition = Vector3.zero;
-		temp.transform.localScale = Vector3.one;
-		temp.SetActive(false);
-		this._inAppManager = temp.GetComponent<GoodsShopPanelManager>();
+		panelObject = (GameObject)Instantiate(Resources.Load("Prefebs/0_PANELS/2_MenuScene/PanelInapp"), Vector3.zero, Quaternion.identity);
+		panelObject.transform.parent = transform.FindChild("Camera/Anchor");
+		panelObject.transform.localPosition = Vector3.zero;
+		panelObject.transform.localScale = Vector3.one;
+		panelObject.SetActive(false);
+		this._inAppManager = panelObject.GetComponent<GoodsShopPanelManager>();
 
 		_navigatorSlider = _centerAnchor.transform.FindChild("Navigators").GetComponent<UISlider>();
 		_bossHPBar = _centerAnchor.transform.FindChild("MonsterHPBoss").GetComponent<MonsterHP>();
@@ -415,11 +415,11 @@ public class GameUIManager : MonoBehaviour
 		
 		// The continue panel is parented next to the main panel under the same anchor, so hiding
 		// the main HUD does not hide it.
-		temp = (GameObject)Instantiate(Resources.Load("Prefebs/3.Play/PanelContinue"), Vector3.zero, Quaternion.identity);
-		temp.transform.parent = _mainPanel.transform.parent;
-		temp.transform.localPosition = Vector3.zero;
-		temp.transform.localScale = Vector3.one;
-		this._continueManager = temp.GetComponent<ContinuePanelManager>();
+		panelObject = (GameObject)Instantiate(Resources.Load("Prefebs/3.Play/PanelContinue"), Vector3.zero, Quaternion.identity);
+		panelObject.transform.parent = _mainPanel.transform.parent;
+		panelObject.transform.localPosition = Vector3.zero;
+		panelObject.transform.localScale = Vector3.one;
+		this._continueManager = panelObject.GetComponent<ContinuePanelManager>();
 
 		_vpManager = _leftAnchor.transform.FindChild("Button Move").GetComponent<VirtualPadManager>();
 		_switchCharacterButton = _leftAnchor.transform.FindChild("CharacterInfo/Button (characterSwitch)").GetComponent<UIButton>();
@@ -1065,7 +1065,7 @@ public class GameUIManager : MonoBehaviour
 	public void ShowMonsterHP(float percentage, int type, string name)
 	{
 
-		switch((int)type)
+		switch(type)
 		{
 			case 0:
 			case 1:
@@ -1649,8 +1649,7 @@ public class GameUIManager : MonoBehaviour
         GameObject monsterHPObject = (GameObject)GameObject.Instantiate(Resources.Load(monsterHPObjectPath));
         monsterHPObject.transform.parent = panelLabel.transform;
         monsterHPObject.transform.localScale = Vector3.one;
-        MonsterHP hpInfo = monsterHPObject.GetComponent<MonsterHP>();
-        return hpInfo;
+        return monsterHPObject.GetComponent<MonsterHP>();
     }
         
     /// <summary>
@@ -1793,7 +1792,7 @@ public class GameUIManager : MonoBehaviour
 
     public void SetLastShotCaptureTexture(Texture2D tex)
     {
-        this.lastShopCaptureTex = tex;
+        this.lastShotCaptureTex = tex;
         this.isShotCapture = true;
     }
 
@@ -2255,8 +2254,6 @@ public class GameUIManager : MonoBehaviour
 		this._panelTitle.SetActive(true);
 		this._mainPanel.gameObject.SetActive(false);
         
-        int stage = GameInformationStorage.GetSharedInstance().GetSelectedDungeonStage();
-		int _selectDungeonIndex = GameInformationStorage.GetSharedInstance().GetSelectedDungeonIndex();
 		this._bossTweenObject.transform.FindChild("Label (Boss_Title)").GetComponent<UILabel>().text = bossName;
 		// "[f0ebdc]" is an NGUI colour tag applied to the dungeon-type label followed by " boss".
 		this._bossTweenObject.transform.FindChild("Label (Boss_dungeon_Title)").GetComponent<UILabel>().text = "[f0ebdc]" + ScriptManager.Instance.GetLabel((int)GameInformationStorage.GetSharedInstance().GetSelectedDungeonType() + 109) + " boss";

@@ -57,13 +57,13 @@ public class MissionManager : MonoBehaviour
 	{
 		if(sharedInstance == null)
 		{
-			GameObject temparyGameObject = new GameObject();
-			temparyGameObject.name = "MissionManager";
+			GameObject go = new GameObject();
+			go.name = "MissionManager";
 			
-			sharedInstance = temparyGameObject.AddComponent<MissionManager>();
+			sharedInstance = go.AddComponent<MissionManager>();
 			sharedInstance.InitMissionData();
 			
-			DontDestroyOnLoad(temparyGameObject);
+			DontDestroyOnLoad(go);
 		}
 		
 		return sharedInstance;
@@ -267,16 +267,16 @@ public class MissionManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Uses the same accumulation as GetGold for an easy mission named "Blacksoul", with the amount
-	/// arriving in the parameter goldAmount.
+	/// Uses the same accumulation as GetGold for an easy mission named "Blacksoul", adding
+	/// blackSoulAmount.
 	/// </summary>
-	public void GetBlackSoul(int goldAmount)
+	public void GetBlackSoul(int blackSoulAmount)
 	{
 		if(ScriptManager.Instance.GetMissionDictionary(currentMission.EasyIndex)["name"] == "Blacksoul")
 		{
 			if(int.Parse(ScriptManager.Instance.GetMissionDictionary(currentMission.EasyIndex)["complete"]) > this.currentMission.EasyProgress)
 			{
-				this.currentMission.EasyProgress = this.currentMission.EasyProgress + goldAmount;
+				this.currentMission.EasyProgress = this.currentMission.EasyProgress + blackSoulAmount;
 				
 				tempString.Remove(0, tempString.Length);
 				tempString.Append(this.currentMission.EasyIndex.ToString());
@@ -365,15 +365,11 @@ public class MissionManager : MonoBehaviour
 	{
 		// Records whether any tier changed, so the string is saved once per kill rather than once
 		// per tier, and not at all when nothing matched.
-		bool check = false;
+		bool changed = false;
 		
 		// Strips the "(Clone)" suffix Unity adds to instantiated object names, so the name can
 		// match the mission row's "name".
 		string monsName = name.Replace("(Clone)", string.Empty);
-		
-		int stage = GameInformationStorage.GetSharedInstance().GetSelectedDungeonStage () + 1;
-		
-		int dung = (int)GameInformationStorage.GetSharedInstance().GetSelectedDungeonType();
 		
 		if(ScriptManager.Instance.GetMissionDictionary(currentMission.EasyIndex)["name"] == monsName)
 		{
@@ -381,7 +377,7 @@ public class MissionManager : MonoBehaviour
 			{
 				if(int.Parse(ScriptManager.Instance.GetMissionDictionary(currentMission.EasyIndex)["complete"]) > currentMission.EasyProgress)
 				{
-					check = true;
+					changed = true;
 					
 					this.currentMission.EasyProgress += 1;
 				}
@@ -390,7 +386,7 @@ public class MissionManager : MonoBehaviour
 			{
 				if(int.Parse(ScriptManager.Instance.GetMissionDictionary(currentMission.EasyIndex)["complete"]) > currentMission.EasyProgress)
 				{
-					check = true;
+					changed = true;
 					
 					this.currentMission.EasyProgress += 1;
 				}
@@ -403,7 +399,7 @@ public class MissionManager : MonoBehaviour
 			{
 				if(int.Parse(ScriptManager.Instance.GetMissionDictionary(currentMission.NormalIndex)["complete"]) > currentMission.NormalProgress)
 				{
-					check = true;
+					changed = true;
 					
 					this.currentMission.NormalProgress += 1;
 				}
@@ -412,7 +408,7 @@ public class MissionManager : MonoBehaviour
 			{
 				if(int.Parse(ScriptManager.Instance.GetMissionDictionary(currentMission.NormalIndex)["complete"]) > currentMission.NormalProgress)
 				{
-					check = true;
+					changed = true;
 					
 					this.currentMission.NormalProgress += 1;
 				}
@@ -425,7 +421,7 @@ public class MissionManager : MonoBehaviour
 			{
 				if(int.Parse(ScriptManager.Instance.GetMissionDictionary(currentMission.HardIndex)["complete"]) > currentMission.HardProgress)
 				{
-					check = true;
+					changed = true;
 					
 					this.currentMission.HardProgress += 1;
 				}
@@ -434,14 +430,14 @@ public class MissionManager : MonoBehaviour
 			{
 				if(int.Parse(ScriptManager.Instance.GetMissionDictionary(currentMission.HardIndex)["complete"]) > currentMission.HardProgress)
 				{
-					check = true;
+					changed = true;
 					
 					this.currentMission.HardProgress += 1;
 				}
 			}
 		}
 		
-		if(check)
+		if(changed)
 		{
 			tempString.Remove(0, tempString.Length);
 			tempString.Append(this.currentMission.EasyIndex.ToString());
