@@ -37,7 +37,7 @@ public class AdPopupManager : MonoBehaviour {
         _cancelButton = transform.FindChild("Button (cancel)").GetComponent<UIButton>();
         _quitButton = transform.FindChild("Button (quit)").GetComponent<UIButton>();
         UIEventListener.Get(_cancelButton.gameObject).onClick += new UIEventListener.VoidDelegate(ProcessCancelButton);
-        UIEventListener.Get(_quitButton.gameObject).onClick += new UIEventListener.VoidDelegate(ProcessQueitButton);
+        UIEventListener.Get(_quitButton.gameObject).onClick += new UIEventListener.VoidDelegate(ProcessQuitButton);
     }
 
     void Start ()
@@ -125,7 +125,7 @@ public class AdPopupManager : MonoBehaviour {
         }
     }
 
-    void ProcessQueitButton(GameObject sender)
+    void ProcessQuitButton(GameObject sender)
     {
         AudioManager.GetSharedInstance().PlaySoundWithName("button");
         if (_type == ADPopupType.Title)

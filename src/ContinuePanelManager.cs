@@ -165,9 +165,7 @@ public class ContinuePanelManager : MonoBehaviour
 			{
 				WebServerManagerInstance.Instance().AsyncProcess(
 					delegate() {
-						WebProtocol.ToServer.Revival protocol = new WebProtocol.ToServer.Revival();
-						
-						return (WebProtocol.Response) protocol;
+						return new WebProtocol.ToServer.Revival();
 					},
 					delegate(WebProtocol.Response res) {
 						WebProtocol.ToClient.Revival response = (WebProtocol.ToClient.Revival) res;
@@ -177,7 +175,7 @@ public class ContinuePanelManager : MonoBehaviour
 						// Code 0 spends the potion, code 15 opens the same purchase popup as
 						// having no potions locally, and any other code shows the connection
 						// failure popup.
-						if (response.code == 0) 
+						if (response.code == (int)WebServerManager.ERROR_CODE.OK) 
 						{
 							AudioManager.GetSharedInstance().PlaySoundWithName("resurrection");
 
@@ -187,25 +185,25 @@ public class ContinuePanelManager : MonoBehaviour
 							// replaced by the new potion count and stores it as the Potion define
 							// before ReloadData runs. A list of 3, 2, 0, ... is saved as 3, 1, 0,
 							// .... A separator follows only indices 0 through 8.
-							string pmString = string.Empty;
+							string miscString = string.Empty;
 							for (int i = 0; i < GameInformationStorage.GetSharedInstance().GetMiscList().Count; i++) 
 							{
 								if (i == 1) 
 								{
-									pmString += potion.ToString();
+									miscString += potion.ToString();
 								} 
 								else 
 								{
-									pmString += GameInformationStorage.GetSharedInstance().GetMiscList()[i].ToString();
+									miscString += GameInformationStorage.GetSharedInstance().GetMiscList()[i].ToString();
 								}
 								
 								if (i < 9) 
 								{
-									pmString += ", ";
+									miscString += ", ";
 								}
 							}
 							
-							DefineManager.Instance().SetDefine(DefineType.Potion, pmString);
+							DefineManager.Instance().SetDefine(DefineType.Potion, miscString);
 							
 							GameInformationStorage.GetSharedInstance().ReloadData();
 							GameStageManager.GetSharedInstance().ContinueGame();
@@ -233,25 +231,25 @@ public class ContinuePanelManager : MonoBehaviour
 				
 				potion--;
 							
-				string pmString = string.Empty;
+				string miscString = string.Empty;
 				for (int i = 0; i < GameInformationStorage.GetSharedInstance().GetMiscList().Count; i++) 
 				{
 					if (i == 1) 
 					{
-						pmString += potion.ToString();
+						miscString += potion.ToString();
 					} 
 					else 
 					{
-						pmString += GameInformationStorage.GetSharedInstance().GetMiscList()[i].ToString();
+						miscString += GameInformationStorage.GetSharedInstance().GetMiscList()[i].ToString();
 					}
 					
 					if (i < 9) 
 					{
-						pmString += ", ";
+						miscString += ", ";
 					}
 				}
 				
-				DefineManager.Instance().SetDefine(DefineType.Potion, pmString);
+				DefineManager.Instance().SetDefine(DefineType.Potion, miscString);
 				
 				GameInformationStorage.GetSharedInstance().ReloadData();
 				GameStageManager.GetSharedInstance().ContinueGame();
@@ -284,12 +282,12 @@ public class ContinuePanelManager : MonoBehaviour
 						protocol.sundries_idx 	= 2;
 						protocol.upgrade 		= GameInformationStorage.GetSharedInstance().GetMiscList()[1] + 1;
 						
-						return (WebProtocol.Response) protocol;
+						return protocol;
 					},
 					delegate(WebProtocol.Response res) {
 						WebProtocol.ToClient.BuySundries response = (WebProtocol.ToClient.BuySundries) res;
 						
-						if (response.code == 0) 
+						if (response.code == (int)WebServerManager.ERROR_CODE.OK) 
 						{
 							GameInformationStorage.GetSharedInstance().UseRedSoul(10);
 							GameInformationStorage.GetSharedInstance().ReloadData();

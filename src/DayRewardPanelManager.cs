@@ -24,20 +24,20 @@ public class DayRewardPanelManager : MonoBehaviour
 			DefineManager.Instance().SetDefine(DefineType.DailyReward, 0);
 
 		Constants.DAYREWARD_TYPE type = Constants.dayReawrdType[day - 1];
-		int num = Constants.dayRewardNum[day - 1];
+		int rewardCount = Constants.dayRewardNum[day - 1];
 		GameInformationStorage gis = GameInformationStorage.GetSharedInstance();
 		switch (type)
 		{
-		case Constants.DAYREWARD_TYPE.REDPOTION: gis.AddPotion(num); break;
-		case Constants.DAYREWARD_TYPE.BLUESOUL: gis.AddBlackSoul(num); break;
-		case Constants.DAYREWARD_TYPE.REDSOUL: gis.AddRedSoul(num); break;
-		case Constants.DAYREWARD_TYPE.GOLD: gis.AddGold(num); break;
-		case Constants.DAYREWARD_TYPE.RESULRRECTION: gis.AddHolyGrail(num); break;
+		case Constants.DAYREWARD_TYPE.REDPOTION: gis.AddPotion(rewardCount); break;
+		case Constants.DAYREWARD_TYPE.BLUESOUL: gis.AddBlackSoul(rewardCount); break;
+		case Constants.DAYREWARD_TYPE.REDSOUL: gis.AddRedSoul(rewardCount); break;
+		case Constants.DAYREWARD_TYPE.GOLD: gis.AddGold(rewardCount); break;
+		case Constants.DAYREWARD_TYPE.RESULRRECTION: gis.AddHolyGrail(rewardCount); break;
 		}
 
 		transform.FindChild("Label (Title)").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(4);
 		transform.FindChild("Label (Day)").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(5) + " " + day;
-		transform.FindChild("Label (Reward)").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(_rewardLabels[(int)type]) + " x" + num.ToString("n0");
+		transform.FindChild("Label (Reward)").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(_rewardLabels[(int)type]) + " x" + rewardCount.ToString("n0");
 		transform.FindChild("Button (receive)/Label").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(6);
 		gameObject.SetActive(true);
 	}

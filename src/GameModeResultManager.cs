@@ -83,7 +83,7 @@ public class GameModeResultManager : MonoBehaviour
 	
 	private IEnumerator ShowModeScoreLabels(bool isClear)
 	{
-		GameObject bastScoreObj  = this.transform.FindChild("Label (BaseScore)").gameObject;
+		GameObject baseScoreObj  = this.transform.FindChild("Label (BaseScore)").gameObject;
 		GameObject monsterScoreObj = this.transform.FindChild("Label (MonsterScore)").gameObject;
 		GameObject stageScoreObj = this.transform.FindChild("Label (StageScore)").gameObject;
 		GameObject timeScoreObj  = this.transform.FindChild("Label (TimeScore)").gameObject;
@@ -118,8 +118,8 @@ public class GameModeResultManager : MonoBehaviour
             // labels fill one at a time, each followed by a 0.5-second pause.
             yield return new WaitForSeconds(0.5f);
             
-            bastScoreObj.gameObject.SetActive(true);
-            yield return StartCoroutine(this.CountScore(this.baseScore, bastScoreObj.GetComponent<UILabel>(), string.Empty));
+            baseScoreObj.gameObject.SetActive(true);
+            yield return StartCoroutine(this.CountScore(this.baseScore, baseScoreObj.GetComponent<UILabel>(), string.Empty));
             
             monsterScoreObj.gameObject.SetActive(true);
             yield return StartCoroutine(this.CountScore(this.monsterScore, monsterScoreObj.GetComponent<UILabel>(), string.Empty));
@@ -161,8 +161,8 @@ public class GameModeResultManager : MonoBehaviour
 
             yield return new WaitForSeconds(0.5f);
             
-            bastScoreObj.gameObject.SetActive(true);
-            yield return StartCoroutine(this.CountScore(this.baseScore, bastScoreObj.GetComponent<UILabel>(), string.Empty));
+            baseScoreObj.gameObject.SetActive(true);
+            yield return StartCoroutine(this.CountScore(this.baseScore, baseScoreObj.GetComponent<UILabel>(), string.Empty));
             
             monsterScoreObj.gameObject.SetActive(true);
             yield return StartCoroutine(this.CountScore(this.monsterScore, monsterScoreObj.GetComponent<UILabel>(), string.Empty));

@@ -34,8 +34,7 @@ public class GameShopPanelManager : MonoBehaviour
 
         for (int i = 0; i < 6; i++ )
         {
-            string name = "ButtonBuy" + i;
-			_buyButtonList.Add(transform.FindChild(name).GetComponent<UIButton>());
+			_buyButtonList.Add(transform.FindChild("ButtonBuy" + i).GetComponent<UIButton>());
         }
 
         for(int i = 0; i < _buyButtonList.Count; i++)

@@ -146,9 +146,9 @@ public class GoodsShopPanelManager : MonoBehaviour
 		_closeButton.transform.FindChild("Label").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(213);
 	}
 	
-	public void Open(GoodsType type, PopupManager popupManager, CurrentScene isGame)
+	public void Open(GoodsType type, PopupManager popupManager, CurrentScene scene)
 	{
-		_currentScene = isGame;
+		_currentScene = scene;
 		if (_currentScene == CurrentScene.MenuScene)
 		{
 			if (_menuSceneManager == null)

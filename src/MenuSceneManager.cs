@@ -217,17 +217,17 @@ public class MenuSceneManager : MonoBehaviour
 			if (SubTime.Days > 0) {// 현재 날짜랑 비교 해서 다음날이면 갱신
 
 				string newMission = string.Empty;
-				// Random.Range on ints excludes the upper bound, so num1 falls in 1000–1041 and
-				// num2 in 2000–2029. An example result string is "1017,0,0,2005,0,0,3000,0,0".
-				int num1 = UnityEngine.Random.Range(1000,1042);
-				int num2 = UnityEngine.Random.Range(2000,2030);
-				int num3 = UnityEngine.Random.Range(3000,3000);
+				// Random.Range on ints excludes the upper bound, so easyIndex falls in 1000–1041 and
+				// normalIndex in 2000–2029. An example result string is "1017,0,0,2005,0,0,3000,0,0".
+				int easyIndex = UnityEngine.Random.Range(1000,1042);
+				int normalIndex = UnityEngine.Random.Range(2000,2030);
+				int hardIndex = UnityEngine.Random.Range(3000,3000);
 				
-				newMission =  num1 + ",0,0," + num2 + ",0,0,"+num3+",0,0";
+				newMission =  easyIndex + ",0,0," + normalIndex + ",0,0,"+hardIndex+",0,0";
 				
 				// The new mission data and today's date are saved before MissionManager reloads,
 				// so InitMissionData reads the fresh values.
-				DefineManager.Instance().SetDefine(DefineType.MissionData,newMission.ToString());
+				DefineManager.Instance().SetDefine(DefineType.MissionData,newMission);
 				DefineManager.Instance().SetDefine(DefineType.MissionDay,DateTime.Today.ToString());
 				
 				MissionManager.Instance().InitMissionData();
@@ -492,12 +492,12 @@ public class MenuSceneManager : MonoBehaviour
 		
         // On the very first play, FirstPlay is set to 1 and an interstitial is shown. The special
         // goods popup also opens if either pack is still 0.
-        bool firstBool = false;
+        bool isFirstPlay = false;
         if (int.Parse(DefineManager.Instance().GetDefine(DefineType.FirstPlay).ToString()) == 0)
         {
             DefineManager.Instance().SetDefine(DefineType.FirstPlay, 1);
             AdManager.GetSharedInstance().ShowAd(AdManager.AdType.Interstitial);
-            firstBool = true;
+            isFirstPlay = true;
         }
         else if(!DefineManager.Instance().IsDefine(DefineType.CashWarrior))
         {
@@ -511,7 +511,7 @@ public class MenuSceneManager : MonoBehaviour
             }
         }
         // Only one of the two packs needs to be 0 to trigger the popup, because the check uses ||.
-        if (firstBool)
+        if (isFirstPlay)
         {
             if (int.Parse(DefineManager.Instance().GetDefine(DefineType.UpgradePack).ToString()) == 0 || int.Parse(DefineManager.Instance().GetDefine(DefineType.StarterPack).ToString()) == 0)
                 _goodsShopManager.Open(GoodsShopPanelManager.GoodsType.PopupSpecial, _popupManager, GoodsShopPanelManager.CurrentScene.MenuScene);
@@ -1159,7 +1159,7 @@ public class MenuSceneManager : MonoBehaviour
 
 				// The popup shows the reward amount as text. Closing it calls AdvertisementReward,
 				// which refreshes the currency labels.
-				_popupManager.SetPopupType(popupType, new PopupManager.EventHandler(AdvertisementReward), value, string.Empty, base.gameObject);
+				_popupManager.SetPopupType(popupType, new PopupManager.EventHandler(AdvertisementReward), value, string.Empty, gameObject);
 			}
 		});
     }

@@ -68,9 +68,9 @@ public class MissionPanelManager : MonoBehaviour
 		int tier = sender.transform.parent.name[sender.transform.parent.name.Length - 1] - '0';
 		AudioManager.GetSharedInstance().PlaySoundWithName("Button_Confirm");
 		MissionData mission = MissionManager.Instance().GetMissionData();
-		int missionIndex = tier == 0 ? mission.EasyIndex : tier == 1 ? mission.NormalIndex : mission.HardIndex;
-		if (tier == 0) mission.EasyAlreadyReward = true;
-		else if (tier == 1) mission.NormalAlreadyReward = true;
+		int missionIndex = tier == Constants.TODAY_MISSION_EASY ? mission.EasyIndex : tier == Constants.TODAY_MISSION_NORMAL ? mission.NormalIndex : mission.HardIndex;
+		if (tier == Constants.TODAY_MISSION_EASY) mission.EasyAlreadyReward = true;
+		else if (tier == Constants.TODAY_MISSION_NORMAL) mission.NormalAlreadyReward = true;
 		else mission.HardAlreadyReward = true;
 		MissionManager.Instance().GetReward();
 

@@ -47,20 +47,20 @@ public class NAndroidHandler : MonoBehaviour
         CallJava("GoogleInventoryCheck");
     }
 
-    void CallJava(string functionname, object[] obj = null)
+    void CallJava(string functionname, object[] args = null)
     {
 
 
         AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-        if (obj == null)
+        if (args == null)
         {
             currentActivity.Call(functionname);
         }
         else
         {
-            currentActivity.Call(functionname, obj);
+            currentActivity.Call(functionname, args);
         }
     }
 

@@ -74,8 +74,6 @@ public class ResultPanelManager : MonoBehaviour
         _difficultyIconSprite1.MakePixelPerfect();
         _difficultyIconSprite2.MakePixelPerfect();
 
-        int dungeonStageIndex = GameInformationStorage.GetSharedInstance().GetSelectedDungeonStage();
-
         transform.FindChild("Label_PlayTime").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(139);
         transform.FindChild("Label_DamageNum").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(140);
         transform.FindChild("Label_ComboNum").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(141);

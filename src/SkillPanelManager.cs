@@ -114,12 +114,12 @@ public class SkillPanelManager : MonoBehaviour
 		_pageLabel.text = (_currentIndex + 1) + " / " + _maxCount;
 		
 		// Reset
-		int amosSkillLevel = 0;
-		// Despite its name, amosSkillLevel holds the level of the selected skill for whichever
-		// character is current, and the later branches key off it.
+		int skillLevel = 0;
+		// skillLevel holds the level of the selected skill for whichever character is current, and
+		// the later branches key off it.
 		if( GIS.GetCurrentCharacterType() == CharacterType.AMOS)
 		{
-			amosSkillLevel = GIS.GetAmosSkillList()[_currentIndex];
+			skillLevel = GIS.GetAmosSkillList()[_currentIndex];
 			// Sprite and label IDs are built from the index: Amos at index 1 uses sprite
 			// Ch01_Skill02_UI and label 53, while Andra at the same index uses Ch02_Skill02_UI and
 			// label 56.
@@ -134,7 +134,7 @@ public class SkillPanelManager : MonoBehaviour
 		}
 		else
 		{
-			amosSkillLevel = GIS.GetAndraSkillList()[_currentIndex];
+			skillLevel = GIS.GetAndraSkillList()[_currentIndex];
 			_itemSprite.spriteName = "Ch02_Skill0" + (_currentIndex + 1) + "_UI";
 			_itemNameLabel.text = ScriptManager.Instance.GetLabel(55 + _currentIndex);
 			_itemLevelLabel.text = "[f5ad1f]LV [f0ebdc]" + GIS.GetAndraSkillList()[_currentIndex].ToString();
@@ -152,7 +152,7 @@ public class SkillPanelManager : MonoBehaviour
 		_itemPriceTypeSprite.MakePixelPerfect();
 		
 		// Set Skill Level && Pirce && Button
-		if (amosSkillLevel == 0)
+		if (skillLevel == 0)
 		{
 			// Level 0 means the skill is not owned: the lock shows, and the button uses label 93
 			// with the first-level price.
@@ -162,7 +162,7 @@ public class SkillPanelManager : MonoBehaviour
 			_itemBuyButton.transform.FindChild("Label").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(93);
 			_itemPriceLabel.text = "[f0ebdc]" + GetPriceSkill(_currentIndex).ToString("n0");			
 		}
-		else if (amosSkillLevel < 10)
+		else if (skillLevel < 10)
 		{
 			// Levels 1 to 9 show an upgrade with label 94 and the price of the next level; for
 			// example, Amos skill index 0 at level 3 costs 500 × 16 + 500 = 8500.
@@ -204,14 +204,14 @@ public class SkillPanelManager : MonoBehaviour
 	{
 		// The level is read again rather than taken from the drawn page; at level 10 or above
 		// neither branch runs, so no popup opens.
-		int amosSkillLevel = 0;
+		int skillLevel = 0;
 		if( GIS.GetCurrentCharacterType() == CharacterType.AMOS)
 		{
-			amosSkillLevel = GIS.GetAmosSkillList()[_currentIndex];
+			skillLevel = GIS.GetAmosSkillList()[_currentIndex];
 		}
 		else
 		{
-			amosSkillLevel = GIS.GetAndraSkillList()[_currentIndex];
+			skillLevel = GIS.GetAndraSkillList()[_currentIndex];
 		}
 
 		// Name label for the popup is 52 plus the index for Amos and 55 plus the index for Andra,
@@ -219,7 +219,7 @@ public class SkillPanelManager : MonoBehaviour
 		int skillNameIndex = (GIS.GetCurrentCharacterType() == CharacterType.AMOS) ? 52 : 55;
 		skillNameIndex += _currentIndex;
 		
-		if (amosSkillLevel == 0)
+		if (skillLevel == 0)
 		{
 			// This only checks that the player can afford the skill; the currency is not taken
 			// until SaveSkillShopping. When the player is short, the popup offers the menu's
@@ -233,7 +233,7 @@ public class SkillPanelManager : MonoBehaviour
 				_menuSceneManager._popupManager.SetPopupType(PopupManager.PopupType.EnoughBlackSoul, _menuSceneManager.AddBlackSoul, string.Empty, string.Empty);
 			}
 		}
-		else if (amosSkillLevel < 10)
+		else if (skillLevel < 10)
 		{
 			if (GIS.IsHaveBlackSoul(GetPriceSkill(_currentIndex)))
 			{

@@ -202,8 +202,8 @@ public class TitleSceneManager : MonoBehaviour
 			if ( Social.localUser.authenticated )
 			{
 				req._platformType = WebProtocol.PlatformType.GooglePlus;
-				req._nickname = ((IUserProfile)Social.localUser).userName;
-				req._externID = ((IUserProfile)Social.localUser).id;
+				req._nickname = Social.localUser.userName;
+				req._externID = Social.localUser.id;
 			}
 			
 			return req;
@@ -217,7 +217,7 @@ public class TitleSceneManager : MonoBehaviour
 				DefineManager.Instance().SetDefine( DefineType.AlreadyRegisterUserData, "0" );
 				DefineManager.Instance().SetDefine( DefineType.GuestMode, "false" );
 				string missionData = data.easy_mission + ",0,0," + data.normal_mission + ",0,0," + data.hard_mission + ",0,0";
-				DefineManager.Instance().SetDefine( DefineType.MissionData, missionData.ToString() );
+				DefineManager.Instance().SetDefine( DefineType.MissionData, missionData );
 
 				GetUserInfo();
 			}
@@ -249,8 +249,8 @@ public class TitleSceneManager : MonoBehaviour
 			if ( Social.localUser.authenticated )
 			{
 				request._platformType = WebProtocol.PlatformType.GooglePlus;
-				request._nickname = ((IUserProfile)Social.localUser).userName;
-				request._externID = ((IUserProfile)Social.localUser).id;
+				request._nickname = Social.localUser.userName;
+				request._externID = Social.localUser.id;
 			}
 			request._gameVersion = "1.3.3";
 			return request;
@@ -265,7 +265,7 @@ public class TitleSceneManager : MonoBehaviour
 				{
 					DefineManager.Instance().SetDefine( DefineType.DailyReward, data.dailyCount );
 					string missionData = data.easy_mission + ",0,0," + data.normal_mission + ",0,0," + data.hard_mission + ",0,0";
-					DefineManager.Instance().SetDefine( DefineType.MissionData, missionData.ToString() );
+					DefineManager.Instance().SetDefine( DefineType.MissionData, missionData );
 				}
 				else
 				{
@@ -349,8 +349,8 @@ public class TitleSceneManager : MonoBehaviour
 					}
 					setData += ", ";
 				}
-				var temp1 = DefineManager.Instance().GetDefine( DefineType.WeaponAmos ).ToString().Split( new char[1] { ',' } );
-				setData += temp1[temp1.Length - 1];
+				var weaponAmosSplit = DefineManager.Instance().GetDefine( DefineType.WeaponAmos ).ToString().Split( new char[1] { ',' } );
+				setData += weaponAmosSplit[weaponAmosSplit.Length - 1];
 				DefineManager.Instance().SetDefine( DefineType.WeaponAmos, setData );
 
 				setData = string.Empty;
@@ -371,8 +371,8 @@ public class TitleSceneManager : MonoBehaviour
 					}
 					setData += ", ";
 				}
-				var temp2 = DefineManager.Instance().GetDefine( DefineType.WeaponAndra ).ToString().Split( new char[1] { ',' } );
-				setData += temp2[temp2.Length - 1];
+				var weaponAndraSplit = DefineManager.Instance().GetDefine( DefineType.WeaponAndra ).ToString().Split( new char[1] { ',' } );
+				setData += weaponAndraSplit[weaponAndraSplit.Length - 1];
 				DefineManager.Instance().SetDefine( DefineType.WeaponAndra, setData );
 
 				// 천사 데이터 갯수 DefineManager Define 항목 update
@@ -492,7 +492,7 @@ public class TitleSceneManager : MonoBehaviour
 				data._data.easyClear = Mathf.Min( 45, data._data.easyClear );
 				data._data.normalClear = Mathf.Min( 45, data._data.normalClear );
 				data._data.hardClear = Mathf.Min( 45, data._data.hardClear );
-				int temp = 2;
+				int dungeonOpen = 2;
 				DefineManager.Instance().SetDefine( DefineType.Dungeon_Easy, data._data.easyClear.ToString() );
 				if ( data._data.normalClear > 0 )
 				{
@@ -500,7 +500,7 @@ public class TitleSceneManager : MonoBehaviour
 				}
 				else
 				{
-					--temp;
+					--dungeonOpen;
 					DefineManager.Instance().SetDefine( DefineType.Dungeon_Normal, "0" );
 				}
 				if ( data._data.hardClear > 0 )
@@ -509,10 +509,10 @@ public class TitleSceneManager : MonoBehaviour
 				}
 				else
 				{
-					--temp;
+					--dungeonOpen;
 					DefineManager.Instance().SetDefine( DefineType.Dungeon_Hard, "0" );
 				}
-				DefineManager.Instance().SetDefine( DefineType.DungeonOpen, temp );
+				DefineManager.Instance().SetDefine( DefineType.DungeonOpen, dungeonOpen );
 				for ( int i = 0; i < data._data.paidPackage.Count; ++i )
 				{
 					if ( data._data.paidPackage[i] == WebProtocol.AllData.Package.Starter )
@@ -734,7 +734,7 @@ public class TitleSceneManager : MonoBehaviour
 			if ( Social.localUser.authenticated )
 			{
 				request._platformType = WebProtocol.PlatformType.GooglePlus;
-				request._nickname = ((IUserProfile)Social.localUser).userName;
+				request._nickname = Social.localUser.userName;
 			}
 
 			return request;
@@ -766,17 +766,17 @@ public class TitleSceneManager : MonoBehaviour
 			TimeSpan timeSpan = DateTime.Now - DateTime.Parse( DefineManager.Instance().GetDefine( DefineType.DailyRewardDate ).ToString() );
 			if ( timeSpan.Days > 0 )
 			{
-				int temp1 = int.Parse( DefineManager.Instance().GetDefine( DefineType.DailyReward ).ToString() );
-				temp1 = Mathf.Clamp( temp1, 0, 10 );
-				if ( temp1 == 10 )
+				int dailyReward = int.Parse( DefineManager.Instance().GetDefine( DefineType.DailyReward ).ToString() );
+				dailyReward = Mathf.Clamp( dailyReward, 0, 10 );
+				if ( dailyReward == 10 )
 				{
-					temp1 = 1;
+					dailyReward = 1;
 				}
 				else
 				{
-					temp1++;
+					dailyReward++;
 				}
-				DefineManager.Instance().SetDefine( DefineType.DailyReward, temp1 );
+				DefineManager.Instance().SetDefine( DefineType.DailyReward, dailyReward );
 				DefineManager.Instance().SetDefine( DefineType.DailyRewardDate, DateTime.Today.ToString() );
 				DefineManager.Instance().SetDefine( DefineType.IsDailyReward, "true" );
 			}
@@ -793,7 +793,7 @@ public class TitleSceneManager : MonoBehaviour
 				int random2 = UnityEngine.Random.Range( 2000, 2030 );
 				int random3 = UnityEngine.Random.Range( 3000, 3000 );
 				missionData = random1 + ",0,0," + random2 + ",0,0," + random3 + ",0,0";
-				DefineManager.Instance().SetDefine( DefineType.MissionData, missionData.ToString() );
+				DefineManager.Instance().SetDefine( DefineType.MissionData, missionData );
 				DefineManager.Instance().SetDefine( DefineType.MissionDay, DateTime.Today.ToString() );
 				MissionManager.Instance().InitMissionData();
 			}

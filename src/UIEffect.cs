@@ -579,7 +579,6 @@ public class UIEffect : MonoBehaviour
     {
         Debug.Log("UIEffect SetEffectDungeon");
         int currentDungeonIndex = selectedDungeonStage;
-        int difficulty = selectedDungeonLevel;
         int clearIndex = GameInformationStorage.GetSharedInstance().GetClearDungeonStageIndex(selectedDungeonLevel);
         if ((clearIndex == 9) || (clearIndex == 18) || (clearIndex == 27))
         {
