@@ -113,7 +113,7 @@ public class Constants
 	}
 	
 	/// <summary>
-	/// dayReawrdType below lists one of these members per reward slot, and a member may appear in
+	/// dayRewardType below lists one of these members per reward slot, and a member may appear in
 	/// several slots.
 	/// </summary>
 	public enum DAYREWARD_TYPE
@@ -419,10 +419,10 @@ public class Constants
 	public static float		KerberosDashAttackRangeX			= 2.5f;
 
 	/// <summary>
-	/// dayReawrdType and dayRewardNum have ten entries each and pair by index: slot 0 gives 2 of
+	/// dayRewardType and dayRewardNum have ten entries each and pair by index: slot 0 gives 2 of
 	/// REDPOTION and slot 8 gives 1 of RESULRRECTION.
 	/// </summary>
-	public	static DAYREWARD_TYPE[]			dayReawrdType		= new DAYREWARD_TYPE[]{
+	public	static DAYREWARD_TYPE[]			dayRewardType		= new DAYREWARD_TYPE[]{
 		DAYREWARD_TYPE.REDPOTION, 
 		DAYREWARD_TYPE.BLUESOUL,
 		DAYREWARD_TYPE.GOLD,

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Daily attendance reward. The title stores the day count (1 to 10) in DailyReward and, for a
-/// guest, raises IsDailyReward on a new day. Open pays that day's slot of Constants.dayReawrdType
+/// guest, raises IsDailyReward on a new day. Open pays that day's slot of Constants.dayRewardType
 /// and dayRewardNum and lowers the flag the title raised, so the reward is paid once.
 /// </summary>
 public class DayRewardPanelManager : MonoBehaviour
@@ -23,7 +23,7 @@ public class DayRewardPanelManager : MonoBehaviour
 		else
 			DefineManager.Instance().SetDefine(DefineType.DailyReward, 0);
 
-		Constants.DAYREWARD_TYPE type = Constants.dayReawrdType[day - 1];
+		Constants.DAYREWARD_TYPE type = Constants.dayRewardType[day - 1];
 		int rewardCount = Constants.dayRewardNum[day - 1];
 		GameInformationStorage gis = GameInformationStorage.GetSharedInstance();
 		switch (type)

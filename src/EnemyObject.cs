@@ -1009,7 +1009,7 @@ public class EnemyObject : MonoBehaviour {
                 CharacterManager.GetSharedInstance().MonsterIsDead( this, nGroupNumber  );
                 MissionManager.Instance().KillMonster(this.name);
                 GameInformationStorage GIS = GameInformationStorage.GetSharedInstance();
-                EvolveWeaponInformation evolve = GIS.GetCurrentCharacterType() == CharacterType.AMOS ? GIS.GetAmosEvolveWeaponInfo(GIS.GetCurrentCharacterEquipmenetWeapon()) : GIS.GetAndraEvolveWeaponInfo(GIS.GetCurrentCharacterEquipmenetWeapon());
+                EvolveWeaponInformation evolve = GIS.GetCurrentCharacterType() == CharacterType.AMOS ? GIS.GetAmosEvolveWeaponInfo(GIS.GetCurrentCharacterEquipmentWeapon()) : GIS.GetAndraEvolveWeaponInfo(GIS.GetCurrentCharacterEquipmentWeapon());
                 if (evolve.targetMonster == stringName && (evolve.missionType == Constants.MISSION_TYPE.COMMON_STAGE_MONSTER_KILL || evolve.missionType - Constants.MISSION_TYPE.EASY_STAGE_MONSTER_KILL == (int)GIS.GetStageDifficulty()))
                     GIS.SetEvolveMonsterKillAtOneStage((int)GIS.GetCurrentCharacterType());
             }

@@ -63,7 +63,7 @@ public class EvolvePanelManager : MonoBehaviour
 
 		AudioManager.GetSharedInstance().PlaySoundWithName(Constants.SOUND_ENCHANT_WEAPON);
 		UIEffect.GetSharedInstance().MakeEnchantFirework();
-		_itemShopPanelManager.SaveItem(_itemShopPanelManager.GetItemList()[_itemShopPanelManager.GetShopIndex()] + 1000, GIS.GetCurrentCharacterEquipmenetWeapon());
+		_itemShopPanelManager.SaveItem(_itemShopPanelManager.GetItemList()[_itemShopPanelManager.GetShopIndex()] + 1000, GIS.GetCurrentCharacterEquipmentWeapon());
 		gameObject.SetActive(false);
 	}
 

@@ -73,7 +73,7 @@ public class GameInformationStorage : MonoBehaviour {
     private int _redSoul;
     private int _amosEquipmentWeapon;
     private int _andraEquipmentWeapon;
-    private int _equipmenetAngel;
+    private int _equipmentAngel;
 
     private const float AMOS_INDEX_X = 45f;
     private const float AMOS_INDEX_Y = 1.34f;
@@ -201,7 +201,7 @@ public class GameInformationStorage : MonoBehaviour {
             string[] arrAngel = objstringAngel.Split(',');
             for (int i = 0; i < 10; i++)
                 _angelList.Add(int.Parse(arrAngel[i]));
-            _equipmenetAngel = int.Parse(arrAngel[10]);
+            _equipmentAngel = int.Parse(arrAngel[10]);
 
             string objstringAmosSkill = DefineManager.Instance().GetDefine(DefineType.SkillAmos) as string;
             string[] arrAmosSkill = objstringAmosSkill.Split(',');
@@ -253,19 +253,19 @@ public class GameInformationStorage : MonoBehaviour {
                 ia_AddedAndraCritDamage += 50;
             }
 
-            if (_equipmenetAngel == 5) {
+            if (_equipmentAngel == 5) {
                 ia_AddedAmosEvasion++;
                 ia_AddedAndraEvasion++;
-            } else if (_equipmenetAngel == 6) {
+            } else if (_equipmentAngel == 6) {
                 ia_AddedHP++;
                 ia_AddedAndraHP++;
-            } else if (_equipmenetAngel == 7) {
+            } else if (_equipmentAngel == 7) {
                 ia_AddedAmosSkillDamage++;
                 ia_AddedAndraSkillDamage++;
-            } else if (_equipmenetAngel == 8) {
+            } else if (_equipmentAngel == 8) {
                 ia_AddedAmosCritical += 3;
                 ia_AddedAndraCritical += 3;
-            } else if (_equipmenetAngel == 9) {
+            } else if (_equipmentAngel == 9) {
                 ia_AddedAmosCritDamage += 50;
                 ia_AddedAndraCritDamage += 50;
             }
@@ -289,8 +289,8 @@ public class GameInformationStorage : MonoBehaviour {
 
             {
 
-                int AmosAtk = GetWeaponAtk(CharacterType.AMOS, _amosEquipmentWeapon) + GetWeaponBonusAtk(CharacterType.AMOS, _amosEquipmentWeapon) + GetAngelAtk(_equipmenetAngel) + GetAngelBonusAtk(_equipmenetAngel);
-                int AndraAtk = GetWeaponAtk(CharacterType.ANDRA, _andraEquipmentWeapon) + GetWeaponBonusAtk(CharacterType.ANDRA, _andraEquipmentWeapon) + GetAngelAtk(_equipmenetAngel) + GetAngelBonusAtk(_equipmenetAngel);
+                int AmosAtk = GetWeaponAtk(CharacterType.AMOS, _amosEquipmentWeapon) + GetWeaponBonusAtk(CharacterType.AMOS, _amosEquipmentWeapon) + GetAngelAtk(_equipmentAngel) + GetAngelBonusAtk(_equipmentAngel);
+                int AndraAtk = GetWeaponAtk(CharacterType.ANDRA, _andraEquipmentWeapon) + GetWeaponBonusAtk(CharacterType.ANDRA, _andraEquipmentWeapon) + GetAngelAtk(_equipmentAngel) + GetAngelBonusAtk(_equipmentAngel);
 
                 CharacterInformation AmosInfo = new CharacterInformation();
                 AmosInfo._type = CharacterType.AMOS;
@@ -301,7 +301,7 @@ public class GameInformationStorage : MonoBehaviour {
                 AmosInfo.nCriticalDamage = 150 + ia_AddedAmosCritDamage;
                 AmosInfo.nWeaponSkinType = 0;
                 AmosInfo.nBodySkinType = 0;
-                AmosInfo._currentAngel = _equipmenetAngel;
+                AmosInfo._currentAngel = _equipmentAngel;
                 AmosInfo._currentWeapon = _amosEquipmentWeapon;
 
                 CharacterInformation AndraInfo = new CharacterInformation();
@@ -313,7 +313,7 @@ public class GameInformationStorage : MonoBehaviour {
                 AndraInfo.nCriticalDamage = 150 + ia_AddedAndraCritDamage;
                 AndraInfo.nWeaponSkinType = 0;
                 AndraInfo.nBodySkinType = 0;
-                AndraInfo._currentAngel = _equipmenetAngel;
+                AndraInfo._currentAngel = _equipmentAngel;
                 AndraInfo._currentWeapon = _andraEquipmentWeapon;
 
                 _characterDictionary.Add((int)CharacterType.AMOS, AmosInfo);
@@ -349,7 +349,7 @@ public class GameInformationStorage : MonoBehaviour {
         string[] arrAngel = objstringAngel.Split(',');
         for (int i = 0; i < 10; i++)
             _angelList.Add(int.Parse(arrAngel[i]));
-        _equipmenetAngel = int.Parse(arrAngel[10]);
+        _equipmentAngel = int.Parse(arrAngel[10]);
 
         string objstringAmosSkill = DefineManager.Instance().GetDefine(DefineType.SkillAmos) as string;
         string[] arrAmosSkill = objstringAmosSkill.Split(',');
@@ -401,19 +401,19 @@ public class GameInformationStorage : MonoBehaviour {
             ia_AddedAndraCritDamage += 50;
         }
 
-        if (_equipmenetAngel == 5) {
+        if (_equipmentAngel == 5) {
             ia_AddedAmosEvasion++;
             ia_AddedAndraEvasion++;
-        } else if (_equipmenetAngel == 6) {
+        } else if (_equipmentAngel == 6) {
             ia_AddedHP++;
             ia_AddedAndraHP++;
-        } else if (_equipmenetAngel == 7) {
+        } else if (_equipmentAngel == 7) {
             ia_AddedAmosSkillDamage++;
             ia_AddedAndraSkillDamage++;
-        } else if (_equipmenetAngel == 8) {
+        } else if (_equipmentAngel == 8) {
             ia_AddedAmosCritical += 3;
             ia_AddedAndraCritical += 3;
-        } else if (_equipmenetAngel == 9) {
+        } else if (_equipmentAngel == 9) {
             ia_AddedAmosCritDamage += 50;
             ia_AddedAndraCritDamage += 50;
         }
@@ -437,8 +437,8 @@ public class GameInformationStorage : MonoBehaviour {
 
         {
             _characterDictionary.Clear();
-            int AmosAtk = GetWeaponAtk(CharacterType.AMOS, _amosEquipmentWeapon) + GetWeaponBonusAtk(CharacterType.AMOS, _amosEquipmentWeapon) + GetAngelAtk(_equipmenetAngel) + GetAngelBonusAtk(_equipmenetAngel);
-            int AndraAtk = GetWeaponAtk(CharacterType.ANDRA, _andraEquipmentWeapon) + GetWeaponBonusAtk(CharacterType.ANDRA, _andraEquipmentWeapon) + GetAngelAtk(_equipmenetAngel) + GetAngelBonusAtk(_equipmenetAngel);
+            int AmosAtk = GetWeaponAtk(CharacterType.AMOS, _amosEquipmentWeapon) + GetWeaponBonusAtk(CharacterType.AMOS, _amosEquipmentWeapon) + GetAngelAtk(_equipmentAngel) + GetAngelBonusAtk(_equipmentAngel);
+            int AndraAtk = GetWeaponAtk(CharacterType.ANDRA, _andraEquipmentWeapon) + GetWeaponBonusAtk(CharacterType.ANDRA, _andraEquipmentWeapon) + GetAngelAtk(_equipmentAngel) + GetAngelBonusAtk(_equipmentAngel);
 
             CharacterInformation AmosInfo = new CharacterInformation();
             AmosInfo._type = CharacterType.AMOS;
@@ -449,7 +449,7 @@ public class GameInformationStorage : MonoBehaviour {
             AmosInfo.nCriticalDamage = 150 + ia_AddedAmosCritDamage;
             AmosInfo.nWeaponSkinType = 0;
             AmosInfo.nBodySkinType = 0;
-            AmosInfo._currentAngel = _equipmenetAngel;
+            AmosInfo._currentAngel = _equipmentAngel;
             AmosInfo._currentWeapon = _amosEquipmentWeapon;
 
             CharacterInformation AndraInfo = new CharacterInformation();
@@ -461,7 +461,7 @@ public class GameInformationStorage : MonoBehaviour {
             AndraInfo.nCriticalDamage = 150 + ia_AddedAndraCritDamage;
             AndraInfo.nWeaponSkinType = 0;
             AndraInfo.nBodySkinType = 0;
-            AndraInfo._currentAngel = _equipmenetAngel;
+            AndraInfo._currentAngel = _equipmentAngel;
             AndraInfo._currentWeapon = _andraEquipmentWeapon;
 
             _characterDictionary.Add((int)CharacterType.AMOS, AmosInfo);
@@ -578,16 +578,16 @@ public class GameInformationStorage : MonoBehaviour {
         return _miscList;
     }
 
-    public int GetCurrentCharacterEquipmenetWeapon() {
+    public int GetCurrentCharacterEquipmentWeapon() {
         return (_currentCharacterType == CharacterType.AMOS) ? _amosEquipmentWeapon : _andraEquipmentWeapon;
     }
 
-    public int GetEuipmenetWeapon(CharacterType type) {
+    public int GetEquipmentWeapon(CharacterType type) {
         return (type == CharacterType.AMOS) ? _amosEquipmentWeapon : _andraEquipmentWeapon;
     }
 
-    public int GetEuipmenetAngel() {
-        return _equipmenetAngel;
+    public int GetEquipmentAngel() {
+        return _equipmentAngel;
     }
 
     public int GetWeaponAtk(CharacterType type, int index) {
@@ -2347,7 +2347,7 @@ public class GameInformationStorage : MonoBehaviour {
         return playerSecond;
     }
 
-    public void SetFristPlayerSkills(int skill_1, int skill_2, int skill_3) {
+    public void SetFirstPlayerSkills(int skill_1, int skill_2, int skill_3) {
         if (dictionaryFirstPlayerSkills.ContainsKey(0)) {
             dictionaryFirstPlayerSkills[0] = skill_1;
         }
@@ -2442,7 +2442,7 @@ public class GameInformationStorage : MonoBehaviour {
         DefineManager.Instance().SetDefine(DefineType.EncryptRedsoul, _redSoul);
     }
 
-    public void PrintForFalg(string message)
+    public void PrintForFlag(string message)
     {
         if (Constants.isLogTag)
         {

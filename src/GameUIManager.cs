@@ -1206,7 +1206,7 @@ public class GameUIManager : MonoBehaviour
 		yield return www;
 		
 		string result = Encoder.AES_decrypt(www.text);
-		GameInformationStorage.GetSharedInstance().PrintForFalg("GameUIManager.cs -> PostPotionInfoToServer, result : "+result + "   callPos : " + callPos);
+		GameInformationStorage.GetSharedInstance().PrintForFlag("GameUIManager.cs -> PostPotionInfoToServer, result : "+result + "   callPos : " + callPos);
 		
 	}
 	
@@ -2391,7 +2391,7 @@ public class GameUIManager : MonoBehaviour
         int stage = GIS.GetSelectedDungeonStage() * 9 + GIS.GetSelectedDungeonIndex() + 1;
         for (int type = 0; type < 2; type++)
         {
-            EvolveWeaponInformation info = type == 0 ? GIS.GetAmosEvolveWeaponInfo(GIS.GetEuipmenetWeapon(CharacterType.AMOS)) : GIS.GetAndraEvolveWeaponInfo(GIS.GetEuipmenetWeapon(CharacterType.ANDRA));
+            EvolveWeaponInformation info = type == 0 ? GIS.GetAmosEvolveWeaponInfo(GIS.GetEquipmentWeapon(CharacterType.AMOS)) : GIS.GetAndraEvolveWeaponInfo(GIS.GetEquipmentWeapon(CharacterType.ANDRA));
             int count = GIS.GetEvolveMonsterKillAtOneStage(type);
             if (info.nTargetStage == stage && (info.missionType == Constants.MISSION_TYPE.COMMON_STAGE_NUM_CLEAR || info.missionType - Constants.MISSION_TYPE.EASY_STAGE_NUM_CLEAR == (int)GIS.GetStageDifficulty()))
                 count = 1;

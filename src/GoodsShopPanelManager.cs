@@ -696,7 +696,7 @@ public class GoodsShopPanelManager : MonoBehaviour
 			}
 			else
 			{
-				strAmosWeaponEquipment += GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.AMOS);
+				strAmosWeaponEquipment += GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.AMOS);
 			}
 			
 			DefineManager.Instance().SetDefine(DefineType.WeaponAmos, strAmosWeaponEquipment);
@@ -729,7 +729,7 @@ public class GoodsShopPanelManager : MonoBehaviour
 			}
 			else
 			{
-				strAndraWeaponEquipment += GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.ANDRA);
+				strAndraWeaponEquipment += GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.ANDRA);
 			}
 			
 			DefineManager.Instance().SetDefine(DefineType.WeaponAndra, strAndraWeaponEquipment);
@@ -756,7 +756,7 @@ public class GoodsShopPanelManager : MonoBehaviour
 			}
 			else
 			{
-				strAngelEquipment += GameInformationStorage.GetSharedInstance().GetEuipmenetAngel();
+				strAngelEquipment += GameInformationStorage.GetSharedInstance().GetEquipmentAngel();
 			}
 
 			DefineManager.Instance().SetDefine(DefineType.Angel, strAngelEquipment);
@@ -783,8 +783,8 @@ public class GoodsShopPanelManager : MonoBehaviour
 				}
 			}
 			
-			_menuSceneManager.SetCharacterEquipmenent(ItemShopType.Weapon, 3);
-			_menuSceneManager.SetCharacterEquipmenent(ItemShopType.Angel, 3);
+			_menuSceneManager.SetCharacterEquipment(ItemShopType.Weapon, 3);
+			_menuSceneManager.SetCharacterEquipment(ItemShopType.Angel, 3);
 			
 			DefineManager.Instance().SetDefine(DefineType.Potion, strPotionEquipment);
 			

@@ -162,7 +162,7 @@ public class ItemShopPanelManager : MonoBehaviour
 
 	int GetEquipIndex()
 	{
-		return _shopType == ItemShopType.Weapon ? GIS.GetCurrentCharacterEquipmenetWeapon() : GIS.GetEuipmenetAngel();
+		return _shopType == ItemShopType.Weapon ? GIS.GetCurrentCharacterEquipmentWeapon() : GIS.GetEquipmentAngel();
 	}
 
 	/// <summary>
@@ -265,7 +265,7 @@ public class ItemShopPanelManager : MonoBehaviour
 
 		GIS.ReloadData();
 		_menuSceneManager.RefreshLabel();
-		_menuSceneManager.SetCharacterEquipmenent(_shopType, _currentIndex);
+		_menuSceneManager.SetCharacterEquipment(_shopType, _currentIndex);
 		SetItemInfo();
 	}
 
@@ -323,7 +323,7 @@ public class ItemShopPanelManager : MonoBehaviour
 	{
 		AudioManager.GetSharedInstance().PlaySoundWithName("button");
 		_currentIndex = index;
-		_menuSceneManager.SetCharacterEquipmenent(_shopType, _currentIndex);
+		_menuSceneManager.SetCharacterEquipment(_shopType, _currentIndex);
 		SetItemInfo();
 	}
 }

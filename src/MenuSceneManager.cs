@@ -452,14 +452,14 @@ public class MenuSceneManager : MonoBehaviour
         {
             _amosWeaponObjectList[20].SetActive(true);
         }
-        else if(GameInformationStorage.GetSharedInstance().GetWeaponList(CharacterType.AMOS)[GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.AMOS)] > 999)
+        else if(GameInformationStorage.GetSharedInstance().GetWeaponList(CharacterType.AMOS)[GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.AMOS)] > 999)
 		{
 			       // Assumes the equipped weapon index is in 0–9, so that i+10 stays within the
 			       // "C" range.
-			       _amosWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.AMOS) + 10].SetActive(true);
+			       _amosWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.AMOS) + 10].SetActive(true);
 		}
 		else
-		{           _amosWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.AMOS) ].SetActive(true);
+		{           _amosWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.AMOS) ].SetActive(true);
 		}
 
 		// Same rule for Andra, applied to her own list and skin define.
@@ -474,17 +474,17 @@ public class MenuSceneManager : MonoBehaviour
             _andraWeaponObjectList[20].SetActive(true);
         }
         else if(GameInformationStorage.GetSharedInstance().GetWeaponList(CharacterType.ANDRA)
-            [GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.ANDRA)] > 999)
-			_andraWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.ANDRA) + 10].SetActive(true);
+            [GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.ANDRA)] > 999)
+			_andraWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.ANDRA) + 10].SetActive(true);
 		else
-			_andraWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.ANDRA)].SetActive(true);
+			_andraWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.ANDRA)].SetActive(true);
 
 
 		// An equipped angel index outside 0–9 matches nothing, and then every companion stays
 		// hidden.
 		for(int i = 0; i < 10; i++)
 		{
-			if(i == GameInformationStorage.GetSharedInstance().GetEuipmenetAngel())
+			if(i == GameInformationStorage.GetSharedInstance().GetEquipmentAngel())
 				_angelList[i].SetActive(true);
 			else
 				_angelList[i].SetActive(false);
@@ -751,13 +751,13 @@ public class MenuSceneManager : MonoBehaviour
 		{
 			_amosWeaponObjectList[20].SetActive(true);
 		}
-		else if(GameInformationStorage.GetSharedInstance().GetWeaponList(CharacterType.AMOS)[GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.AMOS)] > 999)
+		else if(GameInformationStorage.GetSharedInstance().GetWeaponList(CharacterType.AMOS)[GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.AMOS)] > 999)
 		{
-			_amosWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.AMOS) + 10].SetActive(true);
+			_amosWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.AMOS) + 10].SetActive(true);
 		}
 		else
 		{
-			_amosWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.AMOS) ].SetActive(true);
+			_amosWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.AMOS) ].SetActive(true);
 		}
 
 
@@ -774,21 +774,21 @@ public class MenuSceneManager : MonoBehaviour
 		{
 			_andraWeaponObjectList[20].SetActive(true);
 		}
-		else if(GameInformationStorage.GetSharedInstance().GetWeaponList(CharacterType.ANDRA)[GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.ANDRA)] > 999)
+		else if(GameInformationStorage.GetSharedInstance().GetWeaponList(CharacterType.ANDRA)[GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.ANDRA)] > 999)
 		{
 
-			_andraWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.ANDRA) + 10].SetActive(true);
+			_andraWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.ANDRA) + 10].SetActive(true);
 		}
 		else
 		{
-			_andraWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEuipmenetWeapon(CharacterType.ANDRA)].SetActive(true);
+			_andraWeaponObjectList[GameInformationStorage.GetSharedInstance().GetEquipmentWeapon(CharacterType.ANDRA)].SetActive(true);
 		}
 
 
 		// Shows the angel whose index matches the stored equipped angel and hides the other nine.
 		for(int i = 0; i < 10; i++)
 		{
-			if(i == GameInformationStorage.GetSharedInstance().GetEuipmenetAngel())
+			if(i == GameInformationStorage.GetSharedInstance().GetEquipmentAngel())
 				_angelList[i].SetActive(true);
 			else
 				_angelList[i].SetActive(false);
@@ -800,7 +800,7 @@ public class MenuSceneManager : MonoBehaviour
 	/// list entry with the same +10 rule for values above 999. For Angel, index is the companion to
 	/// show. For Skin, index is ignored and entry 20 is shown.
 	/// </summary>
-	public void SetCharacterEquipmenent(ItemShopType type, int index)
+	public void SetCharacterEquipment(ItemShopType type, int index)
 	{
 		switch(type)
 		{
@@ -1214,14 +1214,14 @@ public class MenuSceneManager : MonoBehaviour
 		// by the Skin case.
 		if(_currentMenuType == MenuType.Skin)
 		{
-			SetCharacterEquipmenent (ItemShopType.Skin, 1);
+			SetCharacterEquipment (ItemShopType.Skin, 1);
 			_skinPanelManager.SwitchCharacter();
 		}
 		else
 		{
 			// Otherwise the item currently selected in the shop is previewed on the new hero, and
 			// the shop and skill panels are told about the switch.
-			SetCharacterEquipmenent(_itemShopPanelManager.GetShopType(), _itemShopPanelManager.GetShopIndex());
+			SetCharacterEquipment(_itemShopPanelManager.GetShopType(), _itemShopPanelManager.GetShopIndex());
 			_itemShopPanelManager.SwitchCharacter();
 			_skillPanelManager.SwitchCharacter();
 		}

@@ -86,7 +86,7 @@ public class NAndroidHandler : MonoBehaviour
 		if(DefineManager.Instance().GetDefine(DefineType.GuestMode).ToString() == "false")
 		{
 			WebServerManagerInstance manager = WebServerManagerInstance.Instance();
-			WebServerManagerInstance.RequstDelegate request = delegate ()
+			WebServerManagerInstance.RequestDelegate request = delegate ()
 			{
 				WebProtocol.ToServer.PurchaseAndroid req = new WebProtocol.ToServer.PurchaseAndroid();
 				req.product_id = pid;

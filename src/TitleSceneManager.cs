@@ -101,7 +101,7 @@ public class TitleSceneManager : MonoBehaviour
 	{
 		var webServerManager = WebServerManagerInstance.Instance();
 
-		WebServerManagerInstance.RequstDelegate r = () =>
+		WebServerManagerInstance.RequestDelegate r = () =>
 		{
 			_webFlag = true;
 
@@ -241,7 +241,7 @@ public class TitleSceneManager : MonoBehaviour
 
 		var webServerManager = WebServerManagerInstance.Instance();
 
-		WebServerManagerInstance.RequstDelegate r = () =>
+		WebServerManagerInstance.RequestDelegate r = () =>
 		{
 			WebProtocol.ToServer.Authorized request = new WebProtocol.ToServer.Authorized();
 			request._platformType = WebProtocol.PlatformType.GuestPlay;
@@ -298,7 +298,7 @@ public class TitleSceneManager : MonoBehaviour
 
 		var webServerManager = WebServerManagerInstance.Instance();
 
-		WebServerManagerInstance.RequstDelegate r = () =>
+		WebServerManagerInstance.RequestDelegate r = () =>
 		{
 			WebProtocol.ToServer.GetUserInfo request = new WebProtocol.ToServer.GetUserInfo();
 			return request;
@@ -604,7 +604,7 @@ public class TitleSceneManager : MonoBehaviour
 	{
 		var webServerManager = WebServerManagerInstance.Instance();
 
-		WebServerManagerInstance.RequstDelegate r = () =>
+		WebServerManagerInstance.RequestDelegate r = () =>
 		{
 			WebProtocol.AllData data = new WebProtocol.AllData();
 

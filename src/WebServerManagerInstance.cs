@@ -7,7 +7,7 @@ using System.Collections;
 
 public class WebServerManagerInstance : MonoBehaviour
 {
-	public delegate WebProtocol.Response RequstDelegate();
+	public delegate WebProtocol.Response RequestDelegate();
 	public delegate void ResponseDelegate(WebProtocol.Response res);
 
 	private static WebServerManagerInstance sharedInstance = null;
@@ -25,7 +25,7 @@ public class WebServerManagerInstance : MonoBehaviour
 		return sharedInstance;
 	}
 
-	public void AsyncProcess(RequstDelegate request, ResponseDelegate response)
+	public void AsyncProcess(RequestDelegate request, ResponseDelegate response)
 	{
 		StartCoroutine(Process(request(), response));
 	}

@@ -1,6 +1,6 @@
 namespace WebProtocol
 {
-	// Base of every packet: requests derive from it too, as WebServerManagerInstance.RequstDelegate returns it.
+	// Base of every packet: requests derive from it too, as WebServerManagerInstance.RequestDelegate returns it.
 	public class Response
 	{
 		public int code;

@@ -128,8 +128,8 @@ public class ShopTests : GameTest
 
 		Click(Shop + "ButtonNextItem", Shop + "Button (buy)", Shop + "Button (equip)");
 		Click(Shop + "Button (Angel)", Shop + "ButtonNextItem", Shop + "Button (buy)", Shop + "Button (equip)");
-		Assert.Equal(1, GIS.GetEuipmenetWeapon(CharacterType.AMOS));
-		Assert.Equal(1, GIS.GetEuipmenetAngel());
+		Assert.Equal(1, GIS.GetEquipmentWeapon(CharacterType.AMOS));
+		Assert.Equal(1, GIS.GetEquipmentAngel());
 
 		Click(Left + "Button (Shop)");
 		Assert.True(Active("Amos/AmosW02"));
