@@ -222,7 +222,7 @@ public class AudioManager : MonoBehaviour {
 		
 	}
 	
-	public void ControllBGMVolume(string name, bool isIncrease)
+	public void ControlBGMVolume(string name, bool isIncrease)
 	{
 		if(_isBGM == false)
 			return;

@@ -7,7 +7,7 @@ using UnityEngine;
 public class BlackSoul : MonoBehaviour
 {
 	const float kSpeedMax = 1.0f;
-	const float kSpeedIncrment = 0.01f;
+	const float kSpeedIncrement = 0.01f;
 	const float kDistance = 0.2f;
 	
 	float fSpeed = 0.05f;
@@ -49,6 +49,6 @@ public class BlackSoul : MonoBehaviour
 			return;
 		}
 		
-		fSpeed += kSpeedIncrment;
+		fSpeed += kSpeedIncrement;
 	}
 }

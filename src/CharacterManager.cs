@@ -2,7 +2,7 @@
  * Holds the battle's heroes, angels and monsters: player input, swapping, skill cooldowns, safe
  * movement and the monster count. One per battle scene, stored in Awake (null until then).
  * Start makes both heroes from GameInformationStorage ("Player1" is the chosen character, "Player2"
- * the other, hidden until a swap) and every monster of the stage data, hidden in the unvisible list
+ * the other, hidden until a swap) and every monster of the stage data, hidden in the invisible list
  * until GameStageManager activates its group. Live monsters stay in the monster list until they die;
  * each death is counted by grade, and in time attack the field is filled up again.
  */
@@ -25,7 +25,7 @@ public class CharacterManager : MonoBehaviour {
 	private Dictionary<string, float[]>	dictionarySkillCoolTimers = new Dictionary<string, float[]>();
 
 	private List<GameObject>	listMonsters = new List<GameObject>();
-	private List<GameObject>	listUnvisibleMonsters = new List<GameObject>();
+	private List<GameObject>	listInvisibleMonsters = new List<GameObject>();
 	private int		nLastKilledMonsterGroup;
 	private bool	bIsMovingBeforeBossScene;
 
@@ -92,7 +92,7 @@ public class CharacterManager : MonoBehaviour {
 		go.SetActive(false);
 
 		listMonsters.Add(go);
-		listUnvisibleMonsters.Add(go);
+		listInvisibleMonsters.Add(go);
 		return enemy;
 	}
 
@@ -225,9 +225,9 @@ public class CharacterManager : MonoBehaviour {
 		return listMonsters;
 	}
 
-	public List<GameObject> GetUnvisibleMonsterList()
+	public List<GameObject> GetInvisibleMonsterList()
 	{
-		return listUnvisibleMonsters;
+		return listInvisibleMonsters;
 	}
 
 	public bool NoMonsterShowing()
@@ -248,7 +248,7 @@ public class CharacterManager : MonoBehaviour {
 	public void MonsterIsDead(EnemyObject enemy, int groupNumber)
 	{
 		listMonsters.Remove(enemy.gameObject);
-		listUnvisibleMonsters.Remove(enemy.gameObject);
+		listInvisibleMonsters.Remove(enemy.gameObject);
 		nLastKilledMonsterGroup = groupNumber;
 		GameInformationStorage.GetSharedInstance().IncreaseNumberOfMonstersKilled(enemy.GetMonsterType());
 
@@ -269,7 +269,7 @@ public class CharacterManager : MonoBehaviour {
 			int newKey = stageData.dictionaryMonsterObjects.Count;
 			stageData.dictionaryMonsterObjects.Add(newKey, stageData.dictionaryMonsterObjects[key]);
 			EnemyObject enemy = MakeMonster(newKey, stageData.dictionaryMonsterObjects[key], positions[Random.Range(0, positions.Count)].position);
-			listUnvisibleMonsters.Remove(enemy.gameObject);
+			listInvisibleMonsters.Remove(enemy.gameObject);
 			enemy.ActivateMonster();
 		}
 	}

@@ -154,7 +154,7 @@ public class Constants
 	public const string URL_CHECK_USER_EXIST 				= "http://203.0.113.10/tarak/existusercheck.php";
 	public const string URL_GCM_PUSH 						= "http://203.0.113.10/tarak/gcm_reg_insert.php";
 	public const string URL_REVIEW 							= "http://203.0.113.10/tarak/review.php";
-	public const string URL_NORICE_LINK 					= "http://203.0.113.10/tarak/geturl.php";
+	public const string URL_NOTICE_LINK 					= "http://203.0.113.10/tarak/geturl.php";
 	public const string URL_GOODS_TABLE 					= "http://203.0.113.10/tarak/CommonTable1111.php";
 	public const string URL_GET_CURRENT_TIME 				= "http://203.0.113.10/tarak/get_current_time.php";
 	public const string URL_TODAY_MISSION 					= "http://203.0.113.10/tarak/mission_check.php";
@@ -178,7 +178,7 @@ public class Constants
 	public const string XML_TAG_CHARACTER_EVENT_POSITION = "CharacterEventPosition";
 	public const string XML_TAG_CHARACTER_SPAWN_POSITION = "CharacterSpawnPosition";
 	public const string XML_TAG_FOG_COLOR = "FogColor";
-	public const string XML_TAG_AMBIENDT_LIGHT = "AmbientLight";
+	public const string XML_TAG_AMBIENT_LIGHT = "AmbientLight";
 	
 	/// <summary>
 	/// Attribute names under the same exact-spelling rule as the tags above.

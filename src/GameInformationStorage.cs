@@ -745,14 +745,14 @@ public class GameInformationStorage : MonoBehaviour {
         foreach (XmlNode GoldInfoNodes in GoldInfoNode) {
             XmlNodeList GoldInfo = GoldInfoNodes.ChildNodes;
 
-            foreach (XmlNode chidNode in GoldInfo) {
+            foreach (XmlNode childNode in GoldInfo) {
                 InAppGoodsInfo _goldInfo = new InAppGoodsInfo();
-                _goldInfo.nOriginIndex = int.Parse(chidNode.ChildNodes[0].InnerText);
-                _goldInfo.nEventType = int.Parse(chidNode.ChildNodes[1].InnerText);
-                _goldInfo.nEventRate = int.Parse(chidNode.ChildNodes[2].InnerText);
-                _goldInfo.nEventPrice = int.Parse(chidNode.ChildNodes[3].InnerText);
-                _goldInfo.nEventReward = int.Parse(chidNode.ChildNodes[4].InnerText);
-                _goldInfo.stringPayCode = chidNode.ChildNodes[5].InnerText;
+                _goldInfo.nOriginIndex = int.Parse(childNode.ChildNodes[0].InnerText);
+                _goldInfo.nEventType = int.Parse(childNode.ChildNodes[1].InnerText);
+                _goldInfo.nEventRate = int.Parse(childNode.ChildNodes[2].InnerText);
+                _goldInfo.nEventPrice = int.Parse(childNode.ChildNodes[3].InnerText);
+                _goldInfo.nEventReward = int.Parse(childNode.ChildNodes[4].InnerText);
+                _goldInfo.stringPayCode = childNode.ChildNodes[5].InnerText;
                 dictionaryInAppGoldInfo.Add(_goldInfo.nOriginIndex, _goldInfo);
             }
         }
@@ -774,14 +774,14 @@ public class GameInformationStorage : MonoBehaviour {
         foreach (XmlNode BlackSoulInfoNodes in BlackSoulNode) {
             XmlNodeList BlackSoulInfo = BlackSoulInfoNodes.ChildNodes;
 
-            foreach (XmlNode chidNode in BlackSoulInfo) {
+            foreach (XmlNode childNode in BlackSoulInfo) {
                 InAppGoodsInfo _blackSoulInfo = new InAppGoodsInfo();
-                _blackSoulInfo.nOriginIndex = int.Parse(chidNode.ChildNodes[0].InnerText);
-                _blackSoulInfo.nEventType = int.Parse(chidNode.ChildNodes[1].InnerText);
-                _blackSoulInfo.nEventRate = int.Parse(chidNode.ChildNodes[2].InnerText);
-                _blackSoulInfo.nEventPrice = int.Parse(chidNode.ChildNodes[3].InnerText);
-                _blackSoulInfo.nEventReward = int.Parse(chidNode.ChildNodes[4].InnerText);
-                _blackSoulInfo.stringPayCode = chidNode.ChildNodes[5].InnerText;
+                _blackSoulInfo.nOriginIndex = int.Parse(childNode.ChildNodes[0].InnerText);
+                _blackSoulInfo.nEventType = int.Parse(childNode.ChildNodes[1].InnerText);
+                _blackSoulInfo.nEventRate = int.Parse(childNode.ChildNodes[2].InnerText);
+                _blackSoulInfo.nEventPrice = int.Parse(childNode.ChildNodes[3].InnerText);
+                _blackSoulInfo.nEventReward = int.Parse(childNode.ChildNodes[4].InnerText);
+                _blackSoulInfo.stringPayCode = childNode.ChildNodes[5].InnerText;
                 dictionaryInAppBlackSoulInfo.Add(_blackSoulInfo.nOriginIndex, _blackSoulInfo);
             }
         }
@@ -803,15 +803,15 @@ public class GameInformationStorage : MonoBehaviour {
         foreach (XmlNode redSoulInfoNodes in RedSoulNode) {
             XmlNodeList redSoulInfo = redSoulInfoNodes.ChildNodes;
 
-            foreach (XmlNode chidNode in redSoulInfo) {
+            foreach (XmlNode childNode in redSoulInfo) {
                 InAppGoodsInfo _redSoulInfo = new InAppGoodsInfo();
-                _redSoulInfo.nOriginIndex = int.Parse(chidNode.ChildNodes[0].InnerText);
-                _redSoulInfo.nEventType = int.Parse(chidNode.ChildNodes[1].InnerText);
-                _redSoulInfo.nEventRate = int.Parse(chidNode.ChildNodes[2].InnerText);
-                _redSoulInfo.nEventPrice = int.Parse(chidNode.ChildNodes[3].InnerText);
-                _redSoulInfo._iosPrice = float.Parse(chidNode.ChildNodes[4].InnerText, CultureInfo.InvariantCulture) ;
-                _redSoulInfo.nEventReward = int.Parse(chidNode.ChildNodes[5].InnerText);
-                _redSoulInfo.stringPayCode = chidNode.ChildNodes[6].InnerText;
+                _redSoulInfo.nOriginIndex = int.Parse(childNode.ChildNodes[0].InnerText);
+                _redSoulInfo.nEventType = int.Parse(childNode.ChildNodes[1].InnerText);
+                _redSoulInfo.nEventRate = int.Parse(childNode.ChildNodes[2].InnerText);
+                _redSoulInfo.nEventPrice = int.Parse(childNode.ChildNodes[3].InnerText);
+                _redSoulInfo._iosPrice = float.Parse(childNode.ChildNodes[4].InnerText, CultureInfo.InvariantCulture) ;
+                _redSoulInfo.nEventReward = int.Parse(childNode.ChildNodes[5].InnerText);
+                _redSoulInfo.stringPayCode = childNode.ChildNodes[6].InnerText;
                 dictionaryInAppRedSoulInfo.Add(_redSoulInfo.nOriginIndex, _redSoulInfo);
             }
         }
@@ -1155,9 +1155,9 @@ public class GameInformationStorage : MonoBehaviour {
         foreach (XmlNode WeaponsNodes in Weapons) {
             int key = 0;
             XmlNodeList WeaponInfo = WeaponsNodes.ChildNodes;
-            foreach (XmlNode chidNode in WeaponInfo) {
+            foreach (XmlNode childNode in WeaponInfo) {
                 ItemInformation newItem = new ItemInformation();
-                XmlNodeList weaponInformationNodes = chidNode.ChildNodes;
+                XmlNodeList weaponInformationNodes = childNode.ChildNodes;
                 foreach (XmlNode weaponInformationNode in weaponInformationNodes) {
                     if (weaponInformationNode.Name.Equals("id")) {
                         key = int.Parse(weaponInformationNode.InnerText);
@@ -1200,24 +1200,24 @@ public class GameInformationStorage : MonoBehaviour {
             int key = 0;
             ItemInformation newItem = new ItemInformation();
             XmlNodeList PetInfo = PetsNode.ChildNodes;
-            foreach (XmlNode chidNode in PetInfo) {
-                if (chidNode.Name.Equals("id")) {
-                    key = int.Parse(chidNode.InnerText);
+            foreach (XmlNode childNode in PetInfo) {
+                if (childNode.Name.Equals("id")) {
+                    key = int.Parse(childNode.InnerText);
                 }
-                else if (chidNode.Name.Equals("Name")) {
-                    newItem.stringName = chidNode.InnerText;
+                else if (childNode.Name.Equals("Name")) {
+                    newItem.stringName = childNode.InnerText;
                 }
-                else if (chidNode.Name.Equals("Star")) {
-                    newItem.nStar = int.Parse(chidNode.InnerText);
+                else if (childNode.Name.Equals("Star")) {
+                    newItem.nStar = int.Parse(childNode.InnerText);
                 }
-                else if (chidNode.Name.Equals("Red")) {
-                    newItem.nRed = int.Parse(chidNode.InnerText);
+                else if (childNode.Name.Equals("Red")) {
+                    newItem.nRed = int.Parse(childNode.InnerText);
                 }
-                else if (chidNode.Name.Equals("Black")) {
-                    newItem.nBlack = int.Parse(chidNode.InnerText);
+                else if (childNode.Name.Equals("Black")) {
+                    newItem.nBlack = int.Parse(childNode.InnerText);
                 }
-                else if (chidNode.Name.Equals("Option")) {
-                    newItem.nOption = int.Parse(chidNode.InnerText);
+                else if (childNode.Name.Equals("Option")) {
+                    newItem.nOption = int.Parse(childNode.InnerText);
                 }
             }
             dictionaryPetInformation.Add(key, newItem);
@@ -1241,21 +1241,21 @@ public class GameInformationStorage : MonoBehaviour {
             int key = 0;
             ItemInformation newItem = new ItemInformation();
             XmlNodeList itemInfo = ItemsNodes.ChildNodes;
-            foreach (XmlNode chidNode in itemInfo) {
-                if (chidNode.Name.Equals("id")) {
-                    key = int.Parse(chidNode.InnerText);
+            foreach (XmlNode childNode in itemInfo) {
+                if (childNode.Name.Equals("id")) {
+                    key = int.Parse(childNode.InnerText);
                 }
-                else if (chidNode.Name.Equals("Name")) {
-                    newItem.stringName = chidNode.InnerText;
+                else if (childNode.Name.Equals("Name")) {
+                    newItem.stringName = childNode.InnerText;
                 }
-                else if (chidNode.Name.Equals("Red")) {
-                    newItem.nRed = int.Parse(chidNode.InnerText);
+                else if (childNode.Name.Equals("Red")) {
+                    newItem.nRed = int.Parse(childNode.InnerText);
                 }
-                else if (chidNode.Name.Equals("Black")) {
-                    newItem.nBlack = int.Parse(chidNode.InnerText);
+                else if (childNode.Name.Equals("Black")) {
+                    newItem.nBlack = int.Parse(childNode.InnerText);
                 }
-                else if (chidNode.Name.Equals("Gold")) {
-                    newItem.nGold = int.Parse(chidNode.InnerText);
+                else if (childNode.Name.Equals("Gold")) {
+                    newItem.nGold = int.Parse(childNode.InnerText);
                 }
             }
             dictionaryPotionInformation.Add(key, newItem);

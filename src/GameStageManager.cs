@@ -1,7 +1,7 @@
 /*
  * Runs one battle stage: stage data, x limits, pause state, play time and the souls gained in it.
  * One per battle scene; GetSharedInstance returns the one stored in Awake, or makes one.
- * Groups come in from CharacterManager's unvisible list (taken off it as they come): group 0 at the
+ * Groups come in from CharacterManager's invisible list (taken off it as they come): group 0 at the
  * start, a group with a CharacterEventPosition when the hero reaches it, another when the group
  * before it is wiped out. CharacterManager.MonsterIsDead takes the monster off its lists, then calls
  * CheckSectorEvent(group); the stage is cleared when no monster is left in either list. In wave mode
@@ -151,12 +151,12 @@ public class GameStageManager : MonoBehaviour {
 		if(Constants.GAME_TYPE.WAVEGAME == GameInformationStorage.GetSharedInstance().GetGameType())
 			GameUIManager.GetSharedInstance().RunWaveInfoAction();
 
-		List<GameObject> listUnvisible = CharacterManager.GetSharedInstance().GetUnvisibleMonsterList();
-		foreach(GameObject monster in listUnvisible.ToArray())
+		List<GameObject> listInvisible = CharacterManager.GetSharedInstance().GetInvisibleMonsterList();
+		foreach(GameObject monster in listInvisible.ToArray())
 		{
 			if(groupNumber == monster.GetComponent<EnemyObject>().GetGroupNumber())
 			{
-				listUnvisible.Remove(monster);
+				listInvisible.Remove(monster);
 				monster.GetComponent<EnemyObject>().ActivateMonster();
 			}
 		}
@@ -182,7 +182,7 @@ public class GameStageManager : MonoBehaviour {
 	private bool IsMonsterLeft(int groupNumber)
 	{
 		List<GameObject> listMonsters = new List<GameObject>(CharacterManager.GetSharedInstance().GetListOfMonsters());
-		listMonsters.AddRange(CharacterManager.GetSharedInstance().GetUnvisibleMonsterList());
+		listMonsters.AddRange(CharacterManager.GetSharedInstance().GetInvisibleMonsterList());
 
 		foreach(GameObject monster in listMonsters)
 		{

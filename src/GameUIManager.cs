@@ -153,7 +153,7 @@ public class GameUIManager : MonoBehaviour
 	private UIPanel _panelHP;
 	private MonsterHP _bossHPBar;
 	private MonsterHP _midBossHPBar;
-	private MonsterHP _mosterHPBar;
+	private MonsterHP _monsterHPBar;
 	private GameObject _tutorialObject;
 	private GameObject _panelTitle;
 	private GameObject _titleTweenObject;
@@ -197,9 +197,9 @@ public class GameUIManager : MonoBehaviour
 	private UIButton _switchCharacterButton;
 	private UISprite _characterHpSprite1;
 	private UISprite _characterHpSprite2;
-	private UISprite _characterHpBakcgroundSprite1;
-	private UISprite _characterHpBakcgroundSprite2;
-	private UISprite _currentCharacterSpirte;
+	private UISprite _characterHpBackgroundSprite1;
+	private UISprite _characterHpBackgroundSprite2;
+	private UISprite _currentCharacterSprite;
 	/// <summary>
 	/// Full width of the HP bar sprite, captured in Awake before anything resizes it. Both HP bars
 	/// are drawn as a fraction of this length.
@@ -371,7 +371,7 @@ public class GameUIManager : MonoBehaviour
 		_navigatorSlider = _centerAnchor.transform.FindChild("Navigators").GetComponent<UISlider>();
 		_bossHPBar = _centerAnchor.transform.FindChild("MonsterHPBoss").GetComponent<MonsterHP>();
 		_midBossHPBar = _centerAnchor.transform.FindChild("MonsterHPMidBoss").GetComponent<MonsterHP>();
-		_mosterHPBar = _centerAnchor.transform.FindChild("MonsterHP").GetComponent<MonsterHP>();
+		_monsterHPBar = _centerAnchor.transform.FindChild("MonsterHP").GetComponent<MonsterHP>();
 		
 		_tutorialObject = transform.FindChild("Camera/Anchor/PanelTutorial").gameObject;
 		// The stage-title panel holds three tween children (title, boss intro, stage clear). Only
@@ -426,9 +426,9 @@ public class GameUIManager : MonoBehaviour
 
 		_characterHpSprite1 = _leftAnchor.transform.FindChild("CharacterInfo/SpriteHP1").GetComponent<UISprite>();
 		_characterHpSprite2 = _leftAnchor.transform.FindChild("CharacterInfo/SpriteHP2").GetComponent<UISprite>();
-		_characterHpBakcgroundSprite1 = _leftAnchor.transform.FindChild("CharacterInfo/SpriteBG1").GetComponent<UISprite>();
-		_characterHpBakcgroundSprite2 = _leftAnchor.transform.FindChild("CharacterInfo/SpriteBG2").GetComponent<UISprite>();
-		_currentCharacterSpirte = _leftAnchor.transform.FindChild("CharacterInfo/SpriteFace1").GetComponent<UISprite>();
+		_characterHpBackgroundSprite1 = _leftAnchor.transform.FindChild("CharacterInfo/SpriteBG1").GetComponent<UISprite>();
+		_characterHpBackgroundSprite2 = _leftAnchor.transform.FindChild("CharacterInfo/SpriteBG2").GetComponent<UISprite>();
+		_currentCharacterSprite = _leftAnchor.transform.FindChild("CharacterInfo/SpriteFace1").GetComponent<UISprite>();
 		// Captured before anything changes the sprite, so it is the full-HP width that later
 		// fractions are taken from.
 		_characterHpLength = _characterHpSprite1.width;
@@ -539,11 +539,11 @@ public class GameUIManager : MonoBehaviour
 		// type.
 		if (GameInformationStorage.GetSharedInstance().GetCurrentCharacterType() == CharacterType.AMOS)
 		{
-			_currentCharacterSpirte.spriteName = "Ui_Character01";
+			_currentCharacterSprite.spriteName = "Ui_Character01";
 		}
 		else
 		{
-			_currentCharacterSpirte.spriteName = "Ui_Character02";
+			_currentCharacterSprite.spriteName = "Ui_Character02";
 		}
 
 		if(GameInformationStorage.GetSharedInstance().GetGameType() == Constants.GAME_TYPE.WAVEGAME)
@@ -711,7 +711,7 @@ public class GameUIManager : MonoBehaviour
 	{
 		if(GameInformationStorage.GetSharedInstance().GetCurrentCharacterType() == CharacterType.AMOS)
 		{
-			_currentCharacterSpirte.spriteName = "Ui_Character01_Event";
+			_currentCharacterSprite.spriteName = "Ui_Character01_Event";
 			
 			_skillOneButton.normalSprite = "Btn_Ch01_Skill01_01_Event";
 			_skillOneButton.pressedSprite = "Btn_Ch01_Skill01_01_Event";
@@ -731,7 +731,7 @@ public class GameUIManager : MonoBehaviour
 		}
 		else
 		{
-			_currentCharacterSpirte.spriteName = "Ui_Character02_Event";
+			_currentCharacterSprite.spriteName = "Ui_Character02_Event";
 			
 			
 			_skillOneButton.normalSprite = "Btn_Ch02_Skill01_01_Event";
@@ -753,20 +753,20 @@ public class GameUIManager : MonoBehaviour
 
 		_characterHpSprite1.spriteName = "Ui_Hp_Event";
 		_characterHpSprite2.spriteName = "Ui_Hp_Event";
-		_characterHpBakcgroundSprite1.spriteName = "Ui_HpBar_Event";
-		_characterHpBakcgroundSprite2.spriteName = "Ui_HpBar_Event";
-		_currentCharacterSpirte.MakePixelPerfect();
+		_characterHpBackgroundSprite1.spriteName = "Ui_HpBar_Event";
+		_characterHpBackgroundSprite2.spriteName = "Ui_HpBar_Event";
+		_currentCharacterSprite.MakePixelPerfect();
 		_characterHpSprite1.MakePixelPerfect();
 		_characterHpSprite2.MakePixelPerfect();
-		_characterHpBakcgroundSprite1.MakePixelPerfect();
-		_characterHpBakcgroundSprite2.MakePixelPerfect();
+		_characterHpBackgroundSprite1.MakePixelPerfect();
+		_characterHpBackgroundSprite2.MakePixelPerfect();
 		
 		_potionButton.transform.FindChild("Background").GetComponent<UISprite>().MakePixelPerfect();
 
-		_mosterHPBar.transform.FindChild("SpriteHPBar").GetComponent<UISprite>().spriteName = "Ui_MonsterHp_Event";
-		_mosterHPBar.transform.FindChild("SpriteHPBar").GetComponent<UISprite>().MakePixelPerfect();
-		_mosterHPBar.transform.FindChild("SpriteHPBG").GetComponent<UISprite>().spriteName = "Ui_MonsterHpBar_Event";
-		_mosterHPBar.transform.FindChild("SpriteHPBG").GetComponent<UISprite>().MakePixelPerfect();
+		_monsterHPBar.transform.FindChild("SpriteHPBar").GetComponent<UISprite>().spriteName = "Ui_MonsterHp_Event";
+		_monsterHPBar.transform.FindChild("SpriteHPBar").GetComponent<UISprite>().MakePixelPerfect();
+		_monsterHPBar.transform.FindChild("SpriteHPBG").GetComponent<UISprite>().spriteName = "Ui_MonsterHpBar_Event";
+		_monsterHPBar.transform.FindChild("SpriteHPBG").GetComponent<UISprite>().MakePixelPerfect();
 
 		_midBossHPBar.transform.FindChild("SpriteHPBar").GetComponent<UISprite>().spriteName = "Ui_MonsterHp_Event";
 		_midBossHPBar.transform.FindChild("SpriteHPBar").GetComponent<UISprite>().MakePixelPerfect();
@@ -839,12 +839,12 @@ public class GameUIManager : MonoBehaviour
 
         if (GameInformationStorage.GetSharedInstance().GetCurrentCharacterType() == CharacterType.AMOS)
 		{
-			_currentCharacterSpirte.spriteName = "Ui_Character02";
+			_currentCharacterSprite.spriteName = "Ui_Character02";
             GameInformationStorage.GetSharedInstance().SetCurrentCharacterType(CharacterType.ANDRA);
         }
 		else
 		{
-			_currentCharacterSpirte.spriteName = "Ui_Character01";
+			_currentCharacterSprite.spriteName = "Ui_Character01";
             GameInformationStorage.GetSharedInstance().SetCurrentCharacterType(CharacterType.AMOS);
         }
         // Closed here and reopened one second later by GetReadyToSwap, which blocks double swaps.
@@ -1071,17 +1071,17 @@ public class GameUIManager : MonoBehaviour
 			case 1:
 				_midBossHPBar.gameObject.SetActive(false);
 				_bossHPBar.gameObject.SetActive(false);
-				_mosterHPBar.SetHPPercent(percentage, name);
+				_monsterHPBar.SetHPPercent(percentage, name);
 			break;
 			
 			case 2:
-				_mosterHPBar.gameObject.SetActive(false);
+				_monsterHPBar.gameObject.SetActive(false);
 				_bossHPBar.gameObject.SetActive(false);
 				_midBossHPBar.SetHPPercent(percentage, name);
 			break;
 			
 			case 3:
-				_mosterHPBar.gameObject.SetActive(false);
+				_monsterHPBar.gameObject.SetActive(false);
 				_midBossHPBar.gameObject.SetActive(false);
 				_bossHPBar.SetHPPercent(percentage, name);
 			break;
@@ -1523,11 +1523,11 @@ public class GameUIManager : MonoBehaviour
 		    navigation.transform.parent = _centerAnchor.transform;
         }
 
-        List<GameObject> invisivleMonsters = CharacterManager.GetSharedInstance().GetUnvisibleMonsterList();
+        List<GameObject> invisibleMonsters = CharacterManager.GetSharedInstance().GetInvisibleMonsterList();
 
-        if (invisivleMonsters.Count > this.monsterNavigations.Count)
+        if (invisibleMonsters.Count > this.monsterNavigations.Count)
         {
-            var addNaviCount = invisivleMonsters.Count - this.monsterNavigations.Count;
+            var addNaviCount = invisibleMonsters.Count - this.monsterNavigations.Count;
             for (int i = 0; i < addNaviCount; ++i)
             {
                 GameObject newNavi = (GameObject)GameObject.Instantiate(Resources.Load("UI/MonsterNavigation"));
@@ -1540,10 +1540,10 @@ public class GameUIManager : MonoBehaviour
 
 		for(int i=0; i<this.monsterNavigations.Count; ++i)
         {
-            if (i < invisivleMonsters.Count)
+            if (i < invisibleMonsters.Count)
             {
 		        float xPos = 0;
-                if (invisivleMonsters[i].transform.localPosition.x < CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.localPosition.x)
+                if (invisibleMonsters[i].transform.localPosition.x < CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.localPosition.x)
 			    {
 				    monsterNavigations[i].transform.parent = _centerAnchor.transform;
 				    xPos = -440;
@@ -1556,13 +1556,13 @@ public class GameUIManager : MonoBehaviour
 			    
                 
                 float yPos = 0;
-                if((Camera.main.WorldToScreenPoint(invisivleMonsters[i].transform.localPosition).y >= 0) && (Camera.main.WorldToScreenPoint(invisivleMonsters[i].transform.localPosition).y <= Screen.height))
+                if((Camera.main.WorldToScreenPoint(invisibleMonsters[i].transform.localPosition).y >= 0) && (Camera.main.WorldToScreenPoint(invisibleMonsters[i].transform.localPosition).y <= Screen.height))
                 {
-                    yPos = Camera.main.WorldToScreenPoint(invisivleMonsters[i].transform.localPosition).y - Screen.height * 0.5f;
+                    yPos = Camera.main.WorldToScreenPoint(invisibleMonsters[i].transform.localPosition).y - Screen.height * 0.5f;
                 }
                 else 
                 {
-                    if( Camera.main.WorldToScreenPoint(invisivleMonsters[i].transform.localPosition).y <0 )
+                    if( Camera.main.WorldToScreenPoint(invisibleMonsters[i].transform.localPosition).y <0 )
                     {
                         yPos = -Screen.height * 0.5f;
                     }
@@ -1572,18 +1572,18 @@ public class GameUIManager : MonoBehaviour
                     }
                 }
 
-                float zRot = invisivleMonsters[i].transform.localPosition.x < CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.localPosition.x ? 180 : 0;
+                float zRot = invisibleMonsters[i].transform.localPosition.x < CharacterManager.GetSharedInstance().GetPlayerGameObject().transform.localPosition.x ? 180 : 0;
                 monsterNavigations[i].transform.localPosition = new Vector3( xPos, yPos, monsterNavigations[i].transform.localPosition.z);
                 monsterNavigations[i].transform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, zRot));
                 
                 // Shifting x by half the width and comparing with ±half the width is the same as
                 // testing x < 0 or x > Screen.width. For a 1280-wide screen, a screen x of -50
                 // gives -690 < -640, so the marker shows.
-                if (Camera.main.WorldToScreenPoint(invisivleMonsters[i].transform.localPosition).x - Screen.width * 0.5f < -Screen.width * 0.5f)
+                if (Camera.main.WorldToScreenPoint(invisibleMonsters[i].transform.localPosition).x - Screen.width * 0.5f < -Screen.width * 0.5f)
                 {
                     monsterNavigations[i].SetActive(true);
                 }
-                else if (Camera.main.WorldToScreenPoint(invisivleMonsters[i].transform.localPosition).x - Screen.width * 0.5f > Screen.width * 0.5f)
+                else if (Camera.main.WorldToScreenPoint(invisibleMonsters[i].transform.localPosition).x - Screen.width * 0.5f > Screen.width * 0.5f)
                 {
                     monsterNavigations[i].SetActive(true);
                 }
@@ -2278,7 +2278,7 @@ public class GameUIManager : MonoBehaviour
 		this.bossCamera.transform.parent = bossObj.transform;
 		this.bossCamera.SetActive(true);
 		this.bossCamera.GetComponent<Animation>().animation.Play(bossFileName + "_cam");
-		AudioManager.GetSharedInstance().ControllBGMVolume(Constants.SOUND_BGM_GAME, false);
+		AudioManager.GetSharedInstance().ControlBGMVolume(Constants.SOUND_BGM_GAME, false);
 		
 		// Bullet Effecg
 		if(bossFileName == "Leraje") {
@@ -2347,7 +2347,7 @@ public class GameUIManager : MonoBehaviour
 
             GameStageManager.GetSharedInstance().CheckCharacterPositionEvent();
             GameStageManager.GetSharedInstance().CheckSectorEvent(CharacterManager.GetSharedInstance().GetLastKilledMonsterBeforeBossScene());
-            AudioManager.GetSharedInstance().ControllBGMVolume(Constants.SOUND_BGM_GAME, true);
+            AudioManager.GetSharedInstance().ControlBGMVolume(Constants.SOUND_BGM_GAME, true);
             bIsPassingBossScene = true;
         }
 

@@ -101,7 +101,7 @@ public class MenuSceneManager : MonoBehaviour
 	private GameObject _missionNoti;
 	
 	private DungeonTypePanelManager _dungeonTypePanelManager;
-	private DungeonSelectPanelManager _dungeonSeletPanelManager;
+	private DungeonSelectPanelManager _dungeonSelectPanelManager;
 	/// <summary>
 	/// Hidden while a full-screen overlay such as options, missions or the goods shop is open. It
 	/// is shown again when the back key closes that overlay.
@@ -387,7 +387,7 @@ public class MenuSceneManager : MonoBehaviour
 		
 		go = (GameObject)GameObject.Instantiate(Resources.Load("Prefebs/0_PANELS/2_MenuScene/PanelDungeonSelect"), Vector3.zero, Quaternion.identity);
 		InitPanel(go,AnchorType.Dungeon);
-		_dungeonSeletPanelManager = go.GetComponent<DungeonSelectPanelManager>();
+		_dungeonSelectPanelManager = go.GetComponent<DungeonSelectPanelManager>();
 		
 		go = (GameObject)GameObject.Instantiate(Resources.Load("Prefebs/0_PANELS/2_MenuScene/PanelItemShop"), Vector3.zero, Quaternion.identity);
 		InitPanel(go,AnchorType.Right);
@@ -620,7 +620,7 @@ public class MenuSceneManager : MonoBehaviour
 				_openDungeonButton.gameObject.SetActive (false);
 				_dungeonAnchor.SetActive(true);
 				
-				_dungeonSeletPanelManager.Close();
+				_dungeonSelectPanelManager.Close();
 				_dungeonTypePanelManager.Open();
 				UIEffect.GetSharedInstance().SetEffectDungeon();
 				
@@ -635,7 +635,7 @@ public class MenuSceneManager : MonoBehaviour
 				
 				_dungeonAnchor.SetActive(true);
 				_dungeonTypePanelManager.Close();
-				_dungeonSeletPanelManager.Open();
+				_dungeonSelectPanelManager.Open();
 				
 				_currentDungeonType = MenuType.Dungeon_Selecte;
 
@@ -648,7 +648,7 @@ public class MenuSceneManager : MonoBehaviour
 				_dungeonAnchor.SetActive(true);
 				// 게임 모드 선택에서 선택한 게임모드 화면을 여는 부분
 				_dungeonTypePanelManager.Open();
-				_dungeonSeletPanelManager.Close();
+				_dungeonSelectPanelManager.Close();
 				
 				_currentDungeonType = MenuType.GameWave_Selecte;
 				break;
@@ -657,7 +657,7 @@ public class MenuSceneManager : MonoBehaviour
 				_dungeonAnchor.SetActive(true);
 				// 게임 모드 선택에서 선택한 게임모드 화면을 여는 부분
 				_dungeonTypePanelManager.Open();
-				_dungeonSeletPanelManager.Close();
+				_dungeonSelectPanelManager.Close();
 				
 				_currentDungeonType = MenuType.TimeAttack_Selecte;
 				break;
@@ -1346,10 +1346,10 @@ public class MenuSceneManager : MonoBehaviour
 	/// </summary>
 	public void RefreshMissionNoti()
 	{
-		if(_missionPanelManager.CompletMissionCount() > 0)
+		if(_missionPanelManager.CompleteMissionCount() > 0)
 		{
 			_missionNoti.gameObject.SetActive(true);
-			_missionNoti.transform.FindChild("Label").GetComponent<UILabel>().text = _missionPanelManager.CompletMissionCount().ToString();
+			_missionNoti.transform.FindChild("Label").GetComponent<UILabel>().text = _missionPanelManager.CompleteMissionCount().ToString();
 		}
 		else
 		{
@@ -1372,7 +1372,7 @@ public class MenuSceneManager : MonoBehaviour
 	/// Re-applies every label from ScriptManager after a language change and tells the sub-panels
 	/// to do the same. It uses the same label ids as Start.
 	/// </summary>
-	public void ReloadLangue()
+	public void ReloadLanguage()
 	{
 		_characterName.transform.FindChild("Label").GetComponent<UILabel>().text = (_currentCharacterType == CharacterType.AMOS) ? ScriptManager.Instance.GetLabel(20) : ScriptManager.Instance.GetLabel(21);
 		_shopButton.transform.FindChild("Label").GetComponent<UILabel>().text = ScriptManager.Instance.GetLabel(10);
@@ -1387,7 +1387,7 @@ public class MenuSceneManager : MonoBehaviour
 		_skillPanelManager.SetLanguage();
 		_skinPanelManager.SetLanguage();
 		_dungeonTypePanelManager.SetLanguage();
-		_dungeonSeletPanelManager.SetLanguage();
+		_dungeonSelectPanelManager.SetLanguage();
 	}
 
 	/// <summary>

@@ -52,7 +52,7 @@ public class MissionPanelManager : MonoBehaviour
 	/// <summary>
 	/// Missions finished and not yet claimed; the menu shows it on the mission button's badge.
 	/// </summary>
-	public int CompletMissionCount()
+	public int CompleteMissionCount()
 	{
 		int count = 0;
 		for (int i = 0; i < 3; i++)

@@ -236,7 +236,7 @@ public class OptionPanelManager : MonoBehaviour
 				Constants.SystemLanguage = Constants.Language.Brazil;
 				ScriptManager.Instance.LoadLanguageData();
 				SetLanguage();
-				_menuSceneManager.ReloadLangue();
+				_menuSceneManager.ReloadLanguage();
 				_selectedLanguage.transform.localPosition = _languageBra.transform.localPosition;
 				DefineManager.Instance().SetDefine(DefineType.Language, "bra");
 			}
@@ -248,7 +248,7 @@ public class OptionPanelManager : MonoBehaviour
 				Constants.SystemLanguage = Constants.Language.Chinese;
 				ScriptManager.Instance.LoadLanguageData();
 				SetLanguage();
-				_menuSceneManager.ReloadLangue();
+				_menuSceneManager.ReloadLanguage();
 				_selectedLanguage.transform.localPosition = _languageChn.transform.localPosition;
 				DefineManager.Instance().SetDefine(DefineType.Language, "chn");
 			}
@@ -260,7 +260,7 @@ public class OptionPanelManager : MonoBehaviour
 				Constants.SystemLanguage = Constants.Language.English;
 				ScriptManager.Instance.LoadLanguageData();
 				SetLanguage();
-				_menuSceneManager.ReloadLangue();
+				_menuSceneManager.ReloadLanguage();
 				_selectedLanguage.transform.localPosition = _languageEng.transform.localPosition;
 				DefineManager.Instance().SetDefine(DefineType.Language, "eng");
 			}
@@ -272,7 +272,7 @@ public class OptionPanelManager : MonoBehaviour
 				Constants.SystemLanguage = Constants.Language.Spain;
 				ScriptManager.Instance.LoadLanguageData();
 				SetLanguage();
-				_menuSceneManager.ReloadLangue();
+				_menuSceneManager.ReloadLanguage();
 				_selectedLanguage.transform.localPosition = _languageEsp.transform.localPosition;
 				DefineManager.Instance().SetDefine(DefineType.Language, "esp");
 			}
@@ -284,7 +284,7 @@ public class OptionPanelManager : MonoBehaviour
 				Constants.SystemLanguage = Constants.Language.Japanese;
 				ScriptManager.Instance.LoadLanguageData();
 				SetLanguage();
-				_menuSceneManager.ReloadLangue();
+				_menuSceneManager.ReloadLanguage();
 				_selectedLanguage.transform.localPosition = _languageJpn.transform.localPosition;
 				DefineManager.Instance().SetDefine(DefineType.Language, "jpn");
 			}
@@ -296,7 +296,7 @@ public class OptionPanelManager : MonoBehaviour
 				Constants.SystemLanguage = Constants.Language.Korean;
 				ScriptManager.Instance.LoadLanguageData();
 				SetLanguage();
-				_menuSceneManager.ReloadLangue();
+				_menuSceneManager.ReloadLanguage();
 				_selectedLanguage.transform.localPosition = _languageKor.transform.localPosition;
 				DefineManager.Instance().SetDefine(DefineType.Language, "kor");
 			}
@@ -308,7 +308,7 @@ public class OptionPanelManager : MonoBehaviour
 				Constants.SystemLanguage = Constants.Language.Russia;
 				ScriptManager.Instance.LoadLanguageData();
 				SetLanguage();
-				_menuSceneManager.ReloadLangue();
+				_menuSceneManager.ReloadLanguage();
 				_selectedLanguage.transform.localPosition = _languageRus.transform.localPosition;
 				DefineManager.Instance().SetDefine(DefineType.Language, "rus");
 			}
@@ -320,7 +320,7 @@ public class OptionPanelManager : MonoBehaviour
 				Constants.SystemLanguage = Constants.Language.Taiwan;
 				ScriptManager.Instance.LoadLanguageData();
 				SetLanguage();
-				_menuSceneManager.ReloadLangue();
+				_menuSceneManager.ReloadLanguage();
 				_selectedLanguage.transform.localPosition = _languageTpe.transform.localPosition;
 				DefineManager.Instance().SetDefine(DefineType.Language, "tpe");
 			}

@@ -46,7 +46,7 @@ public class PlayerObject : MonoBehaviour
 	/// Critical chance, critical damage and evasion are percentages, rolled against Random.Range(0,
 	/// 100) or used as a multiplier.
 	/// </summary>
-	private int nCritiacl;
+	private int nCritical;
 	private int nCriticalDamage;
 	private int nEvasion;
 	
@@ -346,7 +346,7 @@ public class PlayerObject : MonoBehaviour
         nHP = hp;
         nHPMax = hp;
         nEvasion = ev;
-        nCritiacl = cri;
+        nCritical = cri;
         nCriticalDamage = criDamage;
 
 
@@ -1508,7 +1508,7 @@ public class PlayerObject : MonoBehaviour
 											
 											// A critical replaces the base damage: attack 50 with
 											// 150 critical damage gives 75.
-											if (nCritiacl > damageRandom)
+											if (nCritical > damageRandom)
 											{
 												damage	= (int)(nAttack * (nCriticalDamage * 0.01f));
 												bShownCritical	= true;

@@ -127,36 +127,36 @@ public class TitleSceneManager : MonoBehaviour
 			data.normalClear = Mathf.Min( 45, int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() ) );
 			data.hardClear = Mathf.Min( 45, int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() ) );
 
-			string[] leveData = DefineManager.Instance().GetDefine( DefineType.WeaponAmos ).ToString().Split( new char[1] { ',' } );
+			string[] levelData = DefineManager.Instance().GetDefine( DefineType.WeaponAmos ).ToString().Split( new char[1] { ',' } );
 			for ( int i = 0; i < 10; ++i )
 			{
-				data.characters[0].weapon[i + 1] = int.Parse( leveData[i] );
+				data.characters[0].weapon[i + 1] = int.Parse( levelData[i] );
 			}
-			leveData = DefineManager.Instance().GetDefine( DefineType.WeaponAndra ).ToString().Split( new char[1] { ',' } );
+			levelData = DefineManager.Instance().GetDefine( DefineType.WeaponAndra ).ToString().Split( new char[1] { ',' } );
 			for ( int i = 0; i < 10; ++i )
 			{
-				data.characters[1].weapon[i + 1] = int.Parse( leveData[i] );
+				data.characters[1].weapon[i + 1] = int.Parse( levelData[i] );
 			}
 
-			leveData = DefineManager.Instance().GetDefine( DefineType.Angel ).ToString().Split( new char[1] { ',' } );
-			for ( int i = 0; i < leveData.Length; ++i )
+			levelData = DefineManager.Instance().GetDefine( DefineType.Angel ).ToString().Split( new char[1] { ',' } );
+			for ( int i = 0; i < levelData.Length; ++i )
 			{
-				data.angel[i + 1] = int.Parse( leveData[i] );
+				data.angel[i + 1] = int.Parse( levelData[i] );
 			}
-			leveData = DefineManager.Instance().GetDefine( DefineType.Potion ).ToString().Split( new char[1] { ',' } );
+			levelData = DefineManager.Instance().GetDefine( DefineType.Potion ).ToString().Split( new char[1] { ',' } );
 			for ( int i = 0; i < 10; ++i )
 			{
-				data.sundries.Add( i + 1, int.Parse( leveData[i] ) );
+				data.sundries.Add( i + 1, int.Parse( levelData[i] ) );
 			}
-			leveData = DefineManager.Instance().GetDefine( DefineType.SkillAmos ).ToString().Split( new char[1] { ',' } );
-			for ( int i = 0; i < leveData.Length; ++i )
+			levelData = DefineManager.Instance().GetDefine( DefineType.SkillAmos ).ToString().Split( new char[1] { ',' } );
+			for ( int i = 0; i < levelData.Length; ++i )
 			{
-				data.characters[0].skill[i + 1] = int.Parse( leveData[i] );
+				data.characters[0].skill[i + 1] = int.Parse( levelData[i] );
 			}
-			leveData = DefineManager.Instance().GetDefine( DefineType.SkillAndra ).ToString().Split( new char[1] { ',' } );
-			for ( int i = 0; i < leveData.Length; ++i )
+			levelData = DefineManager.Instance().GetDefine( DefineType.SkillAndra ).ToString().Split( new char[1] { ',' } );
+			for ( int i = 0; i < levelData.Length; ++i )
 			{
-				data.characters[1].skill[i + 1] = int.Parse( leveData[i] );
+				data.characters[1].skill[i + 1] = int.Parse( levelData[i] );
 			}
 
 			if ( int.Parse( DefineManager.Instance().GetDefine( DefineType.SkinAmos ).ToString() ) == 0 )
@@ -657,37 +657,37 @@ public class TitleSceneManager : MonoBehaviour
 			data.normalClear = int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Normal ).ToString() );
 			data.hardClear = int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() ) == 0 ? 0 : int.Parse( DefineManager.Instance().GetDefine( DefineType.Dungeon_Hard ).ToString() );
 
-			string[] leveData = DefineManager.Instance().GetDefine( DefineType.WeaponAmos ).ToString().Split(new char[1]{','});
+			string[] levelData = DefineManager.Instance().GetDefine( DefineType.WeaponAmos ).ToString().Split(new char[1]{','});
 			for (int i=0; i<10; ++i)
 			{
-				data.characters[0].weapon[i+1] = int.Parse(leveData[i]);
+				data.characters[0].weapon[i+1] = int.Parse(levelData[i]);
 			}
-			leveData = DefineManager.Instance().GetDefine( DefineType.WeaponAndra ).ToString().Split(new char[1]{','});
+			levelData = DefineManager.Instance().GetDefine( DefineType.WeaponAndra ).ToString().Split(new char[1]{','});
 			for (int i=0; i<10; ++i)
 			{
-				data.characters[1].weapon[i+1] = int.Parse(leveData[i]);
+				data.characters[1].weapon[i+1] = int.Parse(levelData[i]);
 			}
 
-			leveData = DefineManager.Instance().GetDefine( DefineType.Angel ).ToString().Split(new char[1]{','});
+			levelData = DefineManager.Instance().GetDefine( DefineType.Angel ).ToString().Split(new char[1]{','});
 			for (int i=0; i<10; ++i)
 			{
-				data.angel[i+1] = int.Parse(leveData[i]);
+				data.angel[i+1] = int.Parse(levelData[i]);
 			}
-			leveData = DefineManager.Instance().GetDefine( DefineType.Potion ).ToString().Split(new char[1]{','});
+			levelData = DefineManager.Instance().GetDefine( DefineType.Potion ).ToString().Split(new char[1]{','});
 			for (int i=0; i<10; ++i)
 			{
-				data.sundries.Add(i+1, int.Parse(leveData[i]));
+				data.sundries.Add(i+1, int.Parse(levelData[i]));
 			}
 
-			leveData = DefineManager.Instance().GetDefine( DefineType.SkillAmos ).ToString().Split(new char[1]{','});
+			levelData = DefineManager.Instance().GetDefine( DefineType.SkillAmos ).ToString().Split(new char[1]{','});
 			for (int i=0; i<3; ++i)
 			{
-				data.characters[0].skill[i+1] = int.Parse(leveData[i]);
+				data.characters[0].skill[i+1] = int.Parse(levelData[i]);
 			}
-			leveData = DefineManager.Instance().GetDefine( DefineType.SkillAndra ).ToString().Split(new char[1]{','});
+			levelData = DefineManager.Instance().GetDefine( DefineType.SkillAndra ).ToString().Split(new char[1]{','});
 			for (int i=0; i<3; ++i)
 			{
-				data.characters[1].skill[i+1] = int.Parse(leveData[i]);
+				data.characters[1].skill[i+1] = int.Parse(levelData[i]);
 			}
 
 			// 스킬의 개념일지는 모르겠으나 캐릭터 스킨 정보

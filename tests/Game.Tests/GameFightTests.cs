@@ -7,14 +7,14 @@ public class GameFightTests : BattleTest
 {
 	EnemyObject Monster(string name)
 	{
-		return CM.GetListOfMonsters().Concat(CM.GetUnvisibleMonsterList()).Select(m => m.GetComponent<EnemyObject>()).First(e => e.GetCharacterName() == name);
+		return CM.GetListOfMonsters().Concat(CM.GetInvisibleMonsterList()).Select(m => m.GetComponent<EnemyObject>()).First(e => e.GetCharacterName() == name);
 	}
 
 	// Brings a monster of a later group in beside the hero, as its group's arrival would.
 	EnemyObject BringIn(string name, float x)
 	{
 		EnemyObject enemy = Monster(name);
-		CM.GetUnvisibleMonsterList().Remove(enemy.gameObject);
+		CM.GetInvisibleMonsterList().Remove(enemy.gameObject);
 		enemy.SetSpawnPosition(new Vector3(x, 0, 0));
 		enemy.ActivateMonster();
 		Host.Wait(0.1f);
@@ -35,7 +35,7 @@ public class GameFightTests : BattleTest
 		var monsters = CM.GetListOfMonsters();
 		Assert.Equal(GameStageManager.GetSharedInstance().GetGameStageDataObject().dictionaryMonsterObjects.Count, monsters.Count);
 		Assert.All(monsters, m => Assert.Equal(0 == m.GetComponent<EnemyObject>().GetGroupNumber(), m.activeSelf));
-		Assert.All(CM.GetUnvisibleMonsterList(), m => Assert.False(m.activeSelf));
+		Assert.All(CM.GetInvisibleMonsterList(), m => Assert.False(m.activeSelf));
 		Assert.Contains(monsters, m => m.GetComponent<EnemyObject>().IsActive());
 		AssertNoException();
 	}
