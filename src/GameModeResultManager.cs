@@ -149,9 +149,6 @@ public class GameModeResultManager : MonoBehaviour
 			if(finalScore > GameInformationStorage.GetSharedInstance().GetTimeAttackKillScore())
 				GameInformationStorage.GetSharedInstance().SetTimeAttackKillScore(finalScore);
 
-            if(finalScore > GameInformationStorage.GetSharedInstance().GetTimeAttackKillScore() && GameInformationStorage.GetSharedInstance().GetIsTimeAttackScoreSetting())
-                GameInformationStorage.GetSharedInstance().SetTimeAttackKillScore(finalScore);
-
             if (Social.localUser.authenticated)
             {
                 // When signed in, the time-attack score held in storage is reported to its
